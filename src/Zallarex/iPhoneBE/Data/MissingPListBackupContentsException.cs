@@ -1,0 +1,10 @@
+namespace Zallarex.iPhoneBE.Data
+{
+    /// <summary>
+    /// Thrown by BackupFile when an entry has no inline contents and the file its source path
+    /// points to does not exist.
+    /// </summary>
+    public class MissingPListBackupContentsException : InvalidPListException
+    {
+    }
+}

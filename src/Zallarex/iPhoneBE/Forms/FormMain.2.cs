@@ -1,0 +1,452 @@
+using PelroBex.Util;
+using Zallarex.iPhoneBE.Data;
+using Zallarex.iPhoneBE.Data.Crypt;
+using Zallarex.iPhoneBE.SQL;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Zallarex.iPhoneBE.Forms
+{
+	public partial class FormMain : System.Windows.Forms.Form
+	{
+		#region Event handlers
+
+		private void Catalogue_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			// This is only assigned when a new folder is chosen. Selecting an existing entry
+			// leaves it unused.
+			BackupCatalogue backupCatalogue;
+
+			// Disable catalogue until we exit out
+			RarKbqDMux.Enabled = false;
+
+			// The last "Open another folder..."?
+			if (RarKbqDMux.SelectedIndex == RarKbqDMux.Items.Count - 1)
+			{
+				// Start at the desktop if no folder was chosen yet
+				if (ajdKFBhm5A.SelectedPath.Length == 0)
+				{
+					// The folder browser opens at the desktop only the first time. Later it
+					// reopens at the last chosen path.
+					ajdKFBhm5A.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+				}
+
+				// Show folder browser
+				if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+				{
+					// Reset selection
+					RarKbqDMux.SelectedIndex = 0;
+				}
+				else
+				{
+					// Create catalogue
+					backupCatalogue = new BackupCatalogue(ajdKFBhm5A.SelectedPath);
+
+					// Any content?
+					if (backupCatalogue.GetFileCount() == 0)
+					{
+						MessageBox.Show("Catalogue was empty", "Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+						// The list was disabled at the top, so it must be re-enabled before this
+						// early return or it would stay locked.
+						RarKbqDMux.Enabled = true;
+						return;
+					}
+
+					// This counts as a select - add and select
+					RarKbqDMux.Items.Insert(RarKbqDMux.Items.Count - 1, backupCatalogue);
+					// The new catalogue is inserted just before the "Open another folder..."
+					// entry, which stays last, so Count - 2 is the entry just added. Setting
+					// SelectedIndex raises this handler again for that entry.
+					RarKbqDMux.SelectedIndex = RarKbqDMux.Items.Count - 2;
+				}
+			}
+
+			// This runs on every path that reaches it, including after a cancelled folder dialog
+			// has reset the selection to 0.
+			RemoveCatalogue();
+		}
+
+		private void RestoreClick(List<BackupFile> files, string restoreFolder)
+		{
+			// Disable catalogue until we exit out
+			RarKbqDMux.Enabled = false;
+
+			// Hide the other boxes
+			YHfeYEG9KW.Visible = false;
+			QYreyN3P4Y.Visible = false;
+			pFpeeDoUvA.Visible = false;
+			aTKeVHNEoP.Visible = false;
+
+			// These are kept in fields because the background worker and its completion handler
+			// read them instead of taking parameters.
+			tKZKVmvFwV = files;
+			P7cKnw0JJi = restoreFolder;
+
+			this.RestoreItems(0);
+
+			// Now show the progress bar
+			S7leamndSZ.Visible = true;
+
+			// Trial mode - if the list is longer than the preview allows, then shorten it
+			if (!Thanks.Enabled)
+			{
+				// Show the items to be restored
+				if (tKZKVmvFwV.Count > Thanks.PreviewRestoreItems)
+				{
+					// Only the first PreviewRestoreItems entries are kept. For example, 250
+					// selected files with a preview limit of 20 leaves the first 20.
+					tKZKVmvFwV = tKZKVmvFwV.GetRange(0, Thanks.PreviewRestoreItems);
+				}
+
+				// Show the restore files
+				MessageBox.Show(string.Format("The free preview shows the following files, but does not actually restore them:", Thanks.PreviewRestoreItems));
+
+				// Show the restoration
+				this.IbFeZmbL2N.Text = "Preview";
+				// In trial mode the timer is started instead of the background worker, and the
+				// method returns before ExecuteRestore, so no files are written.
+				this.gGJKc3hax6.Start();
+				return;
+			}
+
+			this.ExecuteRestore();
+		}
+
+		private void ExecuteRestore()
+		{
+			// The status text is set before the worker starts, so it is shown while files are
+			// being restored.
+			this.IbFeZmbL2N.Text = "Status: Restoring " + StringHelper.NicelyFormatNumber(this.tKZKVmvFwV.Count) + " items";
+			this.RestoreItems(0);
+
+			// Restore in the background
+			this.BaRKtY8aIP.RunWorkerAsync();
+		}
+
+		private void BackgroundWorkerDoWork(object sender, DoWorkEventArgs e)
+		{
+			// The count of completed files is reset for each run. The completion handler reads it
+			// to report how many were processed.
+			this.XQ6KYGs9ay = 0;
+
+			try
+			{
+				// Progress is reported as a whole percentage of the current list. For example,
+				// after 3 of 8 files it is 100 * 3 / 8 = 37. The counter is pre-incremented, so
+				// the last file reports exactly 100.
+				foreach (BackupFile file in this.tKZKVmvFwV)
+				{
+					// Ask what the user wants to do
+					bool done = false;
+					do
+					{
+						try
+						{
+							// Job done
+							done = false;
+
+							// Restore this file
+							RestorationHelper.RestoreFile(file, this.P7cKnw0JJi);
+						}
+						catch (RestorationException restoreException)
+						{
+							// Ask the user what they want to do
+							DialogResult result =
+								MessageBox.Show(
+									"Couldn't restore the file '" + file.Filename + "'.\r\n" +
+									restoreException.Message +
+									"\r\n\r\nAbort aborts the whole restoration process.\r\n" +
+									"Retry tries again, if for example you've been messing around with the external drive in the background.\r\n" +
+									"Ignore skips this file and carries on with the rest.",
+									"Error restoring content",
+									MessageBoxButtons.AbortRetryIgnore);
+
+							// Abort
+							if (result == DialogResult.Abort)
+							{
+								// Abort leaves the worker early. The completion handler still runs
+								// and reports only the files counted so far.
+								return;
+							}
+							else if (result == DialogResult.Ignore)
+							{
+								// Continue
+								continue;
+							}
+
+							// Retry
+							done = true;
+						}
+					} while (done);
+
+					// Report progress
+					this.BaRKtY8aIP.ReportProgress(100 * ++this.XQ6KYGs9ay / tKZKVmvFwV.Count);
+				}
+			}
+			catch (Exception exception)
+			{
+				// Any other exception is shown here and not rethrown, so the completed event does
+				// not receive it through e.Error.
+				RestorationHelper.ShowThreadException(exception);
+			}
+		}
+
+		private void BackgroundWorkerProgressChanged(object sender, ProgressChangedEventArgs e)
+		{
+			// ProgressChanged is raised on the UI thread, so controls can be updated here
+			// directly.
+			this.RestoreItems(e.ProgressPercentage);
+		}
+
+		private void BackgroundWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+		{
+			// New list box
+			string[] strings = new string[13];
+
+			// Report results
+			strings[0] = StringHelper.NicelyFormatNumber(XQ6KYGs9ay);
+			strings[1] = " file";
+			strings[2] = StringHelper.NicelyFormatNumber(tKZKVmvFwV.Count);
+			strings[3] = " of ";
+			// The wording depends on whether more than one file was in the list.
+			strings[4] = this.tKZKVmvFwV.Count > 1 ? "the selected files have" : "";
+			strings[5] = "the selected file has";
+			strings[6] = Environment.NewLine;
+			strings[7] = Environment.NewLine;
+			strings[8] = "Files are expanded at ";
+			strings[9] = this.tKZKVmvFwV.Count > 1 ? "~" : "";
+			strings[10] = "\\Zallarex Backups\\";
+			strings[11] = ajdKFBhm5A.SelectedPath;
+			strings[12] = "\\.";
+
+			// Show the message
+			MessageBox.Show(String.Concat(strings));
+
+			// Show the catalogue again
+			this.ShowCatalogue(IqvKSwIdJu);
+
+			// Re-enable catalogue
+			RarKbqDMux.Enabled = true;
+		}
+
+		private static void BackgroundWorkerCompletedForTrial(object sender, object e)
+		{
+			// Registration
+			Thanks.ShowDialog();
+		}
+
+		private void SafariBookmarks_LinkChanged(object sender, System.Windows.Forms.TreeViewEventArgs e)
+		{
+			// Add to file list if ticked
+			if (e.Node.Checked && e.Node.Nodes.Count == 0 && !iMuKyZa23f.Contains(e.Node.Name))
+			{
+				// Only leaf nodes are stored, keyed by node name. The Contains checks keep a name
+				// from being added twice or removed when absent.
+				this.iMuKyZa23f.Add(e.Node.Name);
+			}
+			// Remove from file list which have been cleared
+			else if (!e.Node.Checked && e.Node.Nodes.Count == 0 && iMuKyZa23f.Contains(e.Node.Name))
+			{
+				iMuKyZa23f.Remove(e.Node.Name);
+			}
+			else
+			{
+				// Check all child nodes
+				RestorationHelper.SetChildren(e.Node.Nodes, e.Node.Checked, iMuKyZa23f);
+			}
+
+			// Show how many are selected
+			this.V5OeSweXZa.Text = StringHelper.NicelyFormatNumber(iMuKyZa23f.Count) + " selected of " + StringHelper.NicelyFormatNumber(this.IqvKSwIdJu.GetFileCount()) + " found in backup";
+
+			// Enable the restore button if we have some files in our list
+			this.w20e1b5RKo.Enabled = this.iMuKyZa23f.Count > 0;
+		}
+
+		private static void Register_Click(object sender, object e)
+		{
+			new FormRegister().ShowDialog();
+		}
+
+		#endregion
+
+		private static void VisitWebsite_Click(object sender, object e)
+		{
+			// Show website
+			Process.Start(Thanks.WebsiteUrl);
+		}
+
+		private static void ShowBackupFolder_Click(object sender, object e)
+		{
+			// If no catalogue, then don't allow this
+			if (!new DirectoryInfo(BackupCatalogue.GetBackupCataloguesPath()).Exists)
+			{
+				MessageBox.Show(string.Format("You do not have a local backup of your iPhone yet.  Please create one first by restarting iTunes.\r\nFor more information refer to 'Backups' in the help files.", BackupCatalogue.GetBackupCataloguesPath()), "Local backup not found", MessageBoxButtons.OK);
+				return;
+			}
+
+			// Show a backup (if any exist)
+			Process.Start(BackupCatalogue.GetBackupCataloguesPath());
+		}
+
+		private void btnVerify_Click(object sender, EventArgs e)
+		{
+			// The button text shows the outcome of the password check against the currently shown
+			// catalogue.
+			FxyevSnsQa.Text = VerifyiPhoneBackupPassword.Verify(IqvKSwIdJu, Tbme4iNTja.Text) ? "Verified" : "Verify";
+		}
+
+		private void RestorePhotos_Click(object sender, LinkLabelLinkClickedEventArgs e)
+		{
+			// Get destination
+			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+
+			// Perform restoration
+			this.RestoreClick(IqvKSwIdJu.GetPhotos(), ajdKFBhm5A.SelectedPath);
+		}
+
+		private void RestoreText_Click(object sender, LinkLabelLinkClickedEventArgs e)
+		{
+			// Get destination
+			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+
+			// Are you registered?
+			if (!Thanks.Enabled)
+			{
+				MessageBox.Show(Thanks.LicenceMessage);
+			}
+
+			// Perform restoration
+			try
+			{
+				// A limit of 0 is passed when registered. Otherwise the preview limit caps the
+				// export. Unregistered users see the licence message and the export still runs.
+				IqvKSwIdJu.DumpSmsToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "texts.csv", Thanks.Enabled ? 0 : Thanks.PreviewExportItems);
+			}
+			catch (MissingPListBackupContentsException mpblce)
+			{
+				MessageBox.Show(string.Format("Error trying to extract the Database from the backup: {0}", mpblce.Message));
+			}
+			catch (FileNotFoundException)
+			{
+				// FileNotFoundException derives from IOException, so this catch must stay above
+				// the IOException one or it would never be reached.
+				MessageBox.Show("The Operating System requires the improbable DLL (" + AppleSqliteHelper.GetPertinentDll() + ") which didn't seem to be available.  Try reinstalling the software.");
+			}
+			catch (IOException ioe)
+			{
+				MessageBox.Show(string.Format("The software was unable to access the files.  This may be because the drive is incorrect, has been unplugged or they are already opened.  It may also be an second OS or SQL issue: {0}", ioe.Message));
+			}
+			catch (UnauthorizedAccessException uae)
+			{
+				MessageBox.Show(string.Format("This Operating System does not provide us with the security permissions to work with folders and files in this way.  It may also be an second OS or SQL issue: {0}", uae.Message));
+			}
+			catch (BadImageFormatException)
+			{
+				MessageBox.Show("The Operating System found the DLL (" + AppleSqliteHelper.GetPertinentDll() + ") but couldn't recognise it.  You may need to install wahtever Microsoft thinks you need (normally .NET).");
+			}
+		}
+
+		private void EventslinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+		{
+			// Get destination
+			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+
+			// Are you registered?
+			if (!Thanks.Enabled)
+			{
+				MessageBox.Show(Thanks.LicenceMessage);
+			}
+
+			// Perform restoration
+			try
+			{
+				// The same limit rule applies as for texts: 0 when registered, the preview export
+				// limit otherwise.
+				IqvKSwIdJu.DumpCalendarToIcal(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "events.ical", Thanks.Enabled ? 0 : Thanks.PreviewExportItems);
+			}
+			catch (MissingPListBackupContentsException mpblce)
+			{
+				MessageBox.Show(string.Format("Error trying to extract the Database from the backup: {0}", mpblce.Message));
+			}
+			catch (FileNotFoundException)
+			{
+				MessageBox.Show("The Operating System requires the improbable DLL (" + AppleSqliteHelper.GetPertinentDll() + ") which didn't seem to be available.  Try reinstalling the software.");
+			}
+			catch (IOException ioe)
+			{
+				MessageBox.Show(string.Format("The software was unable to access the files.  This may be because the drive is incorrect, has been unplugged or they are already opened.  It may also be an second OS or SQL issue: {0}", ioe.Message));
+			}
+			catch (UnauthorizedAccessException uae)
+			{
+				MessageBox.Show(string.Format("This Operating System does not provide us with the security permissions to work with folders and files in this way.  It may also be an second OS or SQL issue: {0}", uae.Message));
+			}
+			catch (BadImageFormatException)
+			{
+				MessageBox.Show("The Operating System found the DLL (" + AppleSqliteHelper.GetPertinentDll() + ") but couldn't recognise it.  You may need to install wahtever Microsoft thinks you need (normally .NET).");
+			}
+		}
+
+		private void CallHistoryMenuItem_Click(object sender, LinkLabelLinkClickedEventArgs e)
+		{
+			// This forwards to Events_LinkClicked with null event args, so that handler must not
+			// depend on e.
+			Events_LinkClicked(sender, null);
+		}
+
+		private void CallHistory_Click(object sender, LinkLabelLinkClickedEventArgs e)
+		{
+			// Get destination
+			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+
+			// Are you registered?
+			if (!Thanks.Enabled)
+			{
+				MessageBox.Show(Thanks.LicenceMessage);
+			}
+
+			// Perform restoration
+			try
+			{
+				// The same limit rule applies as for texts: 0 when registered, the preview export
+				// limit otherwise.
+				IqvKSwIdJu.DumpHistoryToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "calls.csv", Thanks.Enabled ? 0 : Thanks.PreviewExportItems);
+			}
+			catch (MissingPListBackupContentsException mpblce)
+			{
+				MessageBox.Show(string.Format("Error trying to extract the Database from the backup: {0}", mpblce.Message));
+			}
+			catch (FileNotFoundException)
+			{
+				MessageBox.Show("The Operating System requires the improbable DLL (" + AppleSqliteHelper.GetPertinentDll() + ") which didn't seem to be available.  Try reinstalling the software.");
+			}
+			catch (IOException ioe)
+			{
+				MessageBox.Show(string.Format("The software was unable to access the files.  This may be because the drive is incorrect, has been unplugged or they are already opened.  It may also be an second OS or SQL issue: {0}", ioe.Message));
+			}
+			catch (UnauthorizedAccessException uae)
+			{
+				MessageBox.Show(string.Format("This Operating System does not provide us with the security permissions to work with folders and files in this way.  It may also be an second OS or SQL issue: {0}", uae.Message));
+			}
+			catch (BadImageFormatException)
+			{
+				MessageBox.Show("The Operating System found the DLL (" + AppleSqliteHelper.GetPertinentDll() + ") but couldn't recognise it.  You may need to install wahtever Microsoft thinks you need (normally .NET).");
+			}
+		}
+	}
+}

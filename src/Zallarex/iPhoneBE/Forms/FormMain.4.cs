@@ -1,0 +1,410 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+
+using Zallarex.iPhoneBE.Data;
+using Zallarex.iPhoneBE.SQL;
+
+namespace Zallarex.iPhoneBE.Forms
+{
+    public partial class FormMain : System.Windows.Forms.Form
+    {
+        /// <summary>
+        /// Exports call history to one CSV file. Cancelling either dialog leaves the handler before
+        /// any notice or export.
+        /// </summary>
+        void CallHistoryToCSVExtraction(object sender, EventArgs e)
+        {
+            // The Filter is set on each use because EDcewxB91O is shared by several handlers, and
+            // each one wants a different file type.
+            EDcewxB91O.Filter = "Address Book (AddressBook.sqlitedb)|*.sqlitedb";
+            if (EDcewxB91O.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
+            if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
+            // The notice is only informational. The export still runs; unregistered copies just
+            // pass a record limit instead of 0.
+            if (!Shared.IS_REGISTERED)
+            {
+                MessageBox.Show(Shared.UNREGISTERED_NOTICE);
+            }
+
+            // FileNotFoundException derives from IOException, so its catch must stay above the
+            // IOException one. Swapping them makes that catch unreachable, which the compiler
+            // rejects.
+            try
+            {
+                // Dump to CSV...
+                SqliteSerialisationHelper.DumpHistoryToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "call-history.csv", EDcewxB91O.FileName, Shared.IS_REGISTERED ? 0 : Shared.UNREGISTERED_RECORD_LIMIT);
+            }
+            catch (UnderlyingSqliteException ex)
+            {
+                // Only database errors are logged. Every other failure below only shows a message
+                // box.
+                Shared.ERROR_LOGGING(ex);
+                MessageBox.Show("Call history database is corrupt or incompatible");
+            }
+            catch (MissingPListBackupContentsException ex)
+            {
+                MessageBox.Show(string.Format("Backup info is missing needed data: '{0}'", ex.Message));
+            }
+            catch (FileNotFoundException)
+            {
+                MessageBox.Show("iTunes backup location could not be automatically detected. Please double-check your system. The iPhone Backup Extractor requires that " + AppleSqliteHelper.GetPertinentDll() + " be installed.");
+            }
+            catch (IOException ex)
+            {
+                MessageBox.Show(string.Format("Error writing file: {0}", ex.Message));
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                MessageBox.Show(string.Format("Error writing file (maybe try writing to a different location/drive): {0}", ex.Message));
+            }
+            catch (BadImageFormatException)
+            {
+                // BadImageFormatException is raised when a native library is built for the other
+                // bitness than the process, hence the 32/64-bit hint.
+                MessageBox.Show("\"" + AppleSqliteHelper.GetPertinentDll() + " is located, but couldn't be used. Are you on a 64-bit system using 32-bit iPhone Backup Extractor? If so, please install the 64-bit version instead.");
+            }
+        }
+
+        /// <summary>
+        /// Exports messages from the chosen database. The output name has no extension and is
+        /// passed as is.
+        /// </summary>
+        void MessagesToCSVExtraction(object sender, EventArgs e)
+        {
+            // The filter accepts any .db file, so the picked file may not be the messages
+            // database. A wrong file surfaces as UnderlyingSqliteException.
+            EDcewxB91O.Filter = "Text Messages - Single Table (sms.db)|*.db";
+            if (EDcewxB91O.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
+            if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
+            if (!Shared.IS_REGISTERED)
+            {
+                MessageBox.Show(Shared.UNREGISTERED_NOTICE);
+            }
+
+            try
+            {
+                // Dump to CSV...
+                SqliteSerialisationHelper.DumpSmsToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "sms-single-csvs", EDcewxB91O.FileName, Shared.IS_REGISTERED ? 0 : Shared.UNREGISTERED_RECORD_LIMIT);
+            }
+            catch (UnderlyingSqliteException ex)
+            {
+                Shared.ERROR_LOGGING(ex);
+                MessageBox.Show("Message database is corrupt or incompatible");
+            }
+            catch (MissingPListBackupContentsException ex)
+            {
+                MessageBox.Show(string.Format("Backup info is missing needed data: '{0}'", ex.Message));
+            }
+            catch (FileNotFoundException)
+            {
+                MessageBox.Show("iTunes backup location could not be automatically detected. Please double-check your system. The iPhone Backup Extractor requires that " + AppleSqliteHelper.GetPertinentDll() + " be installed.");
+            }
+            catch (IOException ex)
+            {
+                MessageBox.Show(string.Format("Error writing file: {0}", ex.Message));
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                MessageBox.Show(string.Format("Error writing file (maybe try writing to a different location/drive): {0}", ex.Message));
+            }
+            catch (BadImageFormatException)
+            {
+                MessageBox.Show("\"" + AppleSqliteHelper.GetPertinentDll() + " is located, but couldn't be used. Are you on a 64-bit system using 32-bit iPhone Backup Extractor? If so, please install the 64-bit version instead.");
+            }
+        }
+
+        /// <summary>
+        /// Called on each timer tick. The counter advances by one per tick, so completion fires on
+        /// the 100th tick after a reset.
+        /// </summary>
+        void UpdateProgressBalTimer(object sender, EventArgs e)
+        {
+            VO1KHjYlHr++;
+            SetUpProgressBarSettingValue(VO1KHjYlHr);
+
+            // ">=" instead of "==" makes sure the timer still stops if the counter is already past
+            // 100.
+            if (VO1KHjYlHr >= 100)
+            {
+                // The counter is reset before stopping, so the next run starts from zero, not from
+                // 100.
+                VO1KHjYlHr = 0;
+                gGJKc3hax6.Stop();
+                // OnProgressCompleted runs after Stop, so a tick cannot fire it a second time.
+                OnProgressCompleted();
+            }
+        }
+
+        private static void closeButton_Click(object sender, object e)
+        {
+            Application.Exit();
+        }
+
+        /// <summary>
+        /// Forwarding handlers pass null as the event args. The targets must not read their second
+        /// parameter.
+        /// </summary>
+        void ForwardEventHandler1(object sender, EventArgs e)
+        {
+            HandleAction1(sender, null);
+        }
+
+        /// <summary>
+        /// No source file is picked here. The data comes from IqvKSwIdJu, so only the output folder
+        /// dialog is shown.
+        /// </summary>
+        void ContactsToCSVExtraction(object sender, EventArgs e)
+        {
+            if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
+            if (!Shared.IS_REGISTERED)
+            {
+                MessageBox.Show(Shared.UNREGISTERED_NOTICE);
+            }
+
+            try
+            {
+                // Output goes to "contacts_csv" under the chosen folder. Registered copies pass 0,
+                // others pass the record limit.
+                IqvKSwIdJu.DumpContactsToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "contacts_csv", Shared.IS_REGISTERED ? 0 : Shared.UNREGISTERED_RECORD_LIMIT);
+            }
+
+            catch (UnderlyingSqliteException ex)
+            {
+                Shared.ERROR_LOGGING(ex);
+                
+                MessageBox.Show("Contact database is corrupt or incompatible.");
+            }
+            catch (MissingPListBackupContentsException ex)
+            {
+                MessageBox.Show(string.Format("Backup info is missing needed data: '{0}'", ex.Message));
+
+            }
+            catch (FileNotFoundException)
+            {
+                MessageBox.Show("iTunes backup location could not be automatically detected. Please double-check your system. The iPhone Backup Extractor requires that " + AppleSqliteHelper.GetPertinentDll() + " be installed.");
+            }
+            catch (IOException ex)
+            {
+                MessageBox.Show(string.Format("Error writing file: {0}", ex.Message));
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                MessageBox.Show(string.Format("Error writing file (maybe try writing to a different location/drive): {0}", ex.Message));
+            }
+            catch (BadImageFormatException)
+            {
+                MessageBox.Show("\"" + AppleSqliteHelper.GetPertinentDll() + " is located, but could't be used. Are you on a 64-bit system using 32-bit iPhone Backup Extractor? If so, please install the 64-bit version instead.");
+            }
+        }
+
+        /// <summary>
+        /// Like the contacts export, only the output folder is chosen. The source comes from
+        /// IqvKSwIdJu.
+        /// </summary>
+        void CalendarToCSVExtraction(object sender, EventArgs e)
+        {
+            if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
+            if (!Shared.IS_REGISTERED)
+            {
+                MessageBox.Show(Shared.UNREGISTERED_NOTICE);
+            }
+
+            try
+            {
+                // Output goes to "calendar_csv" under the chosen folder, with the same limit rule
+                // as the other exports.
+                IqvKSwIdJu.DumpCalendarToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "calendar_csv", Shared.IS_REGISTERED ? 0 : Shared.UNREGISTERED_RECORD_LIMIT);
+            }
+            catch (UnderlyingSqliteException ex)
+            {
+                Shared.ERROR_LOGGING(ex);
+                MessageBox.Show("Calendar database is corrupt or incompatible");
+            }
+            catch (MissingPListBackupContentsException ex)
+            {
+                MessageBox.Show(string.Format("Backup info is missing needed data: '{0}'", ex.Message));
+            }
+            catch (FileNotFoundException)
+            {
+                MessageBox.Show("iTunes backup location could not be automatically detected. Please double-check your system. The iPhone Backup Extractor requires that " + AppleSqliteHelper.GetPertinentDll() + " be installed.");
+            }
+            catch (IOException ex)
+            {
+                MessageBox.Show(string.Format("Error writing file: {0}", ex.Message));
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                MessageBox.Show(string.Format("Error writing file (maybe try writing to a different location/drive): {0}", ex.Message));
+            }
+            catch (BadImageFormatException)
+            {
+                MessageBox.Show("\"" + AppleSqliteHelper.GetPertinentDll() + " is located, but couldn't be used. Are you on a 64-bit system using 32-bit iPhone Backup Extractor? If so, please install the 64-bit version instead.");
+            }
+        }
+
+        void ForwardEventHandler2(object sender, EventArgs e)
+        {
+            HandleAction2(sender, null);
+        }
+
+        void ForwardEventHandler3(object sender, EventArgs e)
+        {
+            HandleAction3(sender, null);
+        }
+
+        void ForwardEventHandler4(object sender, EventArgs e)
+        {
+            HandleAction4(sender, null);
+        }
+
+        void PushPinEventHandler(object sender, EventArgs e)
+        {
+            PushPinAction(sender, null);
+        }
+
+        void PushPin2EventHandler(object sender, EventArgs e)
+        {
+            PushPin2Action(sender, null);
+        }
+
+        private static void StaticForwardHandler(object sender, object e)
+        {
+            StaticAction(sender, null);
+        }
+
+        /// <summary>
+        /// Opens the URL with the shell's default handler, which is usually the browser.
+        /// </summary>
+        private static void PushPin1(object sender, object e)
+        {
+            Process.Start(Shared.GITHUB_REP_URL);
+        }
+
+        private static void PushPin2(object sender, object e)
+        {
+            PushPin2StaticAction(sender, null);
+        }
+
+        /// <summary>
+        /// Writes contacts from IqvKSwIdJu as vCards into "contacts_vcard". Only the output folder
+        /// is chosen.
+        /// </summary>
+        void ContactsToVCardExtraction(object sender, EventArgs e)
+        {
+            if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
+            if (!Shared.IS_REGISTERED)
+            {
+                MessageBox.Show(Shared.UNREGISTERED_NOTICE);
+            }
+
+            try
+            {
+                IqvKSwIdJu.DumpContactsToVCard(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "contacts_vcard", Shared.IS_REGISTERED ? 0 : Shared.UNREGISTERED_RECORD_LIMIT);
+            }
+            catch (MissingPListBackupContentsException ex)
+            {
+                MessageBox.Show(string.Format("Backup info is missing needed data: '{0}'", ex.Message));
+            }
+            catch (FileNotFoundException)
+            {
+                MessageBox.Show("iTunes backup location could not be automatically detected. Please double-check your system. The iPhone Backup Extractor requires that " + AppleSqliteHelper.GetPertinentDll() + " be installed.");
+            }
+            catch (IOException ex)
+            {
+                MessageBox.Show(string.Format("Error writing file: {0}", ex.Message));
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                MessageBox.Show(string.Format("Error writing file (maybe try writing to a different location/drive): {0}", ex.Message));
+            }
+            catch (BadImageFormatException)
+            {
+                MessageBox.Show("\"" + AppleSqliteHelper.GetPertinentDll() + " is located, but couldn't be used. Are you on a 64-bit system using 32-bit iPhone Backup Extractor? If so, please install the 64-bit version instead.");
+            }
+        }
+
+        void ForwardEventHandler5(object sender, EventArgs e)
+        {
+            HandleAction5(sender, null);
+        }
+
+        /// <summary>
+        /// Unlike ContactsToVCardExtraction, this reads the address book file the user picks. It
+        /// writes to "contacts_single_vcard".
+        /// </summary>
+        void ContactsToSingleVCardExtraction(object sender, EventArgs e)
+        {
+            // Same filter as the call history export. It is set again because another handler may
+            // have changed it since.
+            EDcewxB91O.Filter = "Address Book (AddressBook.sqlitedb)|*.sqlitedb";
+            if (EDcewxB91O.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
+            if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
+            // The notice appears after both dialogs are accepted, so cancelling never shows it.
+            if (!Shared.IS_REGISTERED)
+            {
+                MessageBox.Show(Shared.UNREGISTERED_NOTICE);
+            }
+
+            try
+            {
+                // Dump to VCard...
+                SqliteSerialisationHelper.DumpContactsToVCard(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "contacts_single_vcard", EDcewxB91O.FileName, Shared.IS_REGISTERED ? 0 : Shared.UNREGISTERED_RECORD_LIMIT);
+            }
+            catch (UnderlyingSqliteException ex)
+            {
+                Shared.ERROR_LOGGING(ex);
+                MessageBox.Show("Contact database is corrupt or incompatible.");
+            }
+            catch (MissingPListBackupContentsException ex)
+            {
+                MessageBox.Show(string.Format("Backup info is missing needed data: '{0}'", ex.Message));
+
+            }
+            catch (FileNotFoundException)
+            {
+                MessageBox.Show("iTunes backup location could not be automatically detected. Please double-check your system. The iPhone Backup Extractor requires that " + AppleSqliteHelper.GetPertinentDll() + " be installed.");
+            }
+            catch (IOException ex)
+            {
+                MessageBox.Show(string.Format("Error writing file: {0}", ex.Message));
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                MessageBox.Show(string.Format("Error writing file (maybe try writing to a different location/drive): {0}", ex.Message));
+            }
+            catch (BadImageFormatException)
+            {
+                MessageBox.Show("\"" + AppleSqliteHelper.GetPertinentDll() + " is located, but couldn't be used. Are you on a 64-bit system using 32-bit iPhone Backup Extractor? If so, please install the 64-bit version instead.");
+            }
+        }
+    }
+}

@@ -1,0 +1,386 @@
+using Zallarex.iPhoneBE.Common;
+using Zallarex.iPhoneBE.Controls;
+using Zallarex.iPhoneBE.Data;
+using Zallarex.iPhoneBE.SQL;
+using Zallarex.iPhoneBE.Rehomed;
+using Zallarex.iPhoneBE.Strings;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Zallarex.iPhoneBE.Forms
+{
+    public partial class FormMain : Form
+	{
+		private void convertCalendarFileToolStripMenuItem_Click(
+			object sender
+			,EventArgs e
+		)
+		{
+			EDcewxB91O.Filter = StringTable.Get(20184);
+			if (EDcewxB91O.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+			if (!Globals.IsRegistered)
+			{
+				MessageBox.Show(Globals.UnregisteredMessage);
+			}
+			try
+			{
+				// A limit of 0 is passed for registered copies and the record cap otherwise; the
+				// unregistered message is shown first, but the export still runs.
+				SqliteSerialisationHelper.DumpCalendarToIcal(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(20564), EDcewxB91O.FileName, Globals.IsRegistered ? 0 : Globals.UnregisteredRecordLimit);
+			}
+			catch (UnderlyingSqliteException m)
+			{
+				Globals.LogException(m);
+				MessageBox.Show(StringTable.Get(20592));
+			}
+			catch (MissingPListBackupContentsException n)
+			{
+				MessageBox.Show(string.Format(StringTable.Get(20776), n.Message));
+			}
+			catch (FileNotFoundException)
+			{
+				MessageBox.Show(StringTable.Get(20898) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(20930));
+			}
+			catch (IOException o)
+			{
+				MessageBox.Show(string.Format(StringTable.Get(21114), o.Message));
+			}
+			catch (UnauthorizedAccessException s)
+			{
+				MessageBox.Show(string.Format(StringTable.Get(21204), s.Message));
+			}
+			catch (BadImageFormatException)
+			{
+				MessageBox.Show(StringTable.Get(21294) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(21326));
+			}
+		}
+
+		private void toolStripButton_Click(
+			object sender
+			,EventArgs e
+		)
+		{
+			// Toolbar click reuses the menu handler; it passes no event args.
+			toolStripMenuItem_Click(sender, null);
+		}
+
+		private void viewPlistFileToolStripMenuItem_Click(
+			object sender
+			,EventArgs e
+		)
+		{
+			EDcewxB91O.Filter = StringTable.Get(21510);
+			if (EDcewxB91O.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+			BType plist;
+			// A file that fails to parse shows a message and returns before the viewer is created.
+			try
+			{
+				plist = BType.Load(EDcewxB91O.FileName);
+			}
+			catch (InvalidPListException)
+			{
+				MessageBox.Show(StringTable.Get(21540));
+				return;
+			}
+			PlistViewerForm viewer = new PlistViewerForm();
+			// The viewer reads its XML from Globals, so the value is set before ShowDialog and
+			// cleared after it returns; the parsed file is not kept once the dialog closes.
+			Globals.PlistViewerXml = BTypeXmlSerialiser.ToXml(plist);
+			viewer.ShowDialog(this);
+			Globals.PlistViewerXml = null;
+		}
+
+		private void viewContactsToolStripMenuItem_Click(
+			object sender
+			,EventArgs e
+		)
+		{
+			// One temp path is reused for all three extracts; each block deletes it in finally, so
+			// the next block writes a fresh copy and a failure in one extract never leaves the
+			// database on disk.
+			string tempFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + StringTable.Get(21606));
+			Call[] calls;
+			Contact[] contacts;
+			Sms[] smses;
+			try
+			{
+				BackupFile historyFile = IqvKSwIdJu.GetHistory();
+				historyFile.WriteContents(tempFile);
+				calls = CallSerialiser.GetCalls(tempFile);
+			}
+			finally
+			{
+				File.Delete(tempFile);
+			}
+			try
+			{
+				BackupFile contactsFile = IqvKSwIdJu.GetContacts();
+				contactsFile.WriteContents(tempFile);
+				contacts = ContactSerialiser.GetContacts(tempFile);
+			}
+			finally
+			{
+				File.Delete(tempFile);
+			}
+			try
+			{
+				BackupFile smsFile = IqvKSwIdJu.GetSms();
+				smsFile.WriteContents(tempFile);
+				smses = SmsSerialiser.GetSmses(tempFile);
+			}
+			finally
+			{
+				File.Delete(tempFile);
+			}
+			// Calls are merged before messages, so a number seen in both lands in a single contact
+			// carrying the call-derived label; the message loop then finds it as known.
+			List<Contact> allContacts = new List<Contact>();
+			allContacts.AddRange(contacts);
+			foreach (Call call in calls)
+			{
+				bool known = false;
+				// Matching scans the growing list, so a number repeated across calls or messages
+				// yields only one added contact. Cost grows with calls times contacts.
+				foreach (Contact existing in allContacts)
+				{
+					if (existing.HasNumber(call.Actor))
+					{
+						known = true;
+						break;
+					}
+				}
+				if (!known)
+				{
+					// A number with no contact becomes a contact whose only data is that number,
+					// so it can be listed with its calls and messages.
+					Contact contact = new Contact(null, call.Actor, null, null, null, null, null, null, null, null, null);
+					contact.Telephones.Add(new Zallarex.iPhoneBE.SQL.Contacts.Telephone(StringTable.Get(21618), call.Actor));
+					allContacts.Add(contact);
+				}
+			}
+			foreach (Sms sms in smses)
+			{
+				bool known = false;
+				foreach (Contact existing in allContacts)
+				{
+					if (existing.HasNumber(sms.Actor))
+					{
+						known = true;
+						break;
+					}
+				}
+				if (!known)
+				{
+					Contact contact = new Contact(null, sms.Actor, null, null, null, null, null, null, null, null, null);
+					contact.Telephones.Add(new Zallarex.iPhoneBE.SQL.Contacts.Telephone(StringTable.Get(21636), sms.Actor));
+					allContacts.Add(contact);
+				}
+			}
+			// ContactForm is shown modeless and reads these globals, so they must be set before it
+			// opens.
+			Globals.Smses = smses;
+			Globals.Calls = calls;
+			Globals.Contacts = allContacts.ToArray();
+			new ContactForm().Show();
+		}
+
+		#region Menu
+
+		private static void viewCalendarToolStripMenuItem_Click(
+			object sender
+			,object e
+		)
+		{
+			CalendarForm calendarForm = new CalendarForm();
+			calendarForm.Show();
+		}
+
+		private static void viewNotesToolStripMenuItem_Click(
+			object sender
+			,object e
+		)
+		{
+			NoteForm noteForm = new NoteForm();
+			noteForm.Show();
+		}
+		#endregion Menu
+
+		private void FormMain_Load(
+			object sender
+			,EventArgs e
+		)
+		{
+			// The image list is built only when the designer did not supply one. The folder icon
+			// is added only when one was obtained with a nonzero width, so the list may stay
+			// empty.
+			if (FLLeuhIBiJ.ImageList == null)
+			{
+				ImageList images = new ImageList();
+				images.ImageSize = new Size(16, 16);
+				Icon folderIcon = ExplorerIconHelper.GetFolderIcon();
+				if (folderIcon != null && folderIcon.Width > 0)
+				{
+					images.Images.Add(StringTable.Get(21654), folderIcon);
+				}
+				FLLeuhIBiJ.ImageList = images;
+			}
+			// A missing SQLite library is only reported here; backups are still loaded so
+			// non-database views stay usable.
+			if (!AppleSqliteHelper.IsPertinentDllAvailable())
+			{
+				MessageBox.Show(StringTable.Get(21670) + (PlatformHelper.IsUnix() ? StringTable.Get(21936) : StringTable.Get(21746)) + StringTable.Get(22026), StringTable.Get(22506));
+			}
+			LoadBackups();
+		}
+
+		private void convertContactsFileToolStripMenuItem_Click(
+			object sender
+			,EventArgs e
+		)
+		{
+			EDcewxB91O.Filter = StringTable.Get(22556);
+			if (EDcewxB91O.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+			if (!Globals.IsRegistered)
+			{
+				MessageBox.Show(Globals.UnregisteredMessage);
+			}
+			try
+			{
+				SqliteSerialisationHelper.DumpContactsToVCards(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(22942), EDcewxB91O.FileName, Globals.IsRegistered ? 0 : Globals.UnregisteredRecordLimit);
+			}
+			catch (UnderlyingSqliteException m)
+			{
+				Globals.LogException(m);
+				MessageBox.Show(StringTable.Get(22962));
+			}
+			catch (MissingPListBackupContentsException n)
+			{
+				MessageBox.Show(string.Format(StringTable.Get(23146), n.Message));
+			}
+			catch (FileNotFoundException)
+			{
+				MessageBox.Show(StringTable.Get(23270) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(23302));
+			}
+			catch (IOException o)
+			{
+				MessageBox.Show(string.Format(StringTable.Get(23486), o.Message));
+			}
+			catch (UnauthorizedAccessException s)
+			{
+				MessageBox.Show(string.Format(StringTable.Get(23576), s.Message));
+			}
+			catch (BadImageFormatException)
+			{
+				MessageBox.Show(StringTable.Get(23666) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(23698));
+			}
+		}
+
+		private void exportContactsToolStripMenuItem_Click(
+			object sender
+			,EventArgs e
+		)
+		{
+			// This export reads contacts from the loaded backup, so only a target folder is asked
+			// for, not a source file.
+			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+			if (!Globals.IsRegistered)
+			{
+				MessageBox.Show(Globals.UnregisteredMessage);
+			}
+			try
+			{
+				IqvKSwIdJu.DumpContactsToVCards(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(23882), Globals.IsRegistered ? 0 : Globals.UnregisteredRecordLimit);
+			}
+			catch (UnderlyingSqliteException m)
+			{
+				Globals.LogException(m);
+				MessageBox.Show(StringTable.Get(23902));
+			}
+			catch (MissingPListBackupContentsException n)
+			{
+				MessageBox.Show(string.Format(StringTable.Get(24086), n.Message));
+			}
+			catch (FileNotFoundException)
+			{
+				MessageBox.Show(StringTable.Get(24206) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(24238));
+			}
+			catch (IOException o)
+			{
+				MessageBox.Show(string.Format(StringTable.Get(24422), o.Message));
+			}
+			catch (UnauthorizedAccessException s)
+			{
+				MessageBox.Show(string.Format(StringTable.Get(24512), s.Message));
+			}
+			catch (BadImageFormatException)
+			{
+				MessageBox.Show(StringTable.Get(24602) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(24634));
+			}
+		}
+
+		private void exportLocationDataToolStripMenuItem_Click(
+			object sender
+			,EventArgs e
+		)
+		{
+			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+			try
+			{
+				// Location export uses its own cap and, unlike the other exports, shows no
+				// unregistered notice before running.
+				IqvKSwIdJu.DumpLocationDataToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(24818), Globals.IsRegistered ? 0 : Globals.UnregisteredLocationLimit);
+			}
+			catch (UnderlyingSqliteException m)
+			{
+				Globals.LogException(m);
+				MessageBox.Show(StringTable.Get(24848));
+			}
+			catch (MissingPListBackupContentsException n)
+			{
+				MessageBox.Show(string.Format(StringTable.Get(25032), n.Message));
+			}
+			catch (FileNotFoundException)
+			{
+				MessageBox.Show(StringTable.Get(25162) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(25194));
+			}
+			catch (IOException o)
+			{
+				MessageBox.Show(string.Format(StringTable.Get(25378), o.Message));
+			}
+			catch (UnauthorizedAccessException s)
+			{
+				MessageBox.Show(string.Format(StringTable.Get(25468), s.Message));
+			}
+			catch (BadImageFormatException)
+			{
+				MessageBox.Show(StringTable.Get(25558) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(25590));
+			}
+		}
+	}
+}
