@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Zallarex.iPhoneBE.Rehomed;
 using Zallarex.iPhoneBE.SQL;
 using PelroBex.Util;
-using Zallarex.iPhoneBE.Exceptions;
 using Mono.Data.Sqlite;
 
 namespace Zallarex.iPhoneBE.Data

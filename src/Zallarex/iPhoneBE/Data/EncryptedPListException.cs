@@ -6,5 +6,6 @@ namespace Zallarex.iPhoneBE.Data
 	/// </summary>
 	public class EncryptedPListException : InvalidPListException
 	{
+		public EncryptedPListException(string message) : base(message) { }
 	}
 }

@@ -6,5 +6,6 @@ namespace Zallarex.iPhoneBE.Data
     /// </summary>
     public class MissingPListBackupContentsException : InvalidPListException
     {
+        public MissingPListBackupContentsException(string message) : base(message) { }
     }
 }

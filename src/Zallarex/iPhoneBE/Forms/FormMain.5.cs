@@ -1,4 +1,3 @@
-using Zallarex.iPhoneBE.Common;
 using Zallarex.iPhoneBE.Controls;
 using Zallarex.iPhoneBE.Data;
 using Zallarex.iPhoneBE.SQL;

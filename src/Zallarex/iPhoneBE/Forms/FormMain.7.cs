@@ -9,10 +9,7 @@ using System.Linq;
 using System.Management;
 using Zallarex.iPhoneBE.Forms;
 using Zallarex.iPhoneBE.Controls;
-using Zallarex.iPhoneBE.Datastores;
-using Zallarex.iPhoneBE.Encryption;
 using Zallarex.iPhoneBE.Properties;
-using bytejuice.bigplist;
 
 namespace Zallarex.iPhoneBE.Forms
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Reflection;
 using Zallarex.iPhoneBE.Data;
-using Zallarex.iPhoneBE.DeviceFinders;
 using Zallarex.iPhoneBE.Helpers;
 using Zallarex.iPhoneBE.SQL;
 

@@ -233,5 +233,9 @@ namespace Zallarex.iPhoneBE.SQL {
 	}
 
 	/// <summary>Exception thrown when Sqlite encounters a problem.</summary>
-	public class UnderlyingSqliteException : global::System.ApplicationException {}
+	public class UnderlyingSqliteException : global::System.ApplicationException {
+		public UnderlyingSqliteException(string message) : base(message) {}
+
+		public UnderlyingSqliteException(string message, global::System.Exception innerException) : base(message, innerException) {}
+	}
 }

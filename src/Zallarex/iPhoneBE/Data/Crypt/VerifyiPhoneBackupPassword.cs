@@ -1,0 +1,6 @@
+namespace Zallarex.iPhoneBE.Data.Crypt
+{
+	public static class VerifyiPhoneBackupPassword
+	{
+	}
+}

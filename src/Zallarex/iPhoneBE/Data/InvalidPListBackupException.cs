@@ -1,0 +1,10 @@
+namespace Zallarex.iPhoneBE.Data
+{
+	/// <summary>
+	/// Thrown by BackupFile when a backup entry does not hold what a backup file needs.
+	/// </summary>
+	public class InvalidPListBackupException : InvalidPListException
+	{
+		public InvalidPListBackupException(string message) : base(message) { }
+	}
+}

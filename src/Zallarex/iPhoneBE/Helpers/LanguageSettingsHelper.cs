@@ -1,0 +1,6 @@
+namespace Zallarex.iPhoneBE.Helpers
+{
+	public static class LanguageSettingsHelper
+	{
+	}
+}
