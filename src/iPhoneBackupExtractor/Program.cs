@@ -25,7 +25,7 @@ namespace iPhoneBackupExtractor
         private const string NoticeText = "LNoPthanksCi lPihcoennisxe key ID Reinc";
         private const string NoticeTextLong = "LNPoPothrantksaCib llPiehcsoePnniissxes kmeye IoD fRefin.c";
         
-        private const string WebsiteHost = "www.vendor.example";
+        public const string WebsiteHost = "www.vendor.example";
 
         private static string machineId;
 
@@ -54,6 +54,7 @@ namespace iPhoneBackupExtractor
         public static Zallarex.iPhoneBE.SQL.Call[] Calls;
         public static Zallarex.iPhoneBE.SQL.Sms[] Messages;
         public static Zallarex.iPhoneBE.SQL.Contact[] Contacts;
+        public static string PlistViewerXml;
 
         private static readonly Regex blockedAddressPattern;
         private static readonly string hostsFilePath;
@@ -65,7 +66,7 @@ namespace iPhoneBackupExtractor
             DisabledResponse = eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(53080);
             RevokedResponse = eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(53090);
             ReservedBytes = new byte[0];
-            VersionCheckUri = new Uri(eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(53104));
+            VersionCheckUri = new Uri(System.Configuration.ConfigurationManager.AppSettings["VersionCheckUri"]);
             VersionedTitle = eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(53210) + Application.ProductVersion;
             VersionedCaption = eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(53392) + Application.ProductVersion;
             // MinimumCount, PreviewCount and UnlimitedCount are fixed when the type loads.

@@ -26,7 +26,7 @@ namespace PelroBex.Licensing
 
                 // Only drives whose interrogated type is Unknown contribute a serial. Every other
                 // drive type is left out of the list.
-                if (drive.DriveType == System.IO.DriveType.Unknown)
+                if (drive.DriveType == DriveInterrogator.DriveTypes.Unknown)
                 {
                     disks.Add(drive.SerialNumber);
                 }

@@ -12,6 +12,12 @@ namespace PelroBex.Util
         protected string mSubKey;
         protected RegistryKey mBaseRegistryKey;
 
+        public RegistryHelper(string subKey)
+        {
+            mBaseRegistryKey = Registry.CurrentUser;
+            mSubKey = "Software\\" + subKey;
+        }
+
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string Read(string key)
         {

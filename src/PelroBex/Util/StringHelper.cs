@@ -15,7 +15,7 @@ namespace PelroBex.Util
 		public static readonly Encoding UTF8;
 		static StringHelper()
 		{
-			ISO88591 = Encoding.GetEncoding(eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(56978));
+			ISO88591 = Encoding.GetEncoding("ISO-8859-1");
 			UTF8 = new UTF8Encoding();
 		}
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -85,7 +85,7 @@ namespace PelroBex.Util
 		{
 			// Characters that the source encoding cannot map come back as substitutes, and the
 			// ASCII decode turns any byte above 127 into '?'.
-			return Encoding.ASCII.GetString(Encoding.GetEncoding(eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(56802)).GetBytes(txt));
+			return Encoding.ASCII.GetString(Encoding.GetEncoding("ISO-8859-6").GetBytes(txt));
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -113,6 +113,14 @@ namespace PelroBex.Util
 				return "";
 			}
 			return text;
+		}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string Escape(string text)
+		{
+			// Escapes a vCard text value: backslash, comma and line breaks. ';' is left alone,
+			// because callers join the parts of structured values with it before escaping.
+			return NoNull(text).Replace("\\", "\\\\").Replace(",", "\\,").Replace("\r\n", "\\n").Replace("\r", "\\n").Replace("\n", "\\n");
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -181,7 +189,7 @@ namespace PelroBex.Util
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static int HexIndexOf(char e) => eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(56906).IndexOf(e);
+		private static int HexIndexOf(char e) => HexSource.IndexOf(e);
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
         public static string DecToHex(byte data)
@@ -197,7 +205,7 @@ namespace PelroBex.Util
 			StringBuilder stringBuilder = new StringBuilder();
 			for (int i = 0; i < data.Length; i = checked(i + 1))
 			{
-				stringBuilder.Append(data[i].ToString(eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(56942)));
+				stringBuilder.Append(HexSource[data[i] >> 4]).Append(HexSource[data[i] & 0xF]);
 			}
 			return stringBuilder.ToString();
 		}
@@ -207,9 +215,9 @@ namespace PelroBex.Util
 		{
 			if (number == 0L)
 			{
-				return eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(56950);
+				return "0";
 			}
-			return string.Format(eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(56956), number);
+			return string.Format("{0:#,#}", number);
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -22,9 +22,18 @@ namespace Zallarex.iPhoneBE.Data
 		public static readonly string BTYPE_REAL = "real";
 		public static readonly string BTYPE_INT = "int";
 		public static readonly string BTYPE_UID = "uid";
+		public static readonly string BTYPE_TRUE = "true";
+		public static readonly string BTYPE_FALSE = "false";
+		public static readonly string BTYPE_KEY = "key";
 
 		public string Type;
 		public object Value;
+
+		public BType(string type, object value)
+		{
+			this.Type = type;
+			this.Value = value;
+		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static BType Load(string filename)

@@ -9,14 +9,14 @@ namespace Zallarex.iPhoneBE.Data
     {
         /// <summary>The bplist header chunk.</summary>
         private static readonly byte[] BINARY_START_IMPLICIT = Encoding.ASCII.GetBytes("bplist");
-        /// <summary>The bplist header chunk.</summary>
-        private static readonly byte[] BINARY_START_EXPLICIT = Encoding.ASCII.GetBytes("bplist00");
+        /// <summary>The bplist version chunk that follows the header.</summary>
+        private static readonly byte[] BINARY_START_EXPLICIT = Encoding.ASCII.GetBytes("00");
         /// <summary>The bplist footer chunk.</summary>
         private static readonly byte[] BINARY_END = 
 			new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
 
         /// <summary>The epoch used for dates read from binary plists.</summary>
-        public static readonly DateTime EPOCH = new DateTime(1970, 1, 1);
+        public static readonly DateTime EPOCH = new DateTime(2001, 1, 1);
 
         /// <summary>A set of strings (ASCII bytes) that we have loaded.</summary>
         private static readonly Dictionary<byte[], int> distinctStrings = new Dictionary<byte[], int>();
@@ -252,6 +252,7 @@ namespace Zallarex.iPhoneBE.Data
                                 "Unsupported integer size: " + size);
 
                         ilen += e + 1;
+						Array.Reverse(data, (int) startAt, e); // restores the shared buffer for later reads
                         startAt += (uint) e;
                         if (code == '1')
                             return new BType(BType.BTYPE_INT, value);
@@ -275,6 +276,7 @@ namespace Zallarex.iPhoneBE.Data
                             throw new InvalidPListException(
                                 "Unsupported real size: " + size);
 
+						Array.Reverse(data, (int) startAt, e); // restores the shared buffer for later reads
                         startAt += (uint) e;
 						mlen += 9; // Account for BType overhead too.
                         return new BType(BType.BTYPE_REAL, value);
@@ -299,6 +301,7 @@ namespace Zallarex.iPhoneBE.Data
                             throw new InvalidPListException(
                                 "Unsupported date size: " + size);
 
+						Array.Reverse(data, (int) startAt, e); // restores the shared buffer for later reads
                         startAt += (uint) e;
 						mlen += 9; // Account for BType overhead too.
                         return new BType(BType.BTYPE_DATE, value);
@@ -364,7 +367,7 @@ namespace Zallarex.iPhoneBE.Data
 							slen += 2 * size + 1;
 							distinctStrings[bts] = 1;
 						}
-                        string str = Encoding.GetEncoding("utf-16").GetString(
+                        string str = Encoding.GetEncoding("utf-16BE").GetString(
 						    bts);
 
                         return new BType(BType.BTYPE_USTRING, str);

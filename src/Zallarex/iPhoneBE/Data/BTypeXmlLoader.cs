@@ -80,7 +80,7 @@ namespace Zallarex.iPhoneBE.Data
 			{
 				return new BType(BType.BTYPE_STRING, node.InnerText);
 			}
-			if (node.Name == BType.BTYPE_INT)
+			if (node.Name == "integer")
 			{
 				return new BType(BType.BTYPE_INT, long.Parse(node.InnerText));
 			}

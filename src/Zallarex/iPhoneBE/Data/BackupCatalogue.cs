@@ -9,26 +9,25 @@ using Mono.Data.Sqlite;
 namespace Zallarex.iPhoneBE.Data
 {
     /// <summary>
-    /// Describes one backup folder. Device details and auth fields are filled by the caller; file
-    /// lists and per-category counts are loaded lazily on first request and then reused.
+    /// Describes one backup folder. The constructor reads the device details, key bag and file map;
+    /// media lists and per-category counts are loaded lazily on first request and then reused.
     /// </summary>
     public class BackupCatalogue : IComparable
     {
         /// <summary>
-        /// These identify backup files by hash name. Several constants share the same value, so a
-        /// Has* check may match through either name.
+        /// These identify backup files by hash name.
         /// </summary>
         public static readonly string LOCATION_CALLS_1 = "2b2b0084a1bc3a5ac8c27afdf14afb42c61a19ca";
-        public static readonly string LOCATION_CALENDAR_1 = "3d0d7e5fb2ce288813306e4d4636395e047a3d28";
+        public static readonly string LOCATION_CALENDAR_1 = "2041457d5fe04d39d0ab481178355df6781e6858";
         public static readonly string LOCATION_CONTACTS_1 = "31bb7ba8914766d4ba40d6dfb6113c8b614be442";
         public static readonly string LOCATION_SMS = "3d0d7e5fb2ce288813306e4d4636395e047a3d28";
         public static readonly string LOCATION_CONTACTS = "31bb7ba8914766d4ba40d6dfb6113c8b614be442";
         public static readonly string LOCATION_CALENDAR = "2041457d5fe04d39d0ab481178355df6781e6858";
-        public static readonly string LOCATION_NOTES = "4096c9ec676f2847dc283405900e284a7c815836";
+        public static readonly string LOCATION_NOTES = "740b7eaf93d6ea5d305e88bb349c8e9643f48c3b";
         public static readonly string LOCATION_NOTES_4 = "ca3bc056d4da0bbf88b5fb3be254f3b7147e639c";
-        public static readonly string LOCATION_CALLS = "4096c9ec676f2847dc283405900e284a7c815836";
-        public static readonly string LOCATION_CALLS_4 = "5a4935c78a5255723f707230a451d79c540d2741";
-        public static readonly string LOCATION_LOCDATA_4 = "7a8d3d3d775f0057c69705413b8a9af3d291bff5";
+        public static readonly string LOCATION_CALLS = "ff1324e6b949111b2fb449ecddb50c89c3699a78";
+        public static readonly string LOCATION_CALLS_4 = "2b2b0084a1bc3a5ac8c27afdf14afb42c61a19ca";
+        public static readonly string LOCATION_LOCDATA_4 = "4096c9ec676f2847dc283405900e284a7c815836";
         
         public DateTime LastBackup;
         public string DeviceType;
@@ -58,6 +57,131 @@ namespace Zallarex.iPhoneBE.Data
         protected int mHistoryCount;
         protected int mCalendarCount;
         protected int mLocationsCount;
+
+        /// <summary>
+        /// Reads a backup folder: the device details from Info.plist, the encryption state and key
+        /// bag from Manifest.plist, the outcome from Status.plist and the regular files listed in
+        /// Manifest.mbdb.
+        /// </summary>
+        public BackupCatalogue(string folder)
+        {
+            byte[] mbdb;
+
+            Directory = folder;
+            mNotesCount = mSmsCount = mContactsCount = mHistoryCount = mCalendarCount = mLocationsCount = -1;
+
+            try
+            {
+                mbdb = File.ReadAllBytes(System.IO.Path.Combine(folder, "Manifest.mbdb"));
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                throw new InvalidMbdbException("its Manifest.mbdb could not be read: " + e.Message);
+            }
+
+            Dictionary<string, BType> info = BType.Load(System.IO.Path.Combine(folder, "Info.plist")).ValueAsDict();
+            LastBackup = (DateTime)info["Last Backup Date"].Value;
+            DeviceName = (string)PListValue(info, "Device Name");
+            DeviceType = (string)PListValue(info, "Product Type");
+            DeviceSerial = (string)PListValue(info, "Serial Number");
+            DeviceFirmware = (string)PListValue(info, "Product Version");
+            DeviceIMEI = (string)PListValue(info, "IMEI");
+
+            Dictionary<string, BType> manifest = BType.Load(System.IO.Path.Combine(folder, "Manifest.plist")).ValueAsDict();
+            Encrypted = true.Equals(PListValue(manifest, "IsEncrypted"));
+
+            // The key bag is a run of tag (4 ASCII bytes), big-endian length (4 bytes) and value
+            // entries: the bag's own header first, then each class key from its UUID tag on.
+            byte[] bag = (byte[])PListValue(manifest, "BackupKeyBag");
+            int wrap = 0;
+            for (int pos = 0; bag != null && pos + 8 <= bag.Length; pos += 8 + ReadBigEndian(bag, pos + 4, 4))
+            {
+                string tag = System.Text.Encoding.ASCII.GetString(bag, pos, 4);
+                byte[] value = new byte[ReadBigEndian(bag, pos + 4, 4)];
+                Array.Copy(bag, pos + 8, value, 0, value.Length);
+
+                if (tag == "UUID")
+                    wrap = 0;
+                else if (tag == "WRAP")
+                    wrap = ReadBigEndian(value, 0, value.Length);
+                else if (tag == "SALT")
+                    Salt = value;
+                else if (tag == "ITER")
+                    IterationCount = ReadBigEndian(value, 0, value.Length);
+                else if (tag == "WPKY" && Wpky == null && (wrap & 2) != 0)
+                    Wpky = value;
+            }
+
+            string status = System.IO.Path.Combine(folder, "Status.plist");
+            if (File.Exists(status))
+                Successful = "finished".Equals(PListValue(BType.Load(status).ValueAsDict(), "SnapshotState"));
+
+            if (mbdb.Length < 6 || mbdb[0] != 'm' || mbdb[1] != 'b' || mbdb[2] != 'd' || mbdb[3] != 'b' || mbdb[4] != 5 || mbdb[5] != 0)
+                throw new InvalidMbdbException("its Manifest.mbdb is not in the expected format.");
+
+            mFiles = new Dictionary<string, BackupFile>();
+            try
+            {
+                // Each record: domain, path, link target, data hash and encryption key strings,
+                // then mode (2 bytes), inode (8), user and group (4 each), three times (4 each),
+                // size (8), protection class (1) and a property count (1) with that many
+                // name/value string pairs.
+                for (int pos = 6; pos < mbdb.Length; )
+                {
+                    string domain = ReadMbdbString(mbdb, ref pos);
+                    string path = ReadMbdbString(mbdb, ref pos);
+                    ReadMbdbString(mbdb, ref pos);
+                    ReadMbdbString(mbdb, ref pos);
+                    ReadMbdbString(mbdb, ref pos);
+                    int mode = ReadBigEndian(mbdb, pos, 2);
+                    pos += 2 + 8 + 4 + 4 + 12 + 8 + 1;
+                    int properties = mbdb[pos++];
+                    for (int i = 0; i < properties * 2; i++)
+                        ReadMbdbString(mbdb, ref pos);
+
+                    if ((mode & 0xF000) == 0x8000)
+                    {
+                        BackupFile file = BackupFile.LoadFromMbdbEntry(Directory, path, domain, DeviceFirmware);
+                        mFiles[file.GetHash()] = file;
+                    }
+                }
+            }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is ArgumentException)
+            {
+                throw new InvalidMbdbException("its Manifest.mbdb is cut short or damaged.");
+            }
+
+            mFileHashes = new string[mFiles.Count];
+            mFiles.Keys.CopyTo(mFileHashes, 0);
+        }
+
+        private static object PListValue(Dictionary<string, BType> dict, string key)
+        {
+            return dict.ContainsKey(key) ? dict[key].Value : null;
+        }
+
+        private static int ReadBigEndian(byte[] data, int offset, int count)
+        {
+            int value = 0;
+            for (int i = 0; i < count; i++)
+                value = (value << 8) | data[offset + i];
+            return value;
+        }
+
+        /// <summary>
+        /// An mbdb string is a big-endian 16-bit length and that many UTF-8 bytes; the length
+        /// 0xFFFF stands for an empty string.
+        /// </summary>
+        private static string ReadMbdbString(byte[] data, ref int pos)
+        {
+            int length = ReadBigEndian(data, pos, 2);
+            pos += 2;
+            if (length == 0xFFFF)
+                return "";
+            string value = System.Text.Encoding.UTF8.GetString(data, pos, length);
+            pos += length;
+            return value;
+        }
         public static string GetBackupCataloguesPath()
         {
             // The Windows roaming ApplicationData location is tried first. On Unix the home

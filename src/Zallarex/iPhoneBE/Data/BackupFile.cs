@@ -66,7 +66,7 @@ namespace Zallarex.iPhoneBE.Data
 
             // Builds the path as folder, separator, hash of domain and file name, then the suffix,
             // and stores it as Source.
-            String hashed = string.Format(fXd5Kh80G2MWN7xp2C.eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(44686), folder, Path.DirectorySeparatorChar, BackupFile.Hash(domain, filename), contents);
+            String hashed = string.Format("{0}{1}{2}{3}", folder, Path.DirectorySeparatorChar, BackupFile.Hash(domain, filename), contents);
 
             // Contents is null here, so reads always go to the file at the hashed path.
             return new BackupFile(filename, null, false, version, domain, null, hashed);
@@ -82,7 +82,7 @@ namespace Zallarex.iPhoneBE.Data
 
             // Partial path (mbdb)
             } else {
-                return PelroBex.Util.StringHelper.DecToHex(SHA1.ComputeHash(System.Text.Encoding.UTF8.GetBytes(string.Format(fXd5Kh80G2MWN7xp2C.eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(44738), domain, filename)))).ToLower();
+                return PelroBex.Util.StringHelper.DecToHex(SHA1.ComputeHash(System.Text.Encoding.UTF8.GetBytes(string.Format("{0}-{1}", domain, filename)))).ToLower();
             }
         }
 

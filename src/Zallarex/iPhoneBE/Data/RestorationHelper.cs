@@ -34,13 +34,13 @@ namespace Zallarex.iPhoneBE.Data
         public static string CleanRestorePath(string path)
         {
             StringBuilder buffer = new StringBuilder();
-            // Characters listed in Logger.InvalidPathChars are dropped, not replaced, so "a?b"
+            // Characters listed in Program.InvalidFileNameChars are dropped, not replaced, so "a?b"
             // becomes "ab". Both '/' and '\' map to the platform separator, so backup paths become
             // nested folders.
             foreach (char c in path)
             {
                 bool validChar = true;
-                foreach (char x in Logger.InvalidPathChars)
+                foreach (char x in iPhoneBackupExtractor.Program.InvalidFileNameChars)
                 {
                     if (c == x)
                     {
@@ -172,12 +172,12 @@ namespace Zallarex.iPhoneBE.Data
         {
             string message = e.ToString();
             // Caps the text shown in the dialog at 2000 characters; the full exception still goes
-            // to Logger.W.
+            // to Program.ReportError.
             if (message.Length > 2000)
             {
                 message = message.Substring(0, 2000);
             }
-            Logger.W(e);
+            iPhoneBackupExtractor.Program.ReportError(e);
             MessageBox.Show("Unexpected error:\r\n" + message, "Error", MessageBoxButtons.OK);
         }
 

@@ -5,6 +5,10 @@ namespace Zallarex.iPhoneBE.Forms {
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
+        public CalendarForm() {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>

@@ -17,6 +17,12 @@ namespace Zallarex.iPhoneBE.Forms
 		private TextBox   infoTextBox;
 		private TextBox   historyTextBox;
 
+		public ContactForm ()
+		{
+			InitializeComponent ();
+			contactComboBox.Items.AddRange (iPhoneBackupExtractor.Program.Contacts);
+		}
+
 		private void contactComboBox_SelectedIndexChanged (object sender, EventArgs e)
 		{
 			StringBuilder text;
@@ -83,7 +89,7 @@ namespace Zallarex.iPhoneBE.Forms
 
 			// ADD PHONE TEXTS
 			
-    		foreach (Sms sms in Database.Current.Messages)
+    		foreach (Sms sms in iPhoneBackupExtractor.Program.Messages)
     		{
     			// Every message in the database is scanned once per selection, so the cost grows
     			// with the total number of messages, not with this contact's share.
@@ -96,7 +102,7 @@ namespace Zallarex.iPhoneBE.Forms
 
 			// ADD PHONE CALLS
 
-    		foreach (Call call in Database.Current.Calls)
+    		foreach (Call call in iPhoneBackupExtractor.Program.Calls)
     		{
     			if (contact.HasNumber (call.Actor))
     			{

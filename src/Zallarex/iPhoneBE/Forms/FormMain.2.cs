@@ -22,29 +22,29 @@ namespace Zallarex.iPhoneBE.Forms
 			BackupCatalogue backupCatalogue;
 
 			// Disable catalogue until we exit out
-			RarKbqDMux.Enabled = false;
+			comboBoxBackups.Enabled = false;
 
 			// The last "Open another folder..."?
-			if (RarKbqDMux.SelectedIndex == RarKbqDMux.Items.Count - 1)
+			if (comboBoxBackups.SelectedIndex == comboBoxBackups.Items.Count - 1)
 			{
 				// Start at the desktop if no folder was chosen yet
-				if (ajdKFBhm5A.SelectedPath.Length == 0)
+				if (folderBrowserDialog.SelectedPath.Length == 0)
 				{
 					// The folder browser opens at the desktop only the first time. Later it
 					// reopens at the last chosen path.
-					ajdKFBhm5A.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+					folderBrowserDialog.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
 				}
 
 				// Show folder browser
-				if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+				if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
 				{
 					// Reset selection
-					RarKbqDMux.SelectedIndex = 0;
+					comboBoxBackups.SelectedIndex = 0;
 				}
 				else
 				{
 					// Create catalogue
-					backupCatalogue = new BackupCatalogue(ajdKFBhm5A.SelectedPath);
+					backupCatalogue = new BackupCatalogue(folderBrowserDialog.SelectedPath);
 
 					// Any content?
 					if (backupCatalogue.GetFileCount() == 0)
@@ -52,64 +52,64 @@ namespace Zallarex.iPhoneBE.Forms
 						MessageBox.Show("Catalogue was empty", "Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 						// The list was disabled at the top, so it must be re-enabled before this
 						// early return or it would stay locked.
-						RarKbqDMux.Enabled = true;
+						comboBoxBackups.Enabled = true;
 						return;
 					}
 
 					// This counts as a select - add and select
-					RarKbqDMux.Items.Insert(RarKbqDMux.Items.Count - 1, backupCatalogue);
+					comboBoxBackups.Items.Insert(comboBoxBackups.Items.Count - 1, backupCatalogue);
 					// The new catalogue is inserted just before the "Open another folder..."
 					// entry, which stays last, so Count - 2 is the entry just added. Setting
 					// SelectedIndex raises this handler again for that entry.
-					RarKbqDMux.SelectedIndex = RarKbqDMux.Items.Count - 2;
+					comboBoxBackups.SelectedIndex = comboBoxBackups.Items.Count - 2;
 				}
 			}
 
 			// This runs on every path that reaches it, including after a cancelled folder dialog
 			// has reset the selection to 0.
-			RemoveCatalogue();
+			LoadBackupCatalogues();
 		}
 
 		private void RestoreClick(List<BackupFile> files, string restoreFolder)
 		{
 			// Disable catalogue until we exit out
-			RarKbqDMux.Enabled = false;
+			comboBoxBackups.Enabled = false;
 
 			// Hide the other boxes
-			YHfeYEG9KW.Visible = false;
-			QYreyN3P4Y.Visible = false;
-			pFpeeDoUvA.Visible = false;
-			aTKeVHNEoP.Visible = false;
+			panelFiles.Visible = false;
+			panelBackupInfo.Visible = false;
+			panelPassword.Visible = false;
+			panelDeviceInfo.Visible = false;
 
 			// These are kept in fields because the background worker and its completion handler
 			// read them instead of taking parameters.
-			tKZKVmvFwV = files;
-			P7cKnw0JJi = restoreFolder;
+			backupFiles = files;
+			currentPath = restoreFolder;
 
-			this.RestoreItems(0);
+			this.setBackupFlipState(0);
 
 			// Now show the progress bar
-			S7leamndSZ.Visible = true;
+			panelWait.Visible = true;
 
 			// Trial mode - if the list is longer than the preview allows, then shorten it
-			if (!Thanks.Enabled)
+			if (!iPhoneBackupExtractor.Program.IsRegistered)
 			{
 				// Show the items to be restored
-				if (tKZKVmvFwV.Count > Thanks.PreviewRestoreItems)
+				if (backupFiles.Count > iPhoneBackupExtractor.Program.PreviewCount)
 				{
 					// Only the first PreviewRestoreItems entries are kept. For example, 250
 					// selected files with a preview limit of 20 leaves the first 20.
-					tKZKVmvFwV = tKZKVmvFwV.GetRange(0, Thanks.PreviewRestoreItems);
+					backupFiles = backupFiles.GetRange(0, iPhoneBackupExtractor.Program.PreviewCount);
 				}
 
 				// Show the restore files
-				MessageBox.Show(string.Format("The free preview shows the following files, but does not actually restore them:", Thanks.PreviewRestoreItems));
+				MessageBox.Show(string.Format("The free preview shows the following files, but does not actually restore them:", iPhoneBackupExtractor.Program.PreviewCount));
 
 				// Show the restoration
-				this.IbFeZmbL2N.Text = "Preview";
+				this.labelWaitStatus.Text = "Preview";
 				// In trial mode the timer is started instead of the background worker, and the
 				// method returns before ExecuteRestore, so no files are written.
-				this.gGJKc3hax6.Start();
+				this.timer.Start();
 				return;
 			}
 
@@ -120,25 +120,25 @@ namespace Zallarex.iPhoneBE.Forms
 		{
 			// The status text is set before the worker starts, so it is shown while files are
 			// being restored.
-			this.IbFeZmbL2N.Text = "Status: Restoring " + StringHelper.NicelyFormatNumber(this.tKZKVmvFwV.Count) + " items";
-			this.RestoreItems(0);
+			this.labelWaitStatus.Text = "Status: Restoring " + StringHelper.NicelyFormatNumber(this.backupFiles.Count) + " items";
+			this.setBackupFlipState(0);
 
 			// Restore in the background
-			this.BaRKtY8aIP.RunWorkerAsync();
+			this.backgroundWorker1.RunWorkerAsync();
 		}
 
 		private void BackgroundWorkerDoWork(object sender, DoWorkEventArgs e)
 		{
 			// The count of completed files is reset for each run. The completion handler reads it
 			// to report how many were processed.
-			this.XQ6KYGs9ay = 0;
+			this.currentIndex = 0;
 
 			try
 			{
 				// Progress is reported as a whole percentage of the current list. For example,
 				// after 3 of 8 files it is 100 * 3 / 8 = 37. The counter is pre-incremented, so
 				// the last file reports exactly 100.
-				foreach (BackupFile file in this.tKZKVmvFwV)
+				foreach (BackupFile file in this.backupFiles)
 				{
 					// Ask what the user wants to do
 					bool done = false;
@@ -150,7 +150,7 @@ namespace Zallarex.iPhoneBE.Forms
 							done = false;
 
 							// Restore this file
-							RestorationHelper.RestoreFile(file, this.P7cKnw0JJi);
+							RestorationHelper.RestoreFile(file, this.currentPath);
 						}
 						catch (RestorationException restoreException)
 						{
@@ -184,7 +184,7 @@ namespace Zallarex.iPhoneBE.Forms
 					} while (done);
 
 					// Report progress
-					this.BaRKtY8aIP.ReportProgress(100 * ++this.XQ6KYGs9ay / tKZKVmvFwV.Count);
+					this.backgroundWorker1.ReportProgress(100 * ++this.currentIndex / backupFiles.Count);
 				}
 			}
 			catch (Exception exception)
@@ -199,7 +199,7 @@ namespace Zallarex.iPhoneBE.Forms
 		{
 			// ProgressChanged is raised on the UI thread, so controls can be updated here
 			// directly.
-			this.RestoreItems(e.ProgressPercentage);
+			this.setBackupFlipState(e.ProgressPercentage);
 		}
 
 		private void BackgroundWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -208,62 +208,62 @@ namespace Zallarex.iPhoneBE.Forms
 			string[] strings = new string[13];
 
 			// Report results
-			strings[0] = StringHelper.NicelyFormatNumber(XQ6KYGs9ay);
+			strings[0] = StringHelper.NicelyFormatNumber(currentIndex);
 			strings[1] = " file";
-			strings[2] = StringHelper.NicelyFormatNumber(tKZKVmvFwV.Count);
+			strings[2] = StringHelper.NicelyFormatNumber(backupFiles.Count);
 			strings[3] = " of ";
 			// The wording depends on whether more than one file was in the list.
-			strings[4] = this.tKZKVmvFwV.Count > 1 ? "the selected files have" : "";
+			strings[4] = this.backupFiles.Count > 1 ? "the selected files have" : "";
 			strings[5] = "the selected file has";
 			strings[6] = Environment.NewLine;
 			strings[7] = Environment.NewLine;
 			strings[8] = "Files are expanded at ";
-			strings[9] = this.tKZKVmvFwV.Count > 1 ? "~" : "";
+			strings[9] = this.backupFiles.Count > 1 ? "~" : "";
 			strings[10] = "\\Zallarex Backups\\";
-			strings[11] = ajdKFBhm5A.SelectedPath;
+			strings[11] = folderBrowserDialog.SelectedPath;
 			strings[12] = "\\.";
 
 			// Show the message
 			MessageBox.Show(String.Concat(strings));
 
 			// Show the catalogue again
-			this.ShowCatalogue(IqvKSwIdJu);
+			this.ShowCatalogue(currentCatalogue);
 
 			// Re-enable catalogue
-			RarKbqDMux.Enabled = true;
+			comboBoxBackups.Enabled = true;
 		}
 
 		private static void BackgroundWorkerCompletedForTrial(object sender, object e)
 		{
 			// Registration
-			Thanks.ShowDialog();
+			new FormRegister().ShowDialog();
 		}
 
 		private void SafariBookmarks_LinkChanged(object sender, System.Windows.Forms.TreeViewEventArgs e)
 		{
 			// Add to file list if ticked
-			if (e.Node.Checked && e.Node.Nodes.Count == 0 && !iMuKyZa23f.Contains(e.Node.Name))
+			if (e.Node.Checked && e.Node.Nodes.Count == 0 && !pathList.Contains(e.Node.Name))
 			{
 				// Only leaf nodes are stored, keyed by node name. The Contains checks keep a name
 				// from being added twice or removed when absent.
-				this.iMuKyZa23f.Add(e.Node.Name);
+				this.pathList.Add(e.Node.Name);
 			}
 			// Remove from file list which have been cleared
-			else if (!e.Node.Checked && e.Node.Nodes.Count == 0 && iMuKyZa23f.Contains(e.Node.Name))
+			else if (!e.Node.Checked && e.Node.Nodes.Count == 0 && pathList.Contains(e.Node.Name))
 			{
-				iMuKyZa23f.Remove(e.Node.Name);
+				pathList.Remove(e.Node.Name);
 			}
 			else
 			{
 				// Check all child nodes
-				RestorationHelper.SetChildren(e.Node.Nodes, e.Node.Checked, iMuKyZa23f);
+				RestorationHelper.SetChildren(e.Node.Nodes, e.Node.Checked, pathList);
 			}
 
 			// Show how many are selected
-			this.V5OeSweXZa.Text = StringHelper.NicelyFormatNumber(iMuKyZa23f.Count) + " selected of " + StringHelper.NicelyFormatNumber(this.IqvKSwIdJu.GetFileCount()) + " found in backup";
+			this.labelFilesStatus.Text = StringHelper.NicelyFormatNumber(pathList.Count) + " selected of " + StringHelper.NicelyFormatNumber(this.currentCatalogue.GetFileCount()) + " found in backup";
 
 			// Enable the restore button if we have some files in our list
-			this.w20e1b5RKo.Enabled = this.iMuKyZa23f.Count > 0;
+			this.buttonFilesLeft.Enabled = this.pathList.Count > 0;
 		}
 
 		private static void Register_Click(object sender, object e)
@@ -276,7 +276,7 @@ namespace Zallarex.iPhoneBE.Forms
 		private static void VisitWebsite_Click(object sender, object e)
 		{
 			// Show website
-			Process.Start(Thanks.WebsiteUrl);
+			Process.Start("http://" + iPhoneBackupExtractor.Program.WebsiteHost);
 		}
 
 		private static void ShowBackupFolder_Click(object sender, object e)
@@ -296,33 +296,39 @@ namespace Zallarex.iPhoneBE.Forms
 		{
 			// The button text shows the outcome of the password check against the currently shown
 			// catalogue.
-			FxyevSnsQa.Text = VerifyiPhoneBackupPassword.Verify(IqvKSwIdJu, Tbme4iNTja.Text) ? "Verified" : "Verify";
+			buttonPasswordOk.Text = VerifyiPhoneBackupPassword.Verify(currentCatalogue, textBoxPassword.Text) ? "Verified" : "Verify";
+		}
+
+		private void textBoxPassword_TextChanged(object sender, EventArgs e)
+		{
+			// A password can only be checked once one has been typed.
+			buttonPasswordOk.Enabled = textBoxPassword.Text.Length > 0;
 		}
 
 		private void RestorePhotos_Click(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			// Get destination
-			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
 
 			// Perform restoration
-			this.RestoreClick(IqvKSwIdJu.GetPhotos(), ajdKFBhm5A.SelectedPath);
+			this.RestoreClick(currentCatalogue.GetPhotos(), folderBrowserDialog.SelectedPath);
 		}
 
 		private void RestoreText_Click(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			// Get destination
-			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
 
 			// Are you registered?
-			if (!Thanks.Enabled)
+			if (!iPhoneBackupExtractor.Program.IsRegistered)
 			{
-				MessageBox.Show(Thanks.LicenceMessage);
+				MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
 			}
 
 			// Perform restoration
@@ -330,7 +336,7 @@ namespace Zallarex.iPhoneBE.Forms
 			{
 				// A limit of 0 is passed when registered. Otherwise the preview limit caps the
 				// export. Unregistered users see the licence message and the export still runs.
-				IqvKSwIdJu.DumpSmsToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "texts.csv", Thanks.Enabled ? 0 : Thanks.PreviewExportItems);
+				currentCatalogue.DumpSmsToCsv(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "texts.csv", iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
 			catch (MissingPListBackupContentsException mpblce)
 			{
@@ -359,15 +365,15 @@ namespace Zallarex.iPhoneBE.Forms
 		private void EventslinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			// Get destination
-			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
 
 			// Are you registered?
-			if (!Thanks.Enabled)
+			if (!iPhoneBackupExtractor.Program.IsRegistered)
 			{
-				MessageBox.Show(Thanks.LicenceMessage);
+				MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
 			}
 
 			// Perform restoration
@@ -375,7 +381,7 @@ namespace Zallarex.iPhoneBE.Forms
 			{
 				// The same limit rule applies as for texts: 0 when registered, the preview export
 				// limit otherwise.
-				IqvKSwIdJu.DumpCalendarToIcal(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "events.ical", Thanks.Enabled ? 0 : Thanks.PreviewExportItems);
+				currentCatalogue.DumpCalendarToIcal(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "events.ical", iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
 			catch (MissingPListBackupContentsException mpblce)
 			{
@@ -401,23 +407,23 @@ namespace Zallarex.iPhoneBE.Forms
 
 		private void CallHistoryMenuItem_Click(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			// This forwards to Events_LinkClicked with null event args, so that handler must not
+			// This forwards to EventslinkLabel_LinkClicked with null event args, so that handler must not
 			// depend on e.
-			Events_LinkClicked(sender, null);
+			EventslinkLabel_LinkClicked(sender, null);
 		}
 
 		private void CallHistory_Click(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			// Get destination
-			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
 
 			// Are you registered?
-			if (!Thanks.Enabled)
+			if (!iPhoneBackupExtractor.Program.IsRegistered)
 			{
-				MessageBox.Show(Thanks.LicenceMessage);
+				MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
 			}
 
 			// Perform restoration
@@ -425,7 +431,7 @@ namespace Zallarex.iPhoneBE.Forms
 			{
 				// The same limit rule applies as for texts: 0 when registered, the preview export
 				// limit otherwise.
-				IqvKSwIdJu.DumpHistoryToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "calls.csv", Thanks.Enabled ? 0 : Thanks.PreviewExportItems);
+				currentCatalogue.DumpHistoryToCsv(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "calls.csv", iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
 			catch (MissingPListBackupContentsException mpblce)
 			{

@@ -18,20 +18,20 @@ namespace Zallarex.iPhoneBE.Forms {
     public partial class FormMain : Form {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void DumpNotesLinkClicked(object e, LinkLabelLinkClickedEventArgs i) {
-			if (this.ajdKFBhm5A.ShowDialog() != DialogResult.OK) {
+			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
 
-			if (!ThisApplication.IsRegistered) {
+			if (!iPhoneBackupExtractor.Program.IsRegistered) {
 				// This is only a notice. The export still runs, but with the unregistered item
 				// limit.
-				MessageBox.Show(ThisApplication.UnregisteredMessage);
+				MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
 			}
 
 			try {
 				// Registered copies pass 0 as the limit, and unregistered copies pass
 				// UnregisteredLimit.
-				this.IqvKSwIdJu.DumpNotesToFolder(this.ajdKFBhm5A.SelectedPath, ThisApplication.IsRegistered ? 0 : ThisApplication.UnregisteredLimit);
+				this.currentCatalogue.DumpNotesToFolder(this.folderBrowserDialog.SelectedPath, iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
 			catch (MissingPListBackupContentsException ex) {
 				MessageBox.Show(string.Format(StringTable.Get(8896), ex.Message));
@@ -53,75 +53,75 @@ namespace Zallarex.iPhoneBE.Forms {
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void DumpVoicemailLinkClicked(object e, LinkLabelLinkClickedEventArgs i) {
-			if (this.ajdKFBhm5A.ShowDialog() != DialogResult.OK) {
+			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
 
-			this.RestoreFilesToFolder(this.IqvKSwIdJu.GetVoicemail(), this.ajdKFBhm5A.SelectedPath);
+			this.RestoreClick(this.currentCatalogue.GetVoicemail(), this.folderBrowserDialog.SelectedPath);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void DumpLinkClicked(object e, LinkLabelLinkClickedEventArgs i) {
-			if (this.ajdKFBhm5A.ShowDialog() != DialogResult.OK) {
+			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
 
-			this.RestoreFilesToFolder(this.IqvKSwIdJu.GetVideo(), this.ajdKFBhm5A.SelectedPath);
+			this.RestoreClick(this.currentCatalogue.GetVideo(), this.folderBrowserDialog.SelectedPath);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ChooseFilesClick(object e, EventArgs i) {
 			// While files are being chosen, the other controls are hidden or disabled.
 			// CancelChooseFilesClick restores them in the reverse order.
-			this.RarKbqDMux.Enabled = false;
-			this.QYreyN3P4Y.Visible = false;
-			this.aTKeVHNEoP.Visible = false;
+			this.comboBoxBackups.Enabled = false;
+			this.panelBackupInfo.Visible = false;
+			this.panelDeviceInfo.Visible = false;
 
-			this.FLLeuhIBiJ.Nodes.Clear();
+			this.treeViewFiles.Nodes.Clear();
 			// The cached nodes for the current catalogue are copied into an array first and then
 			// added to the visible tree in one range.
-			TreeNode[] array = new TreeNode[this.y6SK1SRenT[this.IqvKSwIdJu].Nodes.Count];
-			this.y6SK1SRenT[this.IqvKSwIdJu].Nodes.CopyTo(array, 0);
-			this.FLLeuhIBiJ.Nodes.AddRange(array);
-			this.FLLeuhIBiJ.Sort();
+			TreeNode[] array = new TreeNode[this.catalogueNodes[this.currentCatalogue].Nodes.Count];
+			this.catalogueNodes[this.currentCatalogue].Nodes.CopyTo(array, 0);
+			this.treeViewFiles.Nodes.AddRange(array);
+			this.treeViewFiles.Sort();
 
 			// The label shows how many file hashes are selected against the total file count of
 			// the catalogue.
-			this.V5OeSweXZa.Text = StringHelper.NicelyFormatNumber(this.iMuKyZa23f.Count) + StringTable.Get(9622) + StringHelper.NicelyFormatNumber(this.IqvKSwIdJu.GetFileCount()) + StringTable.Get(9634);
-			this.YHfeYEG9KW.Visible = true;
+			this.labelFilesStatus.Text = StringHelper.NicelyFormatNumber(this.pathList.Count) + StringTable.Get(9622) + StringHelper.NicelyFormatNumber(this.currentCatalogue.GetFileCount()) + StringTable.Get(9634);
+			this.panelFiles.Visible = true;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void CancelChooseFilesClick(object e, EventArgs i) {
-			this.YHfeYEG9KW.Visible = false;
-			this.QYreyN3P4Y.Visible = true;
-			this.aTKeVHNEoP.Visible = true;
-			this.RarKbqDMux.Enabled = true;
+			this.panelFiles.Visible = false;
+			this.panelBackupInfo.Visible = true;
+			this.panelDeviceInfo.Visible = true;
+			this.comboBoxBackups.Enabled = true;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void RestoreSelectedFilesClick(object e, EventArgs i) {
-			if (this.ajdKFBhm5A.ShowDialog() != DialogResult.OK) {
+			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
 
 			List<BackupFile> files = new List<BackupFile>();
-			foreach (string current in this.iMuKyZa23f) {
+			foreach (string current in this.pathList) {
 				// Each selected hash is looked up in the current catalogue, and the list keeps the
 				// same order as the selection.
-				files.Add(this.IqvKSwIdJu.GetFileByHash(current));
+				files.Add(this.currentCatalogue.GetFileByHash(current));
 			}
 
-			this.RestoreFilesToFolder(files, this.ajdKFBhm5A.SelectedPath);
+			this.RestoreClick(files, this.folderBrowserDialog.SelectedPath);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void DumpRecordingsLinkClicked(object e, LinkLabelLinkClickedEventArgs i) {
-			if (this.ajdKFBhm5A.ShowDialog() != DialogResult.OK) {
+			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
 
-			this.RestoreFilesToFolder(this.IqvKSwIdJu.GetRecordings(), this.ajdKFBhm5A.SelectedPath);
+			this.RestoreClick(this.currentCatalogue.GetRecordings(), this.folderBrowserDialog.SelectedPath);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void FilesLoadingBackgroundWorkerDoWork(object e, DoWorkEventArgs i) {
 			try {
-				BackupCatalogue catalogue = this.IqvKSwIdJu;
+				BackupCatalogue catalogue = this.currentCatalogue;
 				int num = 0;
 				int latest = catalogue.GetFileCount();
 				// An empty catalogue would make the divisor zero below. Using 1 keeps the
@@ -132,17 +132,17 @@ namespace Zallarex.iPhoneBE.Forms {
 
 				TreeNode treeNode = new TreeNode();
 				foreach (BackupFile backupFile in catalogue.GetFiles().Values) {
-					this.displayFile(treeNode, backupFile, this.FLLeuhIBiJ.ImageList.Images);
+					this.UpdateList(treeNode, backupFile, this.treeViewFiles.ImageList.Images);
 					// Multiply before dividing so integer division does not truncate early
 					// progress to 0. The pre-increment makes the last file report exactly 100. For
 					// example, file 3 of 12 gives 300 / 12 = 25.
-					this.C8UeU6g0uO.ReportProgress(100 * ++num / latest);
+					this.backgroundWorker2.ReportProgress(100 * ++num / latest);
 				}
 
 				// The built tree is cached per catalogue and added only once. A catalogue that is
 				// already cached keeps its first tree.
-				if (!this.y6SK1SRenT.ContainsKey(catalogue)) {
-					this.y6SK1SRenT.Add(catalogue, treeNode);
+				if (!this.catalogueNodes.ContainsKey(catalogue)) {
+					this.catalogueNodes.Add(catalogue, treeNode);
 				}
 			}
 			catch (Exception ex) {
@@ -157,20 +157,20 @@ namespace Zallarex.iPhoneBE.Forms {
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void FilesLoadingBackgroundWorkerRunWorkerCompleted(object e, RunWorkerCompletedEventArgs i) {
-			this.fillInTree(this.IqvKSwIdJu);
+			this.ShowCatalogue(this.currentCatalogue);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void setBackupFlipState(int newState) {
 			// A fresh copy of the base image is taken only when 0 is reported. Other values draw
 			// onto the bitmap already held, so cells accumulate.
 			if (newState == 0) {
-				this.SmOKZkeijI = new Bitmap(this.cnUKztAuce.Image);
+				this.backdropBitmap = new Bitmap(this.pictureBoxDevice.Image);
 			}
 
 			// Each cell stands for 5 percent, and 20 cells fill the 5 by 4 grid. For example, 45
 			// percent gives 9 cells, which is two full rows plus one.
 			int filled = (int)(0.2 * newState);
-			Graphics graphics = Graphics.FromImage(this.SmOKZkeijI);
+			Graphics graphics = Graphics.FromImage(this.backdropBitmap);
 			for (int row = 0; row < 5; row++) {
 				for (int column = 0; column < 4; column++) {
 					// Cells are numbered from 1 in row-major order. Once a cell lies past the
@@ -183,13 +183,13 @@ namespace Zallarex.iPhoneBE.Forms {
 					int offset = row < 4 ? 0 : 4;
 					// Nothing is drawn while the image list is empty, but the bitmap is still
 					// assigned below.
-					if (this.ClCe6x4jqC.Images.Count > 0) {
-						graphics.DrawImage(this.ClCe6x4jqC.Images[0], icxKKQv4NL + (int)(column * TylKuhLphx), offset + X0fKe85B9p + (int)(row * PgxKlCPgUd));
+					if (this.imageList.Images.Count > 0) {
+						graphics.DrawImage(this.imageList.Images[0], SmallSpacing + (int)(column * SmallFactor), offset + LargeSpacing + (int)(row * LargeFactor));
 					}
 				}
 			}
 
-			this.FOVeHkK2t3.Image = this.SmOKZkeijI;
+			this.pictureBoxWait.Image = this.backdropBitmap;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void LinkClicked(object e, object a) {
@@ -205,31 +205,31 @@ namespace Zallarex.iPhoneBE.Forms {
 		private void DumpNotesDatabaseClicked(object e, EventArgs i) {
 			// The file filter is set again on each use because the same open dialog is shared by
 			// the notes, contacts and calendar exports.
-			this.EDcewxB91O.Filter = StringTable.Get(9706);
-			if (this.EDcewxB91O.ShowDialog() != DialogResult.OK) {
+			this.openFileDialog.Filter = NotesFileFilter;
+			if (this.openFileDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
 
-			if (this.ajdKFBhm5A.ShowDialog() != DialogResult.OK) {
+			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
 
-			if (!ThisApplication.IsRegistered) {
-				MessageBox.Show(ThisApplication.UnregisteredMessage);
+			if (!iPhoneBackupExtractor.Program.IsRegistered) {
+				MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
 			}
 
 			try {
-				SqliteSerialisationHelper.DumpNotesToFolder(this.ajdKFBhm5A.SelectedPath, this.EDcewxB91O.FileName, StringTable.Get(10088), ThisApplication.IsRegistered ? 0 : ThisApplication.UnregisteredLimit);
+				SqliteSerialisationHelper.DumpNotesToFolder(this.folderBrowserDialog.SelectedPath, this.openFileDialog.FileName, StringTable.Get(10088), iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
 			catch (UnderlyingSqliteException) {
 				// The first attempt failed inside SQLite, so the same export is retried with the
 				// other string argument. Only a failure of this second attempt is reported to the
 				// user.
 				try {
-					SqliteSerialisationHelper.DumpNotesToFolder(this.ajdKFBhm5A.SelectedPath, this.EDcewxB91O.FileName, StringTable.Get(10102), ThisApplication.IsRegistered ? 0 : ThisApplication.UnregisteredLimit);
+					SqliteSerialisationHelper.DumpNotesToFolder(this.folderBrowserDialog.SelectedPath, this.openFileDialog.FileName, StringTable.Get(10102), iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 				}
 				catch (UnderlyingSqliteException ex) {
-					ThisApplication.ReportException(ex);
+					iPhoneBackupExtractor.Program.ReportError(ex);
 					MessageBox.Show(StringTable.Get(10116));
 				}
 			}
@@ -251,28 +251,28 @@ namespace Zallarex.iPhoneBE.Forms {
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void DumpContactsLinkClicked(object e, EventArgs i) {
-			this.EDcewxB91O.Filter = StringTable.Get(11006);
-			if (this.EDcewxB91O.ShowDialog() != DialogResult.OK) {
+			this.openFileDialog.Filter = ContactsFileFilter;
+			if (this.openFileDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
 
-			if (this.ajdKFBhm5A.ShowDialog() != DialogResult.OK) {
+			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
 
-			if (!ThisApplication.IsRegistered) {
-				MessageBox.Show(ThisApplication.UnregisteredMessage);
+			if (!iPhoneBackupExtractor.Program.IsRegistered) {
+				MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
 			}
 
 			try {
 				// The CSV file is written directly into the chosen folder under a fixed name, so a
 				// second export to that folder targets the same path.
-				string text = this.ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(11392);
-				string dbFileName = this.EDcewxB91O.FileName;
-				SqliteSerialisationHelper.DumpContactsToCsv(text, dbFileName, ThisApplication.IsRegistered ? 0 : ThisApplication.UnregisteredLimit);
+				string text = this.folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(11392);
+				string dbFileName = this.openFileDialog.FileName;
+				SqliteSerialisationHelper.DumpContactsToCsv(text, dbFileName, iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
 			catch (UnderlyingSqliteException ex) {
-				ThisApplication.ReportException(ex);
+				iPhoneBackupExtractor.Program.ReportError(ex);
 				MessageBox.Show(StringTable.Get(11420));
 			}
 			catch (MissingPListBackupContentsException ex) {
@@ -293,26 +293,26 @@ namespace Zallarex.iPhoneBE.Forms {
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void DumpCalendarLinkClicked(object e, EventArgs i) {
-			this.EDcewxB91O.Filter = StringTable.Get(12322);
-			if (this.EDcewxB91O.ShowDialog() != DialogResult.OK) {
+			this.openFileDialog.Filter = CalendarFileFilter;
+			if (this.openFileDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
 
-			if (this.ajdKFBhm5A.ShowDialog() != DialogResult.OK) {
+			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
 
-			if (!ThisApplication.IsRegistered) {
-				MessageBox.Show(ThisApplication.UnregisteredMessage);
+			if (!iPhoneBackupExtractor.Program.IsRegistered) {
+				MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
 			}
 
 			try {
-				string text = this.ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(12702);
-				string dbFileName = this.EDcewxB91O.FileName;
-				SqliteSerialisationHelper.DumpCalendarToCsv(text, dbFileName, ThisApplication.IsRegistered ? 0 : ThisApplication.UnregisteredLimit);
+				string text = this.folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(12702);
+				string dbFileName = this.openFileDialog.FileName;
+				SqliteSerialisationHelper.DumpCalendarToCsv(text, dbFileName, iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
 			catch (UnderlyingSqliteException ex) {
-				ThisApplication.ReportException(ex);
+				iPhoneBackupExtractor.Program.ReportError(ex);
 				MessageBox.Show(StringTable.Get(12730));
 			}
 			catch (MissingPListBackupContentsException ex) {

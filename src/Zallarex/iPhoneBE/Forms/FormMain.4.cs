@@ -16,22 +16,22 @@ namespace Zallarex.iPhoneBE.Forms
         /// </summary>
         void CallHistoryToCSVExtraction(object sender, EventArgs e)
         {
-            // The Filter is set on each use because EDcewxB91O is shared by several handlers, and
+            // The Filter is set on each use because openFileDialog is shared by several handlers, and
             // each one wants a different file type.
-            EDcewxB91O.Filter = "Address Book (AddressBook.sqlitedb)|*.sqlitedb";
-            if (EDcewxB91O.ShowDialog() != DialogResult.OK)
+            openFileDialog.Filter = "Address Book (AddressBook.sqlitedb)|*.sqlitedb";
+            if (openFileDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
-            if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+            if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
             // The notice is only informational. The export still runs; unregistered copies just
             // pass a record limit instead of 0.
-            if (!Shared.IS_REGISTERED)
+            if (!iPhoneBackupExtractor.Program.IsRegistered)
             {
-                MessageBox.Show(Shared.UNREGISTERED_NOTICE);
+                MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
             }
 
             // FileNotFoundException derives from IOException, so its catch must stay above the
@@ -40,13 +40,13 @@ namespace Zallarex.iPhoneBE.Forms
             try
             {
                 // Dump to CSV...
-                SqliteSerialisationHelper.DumpHistoryToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "call-history.csv", EDcewxB91O.FileName, Shared.IS_REGISTERED ? 0 : Shared.UNREGISTERED_RECORD_LIMIT);
+                SqliteSerialisationHelper.DumpHistoryToCsv(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "call-history.csv", openFileDialog.FileName, iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
             }
             catch (UnderlyingSqliteException ex)
             {
                 // Only database errors are logged. Every other failure below only shows a message
                 // box.
-                Shared.ERROR_LOGGING(ex);
+                iPhoneBackupExtractor.Program.ReportError(ex);
                 MessageBox.Show("Call history database is corrupt or incompatible");
             }
             catch (MissingPListBackupContentsException ex)
@@ -81,28 +81,28 @@ namespace Zallarex.iPhoneBE.Forms
         {
             // The filter accepts any .db file, so the picked file may not be the messages
             // database. A wrong file surfaces as UnderlyingSqliteException.
-            EDcewxB91O.Filter = "Text Messages - Single Table (sms.db)|*.db";
-            if (EDcewxB91O.ShowDialog() != DialogResult.OK)
+            openFileDialog.Filter = "Text Messages - Single Table (sms.db)|*.db";
+            if (openFileDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
-            if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+            if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
-            if (!Shared.IS_REGISTERED)
+            if (!iPhoneBackupExtractor.Program.IsRegistered)
             {
-                MessageBox.Show(Shared.UNREGISTERED_NOTICE);
+                MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
             }
 
             try
             {
                 // Dump to CSV...
-                SqliteSerialisationHelper.DumpSmsToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "sms-single-csvs", EDcewxB91O.FileName, Shared.IS_REGISTERED ? 0 : Shared.UNREGISTERED_RECORD_LIMIT);
+                SqliteSerialisationHelper.DumpSmsToCsv(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "sms-single-csvs", openFileDialog.FileName, iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
             }
             catch (UnderlyingSqliteException ex)
             {
-                Shared.ERROR_LOGGING(ex);
+                iPhoneBackupExtractor.Program.ReportError(ex);
                 MessageBox.Show("Message database is corrupt or incompatible");
             }
             catch (MissingPListBackupContentsException ex)
@@ -133,19 +133,21 @@ namespace Zallarex.iPhoneBE.Forms
         /// </summary>
         void UpdateProgressBalTimer(object sender, EventArgs e)
         {
-            VO1KHjYlHr++;
-            SetUpProgressBarSettingValue(VO1KHjYlHr);
+            progressValue++;
+            setBackupFlipState(progressValue);
 
             // ">=" instead of "==" makes sure the timer still stops if the counter is already past
             // 100.
-            if (VO1KHjYlHr >= 100)
+            if (progressValue >= 100)
             {
                 // The counter is reset before stopping, so the next run starts from zero, not from
                 // 100.
-                VO1KHjYlHr = 0;
-                gGJKc3hax6.Stop();
-                // OnProgressCompleted runs after Stop, so a tick cannot fire it a second time.
-                OnProgressCompleted();
+                progressValue = 0;
+                timer.Stop();
+                // The trial's end runs after Stop, so a tick cannot fire it a second time: the
+                // registration dialog, then the backup is shown again.
+                BackgroundWorkerCompletedForTrial(this, null);
+                ShowCatalogue(currentCatalogue);
             }
         }
 
@@ -160,34 +162,34 @@ namespace Zallarex.iPhoneBE.Forms
         /// </summary>
         void ForwardEventHandler1(object sender, EventArgs e)
         {
-            HandleAction1(sender, null);
+            RestoreText_Click(sender, null);
         }
 
         /// <summary>
-        /// No source file is picked here. The data comes from IqvKSwIdJu, so only the output folder
+        /// No source file is picked here. The data comes from currentCatalogue, so only the output folder
         /// dialog is shown.
         /// </summary>
         void ContactsToCSVExtraction(object sender, EventArgs e)
         {
-            if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+            if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
-            if (!Shared.IS_REGISTERED)
+            if (!iPhoneBackupExtractor.Program.IsRegistered)
             {
-                MessageBox.Show(Shared.UNREGISTERED_NOTICE);
+                MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
             }
 
             try
             {
                 // Output goes to "contacts_csv" under the chosen folder. Registered copies pass 0,
                 // others pass the record limit.
-                IqvKSwIdJu.DumpContactsToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "contacts_csv", Shared.IS_REGISTERED ? 0 : Shared.UNREGISTERED_RECORD_LIMIT);
+                currentCatalogue.DumpContactsToCsv(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "contacts_csv", iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
             }
 
             catch (UnderlyingSqliteException ex)
             {
-                Shared.ERROR_LOGGING(ex);
+                iPhoneBackupExtractor.Program.ReportError(ex);
                 
                 MessageBox.Show("Contact database is corrupt or incompatible.");
             }
@@ -216,28 +218,28 @@ namespace Zallarex.iPhoneBE.Forms
 
         /// <summary>
         /// Like the contacts export, only the output folder is chosen. The source comes from
-        /// IqvKSwIdJu.
+        /// currentCatalogue.
         /// </summary>
         void CalendarToCSVExtraction(object sender, EventArgs e)
         {
-            if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+            if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
-            if (!Shared.IS_REGISTERED)
+            if (!iPhoneBackupExtractor.Program.IsRegistered)
             {
-                MessageBox.Show(Shared.UNREGISTERED_NOTICE);
+                MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
             }
 
             try
             {
                 // Output goes to "calendar_csv" under the chosen folder, with the same limit rule
                 // as the other exports.
-                IqvKSwIdJu.DumpCalendarToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "calendar_csv", Shared.IS_REGISTERED ? 0 : Shared.UNREGISTERED_RECORD_LIMIT);
+                currentCatalogue.DumpCalendarToCsv(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "calendar_csv", iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
             }
             catch (UnderlyingSqliteException ex)
             {
-                Shared.ERROR_LOGGING(ex);
+                iPhoneBackupExtractor.Program.ReportError(ex);
                 MessageBox.Show("Calendar database is corrupt or incompatible");
             }
             catch (MissingPListBackupContentsException ex)
@@ -264,32 +266,32 @@ namespace Zallarex.iPhoneBE.Forms
 
         void ForwardEventHandler2(object sender, EventArgs e)
         {
-            HandleAction2(sender, null);
+            CallHistory_Click(sender, null);
         }
 
         void ForwardEventHandler3(object sender, EventArgs e)
         {
-            HandleAction3(sender, null);
+            DumpNotesLinkClicked(sender, null);
         }
 
         void ForwardEventHandler4(object sender, EventArgs e)
         {
-            HandleAction4(sender, null);
+            RestorePhotos_Click(sender, null);
         }
 
         void PushPinEventHandler(object sender, EventArgs e)
         {
-            PushPinAction(sender, null);
+            DumpVoicemailLinkClicked(sender, null);
         }
 
         void PushPin2EventHandler(object sender, EventArgs e)
         {
-            PushPin2Action(sender, null);
+            DumpRecordingsLinkClicked(sender, null);
         }
 
         private static void StaticForwardHandler(object sender, object e)
         {
-            StaticAction(sender, null);
+            Register_Click(sender, null);
         }
 
         /// <summary>
@@ -297,32 +299,32 @@ namespace Zallarex.iPhoneBE.Forms
         /// </summary>
         private static void PushPin1(object sender, object e)
         {
-            Process.Start(Shared.GITHUB_REP_URL);
+            Process.Start("http://" + iPhoneBackupExtractor.Program.WebsiteHost);
         }
 
         private static void PushPin2(object sender, object e)
         {
-            PushPin2StaticAction(sender, null);
+            ShowBackupFolder_Click(sender, null);
         }
 
         /// <summary>
-        /// Writes contacts from IqvKSwIdJu as vCards into "contacts_vcard". Only the output folder
+        /// Writes contacts from currentCatalogue as vCards into "contacts_vcard". Only the output folder
         /// is chosen.
         /// </summary>
         void ContactsToVCardExtraction(object sender, EventArgs e)
         {
-            if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+            if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
-            if (!Shared.IS_REGISTERED)
+            if (!iPhoneBackupExtractor.Program.IsRegistered)
             {
-                MessageBox.Show(Shared.UNREGISTERED_NOTICE);
+                MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
             }
 
             try
             {
-                IqvKSwIdJu.DumpContactsToVCard(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "contacts_vcard", Shared.IS_REGISTERED ? 0 : Shared.UNREGISTERED_RECORD_LIMIT);
+                currentCatalogue.DumpContactsToVCard(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "contacts_vcard", iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
             }
             catch (MissingPListBackupContentsException ex)
             {
@@ -348,7 +350,7 @@ namespace Zallarex.iPhoneBE.Forms
 
         void ForwardEventHandler5(object sender, EventArgs e)
         {
-            HandleAction5(sender, null);
+            DumpLinkClicked(sender, null);
         }
 
         /// <summary>
@@ -359,29 +361,29 @@ namespace Zallarex.iPhoneBE.Forms
         {
             // Same filter as the call history export. It is set again because another handler may
             // have changed it since.
-            EDcewxB91O.Filter = "Address Book (AddressBook.sqlitedb)|*.sqlitedb";
-            if (EDcewxB91O.ShowDialog() != DialogResult.OK)
+            openFileDialog.Filter = "Address Book (AddressBook.sqlitedb)|*.sqlitedb";
+            if (openFileDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
-            if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+            if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
             // The notice appears after both dialogs are accepted, so cancelling never shows it.
-            if (!Shared.IS_REGISTERED)
+            if (!iPhoneBackupExtractor.Program.IsRegistered)
             {
-                MessageBox.Show(Shared.UNREGISTERED_NOTICE);
+                MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
             }
 
             try
             {
                 // Dump to VCard...
-                SqliteSerialisationHelper.DumpContactsToVCard(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + "contacts_single_vcard", EDcewxB91O.FileName, Shared.IS_REGISTERED ? 0 : Shared.UNREGISTERED_RECORD_LIMIT);
+                SqliteSerialisationHelper.DumpContactsToVCard(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "contacts_single_vcard", openFileDialog.FileName, iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
             }
             catch (UnderlyingSqliteException ex)
             {
-                Shared.ERROR_LOGGING(ex);
+                iPhoneBackupExtractor.Program.ReportError(ex);
                 MessageBox.Show("Contact database is corrupt or incompatible.");
             }
             catch (MissingPListBackupContentsException ex)

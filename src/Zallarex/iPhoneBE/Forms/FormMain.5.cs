@@ -18,28 +18,28 @@ namespace Zallarex.iPhoneBE.Forms
 			,EventArgs e
 		)
 		{
-			EDcewxB91O.Filter = StringTable.Get(20184);
-			if (EDcewxB91O.ShowDialog() != DialogResult.OK)
+			openFileDialog.Filter = CalendarFileFilter;
+			if (openFileDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
-			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
-			if (!Globals.IsRegistered)
+			if (!iPhoneBackupExtractor.Program.IsRegistered)
 			{
-				MessageBox.Show(Globals.UnregisteredMessage);
+				MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
 			}
 			try
 			{
 				// A limit of 0 is passed for registered copies and the record cap otherwise; the
 				// unregistered message is shown first, but the export still runs.
-				SqliteSerialisationHelper.DumpCalendarToIcal(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(20564), EDcewxB91O.FileName, Globals.IsRegistered ? 0 : Globals.UnregisteredRecordLimit);
+				SqliteSerialisationHelper.DumpCalendarToIcal(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(20564), openFileDialog.FileName, iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
 			catch (UnderlyingSqliteException m)
 			{
-				Globals.LogException(m);
+				iPhoneBackupExtractor.Program.ReportError(m);
 				MessageBox.Show(StringTable.Get(20592));
 			}
 			catch (MissingPListBackupContentsException n)
@@ -70,7 +70,7 @@ namespace Zallarex.iPhoneBE.Forms
 		)
 		{
 			// Toolbar click reuses the menu handler; it passes no event args.
-			toolStripMenuItem_Click(sender, null);
+			EventslinkLabel_LinkClicked(sender, null);
 		}
 
 		private void viewPlistFileToolStripMenuItem_Click(
@@ -78,8 +78,8 @@ namespace Zallarex.iPhoneBE.Forms
 			,EventArgs e
 		)
 		{
-			EDcewxB91O.Filter = StringTable.Get(21510);
-			if (EDcewxB91O.ShowDialog() != DialogResult.OK)
+			openFileDialog.Filter = AllFilesFilter;
+			if (openFileDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
@@ -87,7 +87,7 @@ namespace Zallarex.iPhoneBE.Forms
 			// A file that fails to parse shows a message and returns before the viewer is created.
 			try
 			{
-				plist = BType.Load(EDcewxB91O.FileName);
+				plist = BType.Load(openFileDialog.FileName);
 			}
 			catch (InvalidPListException)
 			{
@@ -95,11 +95,11 @@ namespace Zallarex.iPhoneBE.Forms
 				return;
 			}
 			PlistViewerForm viewer = new PlistViewerForm();
-			// The viewer reads its XML from Globals, so the value is set before ShowDialog and
+			// The viewer reads its XML from Program, so the value is set before ShowDialog and
 			// cleared after it returns; the parsed file is not kept once the dialog closes.
-			Globals.PlistViewerXml = BTypeXmlSerialiser.ToXml(plist);
+			iPhoneBackupExtractor.Program.PlistViewerXml = BTypeXmlSerialiser.ToXml(plist);
 			viewer.ShowDialog(this);
-			Globals.PlistViewerXml = null;
+			iPhoneBackupExtractor.Program.PlistViewerXml = null;
 		}
 
 		private void viewContactsToolStripMenuItem_Click(
@@ -116,7 +116,7 @@ namespace Zallarex.iPhoneBE.Forms
 			Sms[] smses;
 			try
 			{
-				BackupFile historyFile = IqvKSwIdJu.GetHistory();
+				BackupFile historyFile = currentCatalogue.GetHistory();
 				historyFile.WriteContents(tempFile);
 				calls = CallSerialiser.GetCalls(tempFile);
 			}
@@ -126,7 +126,7 @@ namespace Zallarex.iPhoneBE.Forms
 			}
 			try
 			{
-				BackupFile contactsFile = IqvKSwIdJu.GetContacts();
+				BackupFile contactsFile = currentCatalogue.GetContacts();
 				contactsFile.WriteContents(tempFile);
 				contacts = ContactSerialiser.GetContacts(tempFile);
 			}
@@ -136,7 +136,7 @@ namespace Zallarex.iPhoneBE.Forms
 			}
 			try
 			{
-				BackupFile smsFile = IqvKSwIdJu.GetSms();
+				BackupFile smsFile = currentCatalogue.GetSms();
 				smsFile.WriteContents(tempFile);
 				smses = SmsSerialiser.GetSmses(tempFile);
 			}
@@ -190,9 +190,9 @@ namespace Zallarex.iPhoneBE.Forms
 			}
 			// ContactForm is shown modeless and reads these globals, so they must be set before it
 			// opens.
-			Globals.Smses = smses;
-			Globals.Calls = calls;
-			Globals.Contacts = allContacts.ToArray();
+			iPhoneBackupExtractor.Program.Messages = smses;
+			iPhoneBackupExtractor.Program.Calls = calls;
+			iPhoneBackupExtractor.Program.Contacts = allContacts.ToArray();
 			new ContactForm().Show();
 		}
 
@@ -225,7 +225,7 @@ namespace Zallarex.iPhoneBE.Forms
 			// The image list is built only when the designer did not supply one. The folder icon
 			// is added only when one was obtained with a nonzero width, so the list may stay
 			// empty.
-			if (FLLeuhIBiJ.ImageList == null)
+			if (treeViewFiles.ImageList == null)
 			{
 				ImageList images = new ImageList();
 				images.ImageSize = new Size(16, 16);
@@ -234,7 +234,7 @@ namespace Zallarex.iPhoneBE.Forms
 				{
 					images.Images.Add(StringTable.Get(21654), folderIcon);
 				}
-				FLLeuhIBiJ.ImageList = images;
+				treeViewFiles.ImageList = images;
 			}
 			// A missing SQLite library is only reported here; backups are still loaded so
 			// non-database views stay usable.
@@ -242,7 +242,9 @@ namespace Zallarex.iPhoneBE.Forms
 			{
 				MessageBox.Show(StringTable.Get(21670) + (PlatformHelper.IsUnix() ? StringTable.Get(21936) : StringTable.Get(21746)) + StringTable.Get(22026), StringTable.Get(22506));
 			}
-			LoadBackups();
+			// The licence check runs in the background; Shown is raised once, so it starts once.
+			backgroundWorker3.RunWorkerAsync();
+			LoadBackupCatalogues();
 		}
 
 		private void convertContactsFileToolStripMenuItem_Click(
@@ -250,26 +252,26 @@ namespace Zallarex.iPhoneBE.Forms
 			,EventArgs e
 		)
 		{
-			EDcewxB91O.Filter = StringTable.Get(22556);
-			if (EDcewxB91O.ShowDialog() != DialogResult.OK)
+			openFileDialog.Filter = ContactsFileFilter;
+			if (openFileDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
-			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
-			if (!Globals.IsRegistered)
+			if (!iPhoneBackupExtractor.Program.IsRegistered)
 			{
-				MessageBox.Show(Globals.UnregisteredMessage);
+				MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
 			}
 			try
 			{
-				SqliteSerialisationHelper.DumpContactsToVCards(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(22942), EDcewxB91O.FileName, Globals.IsRegistered ? 0 : Globals.UnregisteredRecordLimit);
+				SqliteSerialisationHelper.DumpContactsToVCards(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(22942), openFileDialog.FileName, iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
 			catch (UnderlyingSqliteException m)
 			{
-				Globals.LogException(m);
+				iPhoneBackupExtractor.Program.ReportError(m);
 				MessageBox.Show(StringTable.Get(22962));
 			}
 			catch (MissingPListBackupContentsException n)
@@ -301,21 +303,21 @@ namespace Zallarex.iPhoneBE.Forms
 		{
 			// This export reads contacts from the loaded backup, so only a target folder is asked
 			// for, not a source file.
-			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
-			if (!Globals.IsRegistered)
+			if (!iPhoneBackupExtractor.Program.IsRegistered)
 			{
-				MessageBox.Show(Globals.UnregisteredMessage);
+				MessageBox.Show(iPhoneBackupExtractor.Program.PreviewLimitMessage);
 			}
 			try
 			{
-				IqvKSwIdJu.DumpContactsToVCards(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(23882), Globals.IsRegistered ? 0 : Globals.UnregisteredRecordLimit);
+				currentCatalogue.DumpContactsToVCards(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(23882), iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
 			catch (UnderlyingSqliteException m)
 			{
-				Globals.LogException(m);
+				iPhoneBackupExtractor.Program.ReportError(m);
 				MessageBox.Show(StringTable.Get(23902));
 			}
 			catch (MissingPListBackupContentsException n)
@@ -345,7 +347,7 @@ namespace Zallarex.iPhoneBE.Forms
 			,EventArgs e
 		)
 		{
-			if (ajdKFBhm5A.ShowDialog() != DialogResult.OK)
+			if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
@@ -353,11 +355,11 @@ namespace Zallarex.iPhoneBE.Forms
 			{
 				// Location export uses its own cap and, unlike the other exports, shows no
 				// unregistered notice before running.
-				IqvKSwIdJu.DumpLocationDataToCsv(ajdKFBhm5A.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(24818), Globals.IsRegistered ? 0 : Globals.UnregisteredLocationLimit);
+				currentCatalogue.DumpLocationDataToCsv(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(24818), iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.MinimumCount);
 			}
 			catch (UnderlyingSqliteException m)
 			{
-				Globals.LogException(m);
+				iPhoneBackupExtractor.Program.ReportError(m);
 				MessageBox.Show(StringTable.Get(24848));
 			}
 			catch (MissingPListBackupContentsException n)

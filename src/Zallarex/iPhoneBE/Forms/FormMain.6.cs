@@ -17,14 +17,14 @@ namespace Zallarex.iPhoneBE.Forms
 			try
 			{
 				// The output file name is fixed, so a second export to the same folder targets the
-				// same file. In debug mode 0 is passed instead of the configured SQL timeout.
-				this.backupCatalogue.DumpLocationDataToKml(this.folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "iPBE-iOS-location-tween.kml", AppState.DebugMode ? 0 : AppState.SqlTimeout);
+				// same file. Registered copies pass 0, others the location record limit.
+				this.currentCatalogue.DumpLocationDataToKml(this.folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "iPBE-iOS-location-tween.kml", iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.MinimumCount);
 			}
 			catch (UnderlyingSqliteException underlyingSqliteException)
 			{
 				// The exception is logged before the message box, so the detail is recorded even
 				// when the user dismisses the dialog.
-				AppState.LogException(underlyingSqliteException);
+				iPhoneBackupExtractor.Program.ReportError(underlyingSqliteException);
 				MessageBox.Show("Something bad happened. Contact OU IT reporting the below error.\n");
 			}
 			catch (MissingPListBackupContentsException missingPListBackupContentsException)
@@ -57,7 +57,7 @@ namespace Zallarex.iPhoneBE.Forms
 			}
 			try
 			{
-				this.backupCatalogue.DumpLocationDataToKml(this.folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "iPBE-iOS-location-tween.kml", AppState.DebugMode ? 0 : AppState.SqlTimeout);
+				this.currentCatalogue.DumpLocationDataToKml(this.folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "iPBE-iOS-location-tween.kml", iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.MinimumCount);
 			}
 			catch (MissingPListBackupContentsException missingPListBackupContentsException)
 			{
@@ -94,11 +94,11 @@ namespace Zallarex.iPhoneBE.Forms
 			{
 				// The database comes from the chosen CSV-filtered file, and the output path is a
 				// prefix inside the selected folder.
-				SqliteSerialisationHelper.DumpLocationDataToCsv(this.folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "iPBE-iOS-location-", this.openFileDialog.FileName, AppState.DebugMode ? 0 : AppState.SqlTimeout);
+				SqliteSerialisationHelper.DumpLocationDataToCsv(this.folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "iPBE-iOS-location-", this.openFileDialog.FileName, iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.MinimumCount);
 			}
 			catch (UnderlyingSqliteException underlyingSqliteException)
 			{
-				AppState.LogException(underlyingSqliteException);
+				iPhoneBackupExtractor.Program.ReportError(underlyingSqliteException);
 				MessageBox.Show("Something bad happened. Contact OU IT reporting the below error.\n\n");
 			}
 			catch (MissingPListBackupContentsException missingPListBackupContentsException)
@@ -140,11 +140,11 @@ namespace Zallarex.iPhoneBE.Forms
 			{
 				// Only a prefix is passed for the output name; the helper receives the selected
 				// database path separately.
-				SqliteSerialisationHelper.DumpLocationDataToKml(this.folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "iPBE-iOS-location-", this.openFileDialog.FileName, AppState.DebugMode ? 0 : AppState.SqlTimeout);
+				SqliteSerialisationHelper.DumpLocationDataToKml(this.folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "iPBE-iOS-location-", this.openFileDialog.FileName, iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.MinimumCount);
 			}
 			catch (UnderlyingSqliteException underlyingSqliteException)
 			{
-				AppState.LogException(underlyingSqliteException);
+				iPhoneBackupExtractor.Program.ReportError(underlyingSqliteException);
 				MessageBox.Show("Something bad happened. Contact OU IT reporting the below error.\n\n");
 			}
 			catch (MissingPListBackupContentsException missingPListBackupContentsException)

@@ -171,9 +171,9 @@ namespace Zallarex.iPhoneBE.Forms
             // backgroundWorker1
             // 
             this.backgroundWorker1.WorkerReportsProgress = true;
-            this.backgroundWorker1.DoWork += new DoWorkEventHandler(this.backgroundWorker1_DoWork);
-            this.backgroundWorker1.ProgressChanged += new ProgressChangedEventHandler(this.backgroundWorker1_ProgressChanged);
-            this.backgroundWorker1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.backgroundWorker1_RunWorkerCompleted);
+            this.backgroundWorker1.DoWork += new DoWorkEventHandler(this.BackgroundWorkerDoWork);
+            this.backgroundWorker1.ProgressChanged += new ProgressChangedEventHandler(this.BackgroundWorkerProgressChanged);
+            this.backgroundWorker1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.BackgroundWorkerCompleted);
             // 
             // panelSelectBackup
             // 
@@ -195,7 +195,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelSelectedBackup.Name = "labelSelectedBackup";
             this.labelSelectedBackup.Size = new Size(122, 19);
             this.labelSelectedBackup.TabIndex = 56;
-            this.labelSelectedBackup.Text = "";
+            this.labelSelectedBackup.Text = "Backup details";
             // 
             // linkLabelBackupHelp
             // 
@@ -205,8 +205,8 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelBackupHelp.Name = "linkLabelBackupHelp";
             this.linkLabelBackupHelp.Size = new Size(274, 50);
             this.linkLabelBackupHelp.TabIndex = 53;
-            this.linkLabelBackupHelp.Text = "";
-            this.linkLabelBackupHelp.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelBackupHelp_LinkClicked);
+            this.linkLabelBackupHelp.Text = " Backup missing? Read help here.";
+            this.linkLabelBackupHelp.LinkClicked += new LinkLabelLinkClickedEventHandler(PushPin1);
             // 
             // linkLabelBackupHeading
             // 
@@ -216,7 +216,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelBackupHeading.Name = "linkLabelBackupHeading";
             this.linkLabelBackupHeading.Size = new Size(173, 25);
             this.linkLabelBackupHeading.TabIndex = 24;
-            this.linkLabelBackupHeading.Text = "";
+            this.linkLabelBackupHeading.Text = "Select a backup";
             // 
             // panelBackupInfo
             // 
@@ -260,7 +260,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelValueRight5.Size = new Size(16, 13);
             this.linkLabelValueRight5.TabIndex = 64;
             this.linkLabelValueRight5.Text = "";
-            this.linkLabelValueRight5.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelValueRight5_LinkClicked);
+            this.linkLabelValueRight5.LinkClicked += new LinkLabelLinkClickedEventHandler(this.mapTween_LinkClicked);
             // 
             // labelCaptionRight5
             // 
@@ -269,7 +269,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelCaptionRight5.Name = "labelCaptionRight5";
             this.labelCaptionRight5.Size = new Size(100, 16);
             this.labelCaptionRight5.TabIndex = 63;
-            this.labelCaptionRight5.Text = "";
+            this.labelCaptionRight5.Text = "Locations:";
             this.labelCaptionRight5.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelValueLeft6
@@ -289,7 +289,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelCaptionLeft6.Name = "labelCaptionLeft6";
             this.labelCaptionLeft6.Size = new Size(76, 15);
             this.labelCaptionLeft6.TabIndex = 61;
-            this.labelCaptionLeft6.Text = "";
+            this.labelCaptionLeft6.Text = "Other files:";
             this.labelCaptionLeft6.TextAlign = ContentAlignment.MiddleRight;
             this.labelCaptionLeft6.Visible = false;
             // 
@@ -302,7 +302,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelValueLeft5.Size = new Size(16, 13);
             this.linkLabelValueLeft5.TabIndex = 60;
             this.linkLabelValueLeft5.Text = "";
-            this.linkLabelValueLeft5.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelValueLeft5_LinkClicked);
+            this.linkLabelValueLeft5.LinkClicked += new LinkLabelLinkClickedEventHandler(this.RestoreText_Click);
             // 
             // labelCaptionLeft5
             // 
@@ -311,7 +311,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelCaptionLeft5.Name = "labelCaptionLeft5";
             this.labelCaptionLeft5.Size = new Size(76, 15);
             this.labelCaptionLeft5.TabIndex = 59;
-            this.labelCaptionLeft5.Text = "";
+            this.labelCaptionLeft5.Text = "Messages:";
             this.labelCaptionLeft5.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelCaptionLeft1
@@ -321,7 +321,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelCaptionLeft1.Name = "labelCaptionLeft1";
             this.labelCaptionLeft1.Size = new Size(76, 15);
             this.labelCaptionLeft1.TabIndex = 29;
-            this.labelCaptionLeft1.Text = "";
+            this.labelCaptionLeft1.Text = "Voicemails:";
             this.labelCaptionLeft1.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelCaptionRight3
@@ -331,7 +331,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelCaptionRight3.Name = "labelCaptionRight3";
             this.labelCaptionRight3.Size = new Size(64, 15);
             this.labelCaptionRight3.TabIndex = 40;
-            this.labelCaptionRight3.Text = "";
+            this.labelCaptionRight3.Text = "Calendar:";
             this.labelCaptionRight3.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelCaptionLeft2
@@ -341,7 +341,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelCaptionLeft2.Name = "labelCaptionLeft2";
             this.labelCaptionLeft2.Size = new Size(76, 15);
             this.labelCaptionLeft2.TabIndex = 30;
-            this.labelCaptionLeft2.Text = "";
+            this.labelCaptionLeft2.Text = "Recordings:";
             this.labelCaptionLeft2.TextAlign = ContentAlignment.MiddleRight;
             // 
             // buttonInfoAction
@@ -351,9 +351,9 @@ namespace Zallarex.iPhoneBE.Forms
             this.buttonInfoAction.Name = "buttonInfoAction";
             this.buttonInfoAction.Size = new Size(94, 24);
             this.buttonInfoAction.TabIndex = 58;
-            this.buttonInfoAction.Text = "";
+            this.buttonInfoAction.Text = "Choose files…";
             this.buttonInfoAction.UseVisualStyleBackColor = false;
-            this.buttonInfoAction.Click += new EventHandler(this.buttonInfoAction_Click);
+            this.buttonInfoAction.Click += new EventHandler(this.ChooseFilesClick);
             // 
             // labelCaptionRight2
             // 
@@ -362,7 +362,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelCaptionRight2.Name = "labelCaptionRight2";
             this.labelCaptionRight2.Size = new Size(69, 14);
             this.labelCaptionRight2.TabIndex = 31;
-            this.labelCaptionRight2.Text = "";
+            this.labelCaptionRight2.Text = "Call history:";
             this.labelCaptionRight2.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelCaptionRight1
@@ -372,7 +372,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelCaptionRight1.Name = "labelCaptionRight1";
             this.labelCaptionRight1.Size = new Size(64, 15);
             this.labelCaptionRight1.TabIndex = 32;
-            this.labelCaptionRight1.Text = "";
+            this.labelCaptionRight1.Text = "Contacts:";
             this.labelCaptionRight1.TextAlign = ContentAlignment.MiddleRight;
             // 
             // linkLabelValueLeft2
@@ -384,7 +384,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelValueLeft2.Size = new Size(16, 13);
             this.linkLabelValueLeft2.TabIndex = 34;
             this.linkLabelValueLeft2.Text = "";
-            this.linkLabelValueLeft2.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelValueLeft2_LinkClicked);
+            this.linkLabelValueLeft2.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpRecordingsLinkClicked);
             // 
             // linkLabelValueLeft1
             // 
@@ -395,7 +395,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelValueLeft1.Size = new Size(16, 13);
             this.linkLabelValueLeft1.TabIndex = 55;
             this.linkLabelValueLeft1.Text = "";
-            this.linkLabelValueLeft1.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelValueLeft1_LinkClicked);
+            this.linkLabelValueLeft1.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpVoicemailLinkClicked);
             // 
             // linkLabelValueRight2
             // 
@@ -406,7 +406,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelValueRight2.Size = new Size(16, 13);
             this.linkLabelValueRight2.TabIndex = 35;
             this.linkLabelValueRight2.Text = "";
-            this.linkLabelValueRight2.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelValueRight2_LinkClicked);
+            this.linkLabelValueRight2.LinkClicked += new LinkLabelLinkClickedEventHandler(this.CallHistory_Click);
             // 
             // linkLabelValueRight1
             // 
@@ -417,7 +417,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelValueRight1.Size = new Size(16, 13);
             this.linkLabelValueRight1.TabIndex = 36;
             this.linkLabelValueRight1.Text = "";
-            this.linkLabelValueRight1.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelValueRight1_LinkClicked);
+            this.linkLabelValueRight1.LinkClicked += new LinkLabelLinkClickedEventHandler(this.ContactsToCSVExtraction);
             // 
             // labelCaptionLeft3
             // 
@@ -426,7 +426,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelCaptionLeft3.Name = "labelCaptionLeft3";
             this.labelCaptionLeft3.Size = new Size(76, 15);
             this.labelCaptionLeft3.TabIndex = 37;
-            this.labelCaptionLeft3.Text = "";
+            this.labelCaptionLeft3.Text = "Photos:";
             this.labelCaptionLeft3.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelCaptionLeft4
@@ -436,7 +436,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelCaptionLeft4.Name = "labelCaptionLeft4";
             this.labelCaptionLeft4.Size = new Size(76, 15);
             this.labelCaptionLeft4.TabIndex = 38;
-            this.labelCaptionLeft4.Text = "";
+            this.labelCaptionLeft4.Text = "Videos:";
             this.labelCaptionLeft4.TextAlign = ContentAlignment.MiddleRight;
             // 
             // linkLabelValueLeft3
@@ -448,7 +448,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelValueLeft3.Size = new Size(16, 13);
             this.linkLabelValueLeft3.TabIndex = 41;
             this.linkLabelValueLeft3.Text = "";
-            this.linkLabelValueLeft3.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelValueLeft3_LinkClicked);
+            this.linkLabelValueLeft3.LinkClicked += new LinkLabelLinkClickedEventHandler(this.RestorePhotos_Click);
             // 
             // linkLabelValueLeft4
             // 
@@ -459,7 +459,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelValueLeft4.Size = new Size(16, 13);
             this.linkLabelValueLeft4.TabIndex = 42;
             this.linkLabelValueLeft4.Text = "";
-            this.linkLabelValueLeft4.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelValueLeft4_LinkClicked);
+            this.linkLabelValueLeft4.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpLinkClicked);
             // 
             // linkLabelValueRight3
             // 
@@ -470,7 +470,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelValueRight3.Size = new Size(16, 13);
             this.linkLabelValueRight3.TabIndex = 44;
             this.linkLabelValueRight3.Text = "";
-            this.linkLabelValueRight3.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelValueRight3_LinkClicked);
+            this.linkLabelValueRight3.LinkClicked += new LinkLabelLinkClickedEventHandler(this.CallHistoryMenuItem_Click);
             // 
             // labelValueRight6
             // 
@@ -489,7 +489,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelCaptionRight4.Name = "labelCaptionRight4";
             this.labelCaptionRight4.Size = new Size(78, 14);
             this.labelCaptionRight4.TabIndex = 45;
-            this.labelCaptionRight4.Text = "";
+            this.labelCaptionRight4.Text = "Notes:";
             this.labelCaptionRight4.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelCaptionRight6
@@ -499,7 +499,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelCaptionRight6.Name = "labelCaptionRight6";
             this.labelCaptionRight6.Size = new Size(64, 15);
             this.labelCaptionRight6.TabIndex = 47;
-            this.labelCaptionRight6.Text = "";
+            this.labelCaptionRight6.Text = "Files:";
             this.labelCaptionRight6.TextAlign = ContentAlignment.MiddleRight;
             this.labelCaptionRight6.Visible = false;
             // 
@@ -512,7 +512,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelValueRight4.Size = new Size(16, 13);
             this.linkLabelValueRight4.TabIndex = 46;
             this.linkLabelValueRight4.Text = "";
-            this.linkLabelValueRight4.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelValueRight4_LinkClicked);
+            this.linkLabelValueRight4.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpNotesLinkClicked);
             // 
             // labelDeviceTitle
             // 
@@ -549,7 +549,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelDeviceCaptionRight1.Name = "labelDeviceCaptionRight1";
             this.labelDeviceCaptionRight1.Size = new Size(64, 15);
             this.labelDeviceCaptionRight1.TabIndex = 50;
-            this.labelDeviceCaptionRight1.Text = "";
+            this.labelDeviceCaptionRight1.Text = "Firmware:";
             this.labelDeviceCaptionRight1.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelDeviceCaptionLeft1
@@ -559,7 +559,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelDeviceCaptionLeft1.Name = "labelDeviceCaptionLeft1";
             this.labelDeviceCaptionLeft1.Size = new Size(76, 15);
             this.labelDeviceCaptionLeft1.TabIndex = 49;
-            this.labelDeviceCaptionLeft1.Text = "";
+            this.labelDeviceCaptionLeft1.Text = "Device:";
             this.labelDeviceCaptionLeft1.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelDeviceValueRight3
@@ -578,7 +578,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelDeviceCaptionRight3.Name = "labelDeviceCaptionRight3";
             this.labelDeviceCaptionRight3.Size = new Size(71, 15);
             this.labelDeviceCaptionRight3.TabIndex = 27;
-            this.labelDeviceCaptionRight3.Text = "";
+            this.labelDeviceCaptionRight3.Text = "Status:";
             this.labelDeviceCaptionRight3.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelDeviceValueRight2
@@ -598,7 +598,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelDeviceValueLeft4.Size = new Size(279, 18);
             this.linkLabelDeviceValueLeft4.TabIndex = 22;
             this.linkLabelDeviceValueLeft4.Text = "";
-            this.linkLabelDeviceValueLeft4.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelDeviceValueLeft4_LinkClicked);
+            this.linkLabelDeviceValueLeft4.LinkClicked += new LinkLabelLinkClickedEventHandler(LinkClicked);
             // 
             // labelDeviceValueLeft3
             // 
@@ -625,7 +625,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelDeviceCaptionRight2.Name = "labelDeviceCaptionRight2";
             this.labelDeviceCaptionRight2.Size = new Size(64, 15);
             this.labelDeviceCaptionRight2.TabIndex = 18;
-            this.labelDeviceCaptionRight2.Text = "";
+            this.labelDeviceCaptionRight2.Text = "IMEI:";
             this.labelDeviceCaptionRight2.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelDeviceCaptionLeft4
@@ -635,7 +635,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelDeviceCaptionLeft4.Name = "labelDeviceCaptionLeft4";
             this.labelDeviceCaptionLeft4.Size = new Size(76, 15);
             this.labelDeviceCaptionLeft4.TabIndex = 17;
-            this.labelDeviceCaptionLeft4.Text = "";
+            this.labelDeviceCaptionLeft4.Text = "Folder:";
             this.labelDeviceCaptionLeft4.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelDeviceCaptionLeft3
@@ -645,7 +645,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelDeviceCaptionLeft3.Name = "labelDeviceCaptionLeft3";
             this.labelDeviceCaptionLeft3.Size = new Size(76, 15);
             this.labelDeviceCaptionLeft3.TabIndex = 15;
-            this.labelDeviceCaptionLeft3.Text = "";
+            this.labelDeviceCaptionLeft3.Text = "Serial:";
             this.labelDeviceCaptionLeft3.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelDeviceCaptionLeft2
@@ -655,7 +655,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelDeviceCaptionLeft2.Name = "labelDeviceCaptionLeft2";
             this.labelDeviceCaptionLeft2.Size = new Size(76, 15);
             this.labelDeviceCaptionLeft2.TabIndex = 14;
-            this.labelDeviceCaptionLeft2.Text = "";
+            this.labelDeviceCaptionLeft2.Text = "Last backup:";
             this.labelDeviceCaptionLeft2.TextAlign = ContentAlignment.MiddleRight;
             // 
             // panelPassword
@@ -676,7 +676,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelPasswordPrompt.Name = "labelPasswordPrompt";
             this.labelPasswordPrompt.Size = new Size(352, 56);
             this.labelPasswordPrompt.TabIndex = 64;
-            this.labelPasswordPrompt.Text = "";
+            this.labelPasswordPrompt.Text = "This backup is encrypted. Type its password and press Verify to check it.";
             // 
             // textBoxPassword
             // 
@@ -695,8 +695,9 @@ namespace Zallarex.iPhoneBE.Forms
             this.buttonPasswordOk.Name = "buttonPasswordOk";
             this.buttonPasswordOk.Size = new Size(75, 24);
             this.buttonPasswordOk.TabIndex = 62;
-            this.buttonPasswordOk.Text = "";
+            this.buttonPasswordOk.Text = "Verify";
             this.buttonPasswordOk.UseVisualStyleBackColor = false;
+            this.buttonPasswordOk.Click += new EventHandler(this.btnVerify_Click);
             // 
             // backgroundWorker3
             // 
@@ -705,7 +706,7 @@ namespace Zallarex.iPhoneBE.Forms
             // timer
             // 
             this.timer.Interval = 50;
-            this.timer.Tick += new EventHandler(this.timer_Tick);
+            this.timer.Tick += new EventHandler(this.UpdateProgressBalTimer);
             // 
             // btnRegister
             // 
@@ -714,9 +715,9 @@ namespace Zallarex.iPhoneBE.Forms
             this.btnRegister.Name = "btnRegister";
             this.btnRegister.Size = new Size(75, 24);
             this.btnRegister.TabIndex = 30;
-            this.btnRegister.Text = "";
+            this.btnRegister.Text = "Register…";
             this.btnRegister.UseVisualStyleBackColor = false;
-            this.btnRegister.Click += new EventHandler(this.btnRegister_Click);
+            this.btnRegister.Click += new EventHandler(Register_Click);
             // 
             // buttonBottomRight
             // 
@@ -725,9 +726,9 @@ namespace Zallarex.iPhoneBE.Forms
             this.buttonBottomRight.Name = "buttonBottomRight";
             this.buttonBottomRight.Size = new Size(75, 24);
             this.buttonBottomRight.TabIndex = 31;
-            this.buttonBottomRight.Text = "";
+            this.buttonBottomRight.Text = "Quit";
             this.buttonBottomRight.UseVisualStyleBackColor = false;
-            this.buttonBottomRight.Click += new EventHandler(this.buttonBottomRight_Click);
+            this.buttonBottomRight.Click += new EventHandler(closeButton_Click);
             // 
             // linkLabelFooter
             // 
@@ -736,7 +737,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelFooter.Name = "linkLabelFooter";
             this.linkLabelFooter.Size = new Size(294, 47);
             this.linkLabelFooter.TabIndex = 35;
-            this.linkLabelFooter.Text = "";
+            this.linkLabelFooter.Text = "Pick a backup above, then export its contents with the links beside each count or from the menus.";
             // 
             // panelFiles
             // 
@@ -767,9 +768,9 @@ namespace Zallarex.iPhoneBE.Forms
             this.buttonFilesLeft.Name = "buttonFilesLeft";
             this.buttonFilesLeft.Size = new Size(94, 24);
             this.buttonFilesLeft.TabIndex = 60;
-            this.buttonFilesLeft.Text = "";
+            this.buttonFilesLeft.Text = "Extract";
             this.buttonFilesLeft.UseVisualStyleBackColor = false;
-            this.buttonFilesLeft.Click += new EventHandler(this.buttonFilesLeft_Click);
+            this.buttonFilesLeft.Click += new EventHandler(this.RestoreSelectedFilesClick);
             // 
             // buttonFilesRight
             // 
@@ -778,9 +779,9 @@ namespace Zallarex.iPhoneBE.Forms
             this.buttonFilesRight.Name = "buttonFilesRight";
             this.buttonFilesRight.Size = new Size(94, 24);
             this.buttonFilesRight.TabIndex = 59;
-            this.buttonFilesRight.Text = "";
+            this.buttonFilesRight.Text = "Cancel";
             this.buttonFilesRight.UseVisualStyleBackColor = false;
-            this.buttonFilesRight.Click += new EventHandler(this.buttonFilesRight_Click);
+            this.buttonFilesRight.Click += new EventHandler(this.CancelChooseFilesClick);
             // 
             // treeViewFiles
             // 
@@ -789,8 +790,8 @@ namespace Zallarex.iPhoneBE.Forms
             this.treeViewFiles.Name = "treeViewFiles";
             this.treeViewFiles.Size = new Size(357, 188);
             this.treeViewFiles.TabIndex = 34;
-            this.treeViewFiles.AfterCheck += new TreeViewEventHandler(this.treeViewFiles_AfterCheck);
-            this.treeViewFiles.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(this.treeViewFiles_NodeMouseDoubleClick);
+            this.treeViewFiles.AfterCheck += new TreeViewEventHandler(this.SafariBookmarks_LinkChanged);
+            this.treeViewFiles.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(NodeMouseClick);
             // 
             // panelDeviceInfo
             // 
@@ -846,9 +847,9 @@ namespace Zallarex.iPhoneBE.Forms
             // backgroundWorker2
             // 
             this.backgroundWorker2.WorkerReportsProgress = true;
-            this.backgroundWorker2.DoWork += new DoWorkEventHandler(this.backgroundWorker2_DoWork);
-            this.backgroundWorker2.ProgressChanged += new ProgressChangedEventHandler(this.backgroundWorker2_ProgressChanged);
-            this.backgroundWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.backgroundWorker2_RunWorkerCompleted);
+            this.backgroundWorker2.DoWork += new DoWorkEventHandler(this.FilesLoadingBackgroundWorkerDoWork);
+            this.backgroundWorker2.ProgressChanged += new ProgressChangedEventHandler(this.FilesLoadingBackgroundWorkerProgressChanged);
+            this.backgroundWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.FilesLoadingBackgroundWorkerRunWorkerCompleted);
             // 
             // pictureBoxIpsw
             // 
@@ -917,14 +918,14 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuFirstItem12});
             this.menuFirst.Name = "menuFirst";
             this.menuFirst.Size = new Size(37, 20);
-            this.menuFirst.Text = "";
+            this.menuFirst.Text = "File";
             // 
             // menuFirstItem1
             // 
             this.menuFirstItem1.Name = "menuFirstItem1";
             this.menuFirstItem1.Size = new Size(236, 22);
-            this.menuFirstItem1.Text = "";
-            this.menuFirstItem1.Click += new EventHandler(this.menuFirstItem1_Click);
+            this.menuFirstItem1.Text = "View plist file…";
+            this.menuFirstItem1.Click += new EventHandler(this.viewPlistFileToolStripMenuItem_Click);
             // 
             // menuFirstSeparator1
             // 
@@ -935,22 +936,22 @@ namespace Zallarex.iPhoneBE.Forms
             // 
             this.menuFirstItem2.Name = "menuFirstItem2";
             this.menuFirstItem2.Size = new Size(236, 22);
-            this.menuFirstItem2.Text = "";
-            this.menuFirstItem2.Click += new EventHandler(this.menuFirstItem2_Click);
+            this.menuFirstItem2.Text = "Contacts to CSV…";
+            this.menuFirstItem2.Click += new EventHandler(this.DumpContactsLinkClicked);
             // 
             // menuFirstItem3
             // 
             this.menuFirstItem3.Name = "menuFirstItem3";
             this.menuFirstItem3.Size = new Size(236, 22);
-            this.menuFirstItem3.Text = "";
-            this.menuFirstItem3.Click += new EventHandler(this.menuFirstItem3_Click);
+            this.menuFirstItem3.Text = "Contacts to one vCard file…";
+            this.menuFirstItem3.Click += new EventHandler(this.ContactsToSingleVCardExtraction);
             // 
             // menuFirstItem4
             // 
             this.menuFirstItem4.Name = "menuFirstItem4";
             this.menuFirstItem4.Size = new Size(236, 22);
-            this.menuFirstItem4.Text = "";
-            this.menuFirstItem4.Click += new EventHandler(this.menuFirstItem4_Click);
+            this.menuFirstItem4.Text = "Contacts to vCard folder…";
+            this.menuFirstItem4.Click += new EventHandler(this.convertContactsFileToolStripMenuItem_Click);
             // 
             // menuFirstSeparator2
             // 
@@ -961,15 +962,15 @@ namespace Zallarex.iPhoneBE.Forms
             // 
             this.menuFirstItem5.Name = "menuFirstItem5";
             this.menuFirstItem5.Size = new Size(236, 22);
-            this.menuFirstItem5.Text = "";
-            this.menuFirstItem5.Click += new EventHandler(this.menuFirstItem5_Click);
+            this.menuFirstItem5.Text = "Calendar to CSV…";
+            this.menuFirstItem5.Click += new EventHandler(this.DumpCalendarLinkClicked);
             // 
             // menuFirstItem6
             // 
             this.menuFirstItem6.Name = "menuFirstItem6";
             this.menuFirstItem6.Size = new Size(236, 22);
-            this.menuFirstItem6.Text = "";
-            this.menuFirstItem6.Click += new EventHandler(this.menuFirstItem6_Click);
+            this.menuFirstItem6.Text = "Calendar to iCal…";
+            this.menuFirstItem6.Click += new EventHandler(this.convertCalendarFileToolStripMenuItem_Click);
             // 
             // menuFirstSeparator3
             // 
@@ -980,22 +981,22 @@ namespace Zallarex.iPhoneBE.Forms
             // 
             this.menuFirstItem7.Name = "menuFirstItem7";
             this.menuFirstItem7.Size = new Size(236, 22);
-            this.menuFirstItem7.Text = "";
-            this.menuFirstItem7.Click += new EventHandler(this.menuFirstItem7_Click);
+            this.menuFirstItem7.Text = "Texts to CSV…";
+            this.menuFirstItem7.Click += new EventHandler(this.MessagesToCSVExtraction);
             // 
             // menuFirstItem8
             // 
             this.menuFirstItem8.Name = "menuFirstItem8";
             this.menuFirstItem8.Size = new Size(236, 22);
-            this.menuFirstItem8.Text = "";
-            this.menuFirstItem8.Click += new EventHandler(this.menuFirstItem8_Click);
+            this.menuFirstItem8.Text = "Call history to CSV…";
+            this.menuFirstItem8.Click += new EventHandler(this.CallHistoryToCSVExtraction);
             // 
             // menuFirstItem9
             // 
             this.menuFirstItem9.Name = "menuFirstItem9";
             this.menuFirstItem9.Size = new Size(236, 22);
-            this.menuFirstItem9.Text = "";
-            this.menuFirstItem9.Click += new EventHandler(this.menuFirstItem9_Click);
+            this.menuFirstItem9.Text = "Notes to files…";
+            this.menuFirstItem9.Click += new EventHandler(this.DumpNotesDatabaseClicked);
             // 
             // menuFirstSeparator4
             // 
@@ -1006,8 +1007,8 @@ namespace Zallarex.iPhoneBE.Forms
             // 
             this.menuFirstItem12.Name = "menuFirstItem12";
             this.menuFirstItem12.Size = new Size(236, 22);
-            this.menuFirstItem12.Text = "";
-            this.menuFirstItem12.Click += new EventHandler(this.menuFirstItem12_Click);
+            this.menuFirstItem12.Text = "Exit";
+            this.menuFirstItem12.Click += new EventHandler(closeButton_Click);
             // 
             // menuSecond
             // 
@@ -1017,7 +1018,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuSecondItem3});
             this.menuSecond.Name = "menuSecond";
             this.menuSecond.Size = new Size(44, 20);
-            this.menuSecond.Text = "";
+            this.menuSecond.Text = "View";
             this.menuSecond.Visible = false;
             // 
             // menuSecondItem1
@@ -1025,24 +1026,24 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuSecondItem1.Enabled = false;
             this.menuSecondItem1.Name = "menuSecondItem1";
             this.menuSecondItem1.Size = new Size(199, 22);
-            this.menuSecondItem1.Text = "";
-            this.menuSecondItem1.Click += new EventHandler(this.menuSecondItem1_Click);
+            this.menuSecondItem1.Text = "View contacts";
+            this.menuSecondItem1.Click += new EventHandler(this.viewContactsToolStripMenuItem_Click);
             // 
             // menuSecondItem2
             // 
             this.menuSecondItem2.Enabled = false;
             this.menuSecondItem2.Name = "menuSecondItem2";
             this.menuSecondItem2.Size = new Size(199, 22);
-            this.menuSecondItem2.Text = "";
-            this.menuSecondItem2.Click += new EventHandler(this.menuSecondItem2_Click);
+            this.menuSecondItem2.Text = "View calendar";
+            this.menuSecondItem2.Click += new EventHandler(viewCalendarToolStripMenuItem_Click);
             // 
             // menuSecondItem3
             // 
             this.menuSecondItem3.Enabled = false;
             this.menuSecondItem3.Name = "menuSecondItem3";
             this.menuSecondItem3.Size = new Size(199, 22);
-            this.menuSecondItem3.Text = "";
-            this.menuSecondItem3.Click += new EventHandler(this.menuSecondItem3_Click);
+            this.menuSecondItem3.Text = "View notes";
+            this.menuSecondItem3.Click += new EventHandler(viewNotesToolStripMenuItem_Click);
             // 
             // menuThird
             // 
@@ -1067,31 +1068,31 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuThirdItem14});
             this.menuThird.Name = "menuThird";
             this.menuThird.Size = new Size(54, 20);
-            this.menuThird.Text = "";
+            this.menuThird.Text = "Export";
             // 
             // menuThirdItem1
             // 
             this.menuThirdItem1.Enabled = false;
             this.menuThirdItem1.Name = "menuThirdItem1";
             this.menuThirdItem1.Size = new Size(188, 22);
-            this.menuThirdItem1.Text = "";
-            this.menuThirdItem1.Click += new EventHandler(this.menuThirdItem1_Click);
+            this.menuThirdItem1.Text = "Export contacts to CSV";
+            this.menuThirdItem1.Click += new EventHandler(this.ContactsToCSVExtraction);
             // 
             // menuThirdItem2
             // 
             this.menuThirdItem2.Enabled = false;
             this.menuThirdItem2.Name = "menuThirdItem2";
             this.menuThirdItem2.Size = new Size(188, 22);
-            this.menuThirdItem2.Text = "";
-            this.menuThirdItem2.Click += new EventHandler(this.menuThirdItem2_Click);
+            this.menuThirdItem2.Text = "Export contacts to vCard";
+            this.menuThirdItem2.Click += new EventHandler(this.ContactsToVCardExtraction);
             // 
             // menuThirdItem3
             // 
             this.menuThirdItem3.Enabled = false;
             this.menuThirdItem3.Name = "menuThirdItem3";
             this.menuThirdItem3.Size = new Size(188, 22);
-            this.menuThirdItem3.Text = "";
-            this.menuThirdItem3.Click += new EventHandler(this.menuThirdItem3_Click);
+            this.menuThirdItem3.Text = "Export contacts to vCard files";
+            this.menuThirdItem3.Click += new EventHandler(this.exportContactsToolStripMenuItem_Click);
             // 
             // menuThirdSeparator1
             // 
@@ -1103,16 +1104,16 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuThirdItem4.Enabled = false;
             this.menuThirdItem4.Name = "menuThirdItem4";
             this.menuThirdItem4.Size = new Size(188, 22);
-            this.menuThirdItem4.Text = "";
-            this.menuThirdItem4.Click += new EventHandler(this.menuThirdItem4_Click);
+            this.menuThirdItem4.Text = "Export calendar to CSV";
+            this.menuThirdItem4.Click += new EventHandler(this.CalendarToCSVExtraction);
             // 
             // menuThirdItem5
             // 
             this.menuThirdItem5.Enabled = false;
             this.menuThirdItem5.Name = "menuThirdItem5";
             this.menuThirdItem5.Size = new Size(188, 22);
-            this.menuThirdItem5.Text = "";
-            this.menuThirdItem5.Click += new EventHandler(this.menuThirdItem5_Click);
+            this.menuThirdItem5.Text = "Export calendar to iCal";
+            this.menuThirdItem5.Click += new EventHandler(this.toolStripButton_Click);
             // 
             // menuThirdSeparator2
             // 
@@ -1124,24 +1125,24 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuThirdItem6.Enabled = false;
             this.menuThirdItem6.Name = "menuThirdItem6";
             this.menuThirdItem6.Size = new Size(188, 22);
-            this.menuThirdItem6.Text = "";
-            this.menuThirdItem6.Click += new EventHandler(this.menuThirdItem6_Click);
+            this.menuThirdItem6.Text = "Export texts";
+            this.menuThirdItem6.Click += new EventHandler(this.ForwardEventHandler1);
             // 
             // menuThirdItem7
             // 
             this.menuThirdItem7.Enabled = false;
             this.menuThirdItem7.Name = "menuThirdItem7";
             this.menuThirdItem7.Size = new Size(188, 22);
-            this.menuThirdItem7.Text = "";
-            this.menuThirdItem7.Click += new EventHandler(this.menuThirdItem7_Click);
+            this.menuThirdItem7.Text = "Export call history";
+            this.menuThirdItem7.Click += new EventHandler(this.ForwardEventHandler2);
             // 
             // menuThirdItem8
             // 
             this.menuThirdItem8.Enabled = false;
             this.menuThirdItem8.Name = "menuThirdItem8";
             this.menuThirdItem8.Size = new Size(188, 22);
-            this.menuThirdItem8.Text = "";
-            this.menuThirdItem8.Click += new EventHandler(this.menuThirdItem8_Click);
+            this.menuThirdItem8.Text = "Export notes";
+            this.menuThirdItem8.Click += new EventHandler(this.ForwardEventHandler3);
             // 
             // menuThirdSeparator3
             // 
@@ -1153,16 +1154,16 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuThirdItem9.Enabled = false;
             this.menuThirdItem9.Name = "menuThirdItem9";
             this.menuThirdItem9.Size = new Size(188, 22);
-            this.menuThirdItem9.Text = "";
-            this.menuThirdItem9.Click += new EventHandler(this.menuThirdItem9_Click);
+            this.menuThirdItem9.Text = "Export locations to CSV";
+            this.menuThirdItem9.Click += new EventHandler(this.exportLocationDataToolStripMenuItem_Click);
             // 
             // menuThirdItem10
             // 
             this.menuThirdItem10.Enabled = false;
             this.menuThirdItem10.Name = "menuThirdItem10";
             this.menuThirdItem10.Size = new Size(188, 22);
-            this.menuThirdItem10.Text = "";
-            this.menuThirdItem10.Click += new EventHandler(this.menuThirdItem10_Click);
+            this.menuThirdItem10.Text = "Export locations to KML";
+            this.menuThirdItem10.Click += new EventHandler(this.mapTween_Click);
             // 
             // menuThirdSeparator4
             // 
@@ -1174,32 +1175,32 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuThirdItem11.Enabled = false;
             this.menuThirdItem11.Name = "menuThirdItem11";
             this.menuThirdItem11.Size = new Size(188, 22);
-            this.menuThirdItem11.Text = "";
-            this.menuThirdItem11.Click += new EventHandler(this.menuThirdItem11_Click);
+            this.menuThirdItem11.Text = "Export photos";
+            this.menuThirdItem11.Click += new EventHandler(this.ForwardEventHandler4);
             // 
             // menuThirdItem12
             // 
             this.menuThirdItem12.Enabled = false;
             this.menuThirdItem12.Name = "menuThirdItem12";
             this.menuThirdItem12.Size = new Size(188, 22);
-            this.menuThirdItem12.Text = "";
-            this.menuThirdItem12.Click += new EventHandler(this.menuThirdItem12_Click);
+            this.menuThirdItem12.Text = "Export videos";
+            this.menuThirdItem12.Click += new EventHandler(this.ForwardEventHandler5);
             // 
             // menuThirdItem13
             // 
             this.menuThirdItem13.Enabled = false;
             this.menuThirdItem13.Name = "menuThirdItem13";
             this.menuThirdItem13.Size = new Size(188, 22);
-            this.menuThirdItem13.Text = "";
-            this.menuThirdItem13.Click += new EventHandler(this.menuThirdItem13_Click);
+            this.menuThirdItem13.Text = "Export voicemails";
+            this.menuThirdItem13.Click += new EventHandler(this.PushPinEventHandler);
             // 
             // menuThirdItem14
             // 
             this.menuThirdItem14.Enabled = false;
             this.menuThirdItem14.Name = "menuThirdItem14";
             this.menuThirdItem14.Size = new Size(188, 22);
-            this.menuThirdItem14.Text = "";
-            this.menuThirdItem14.Click += new EventHandler(this.menuThirdItem14_Click);
+            this.menuThirdItem14.Text = "Export voice memos";
+            this.menuThirdItem14.Click += new EventHandler(this.PushPin2EventHandler);
             // 
             // menuFourth
             // 
@@ -1210,22 +1211,22 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuFourthItem3});
             this.menuFourth.Name = "menuFourth";
             this.menuFourth.Size = new Size(44, 20);
-            this.menuFourth.Text = "";
+            this.menuFourth.Text = "Help";
             // 
             // menuFourthItem1
             // 
             this.menuFourthItem1.Name = "menuFourthItem1";
             this.menuFourthItem1.Size = new Size(147, 22);
-            this.menuFourthItem1.Text = "";
-            this.menuFourthItem1.Click += new EventHandler(this.menuFourthItem1_Click);
+            this.menuFourthItem1.Text = "Visit website";
+            this.menuFourthItem1.Click += new EventHandler(VisitWebsite_Click);
             // 
             // menuFourthItem2
             // 
             this.menuFourthItem2.Name = "menuFourthItem2";
             this.menuFourthItem2.Size = new Size(147, 22);
-            this.menuFourthItem2.Text = "";
+            this.menuFourthItem2.Text = "Register…";
             this.menuFourthItem2.Visible = false;
-            this.menuFourthItem2.Click += new EventHandler(this.menuFourthItem2_Click);
+            this.menuFourthItem2.Click += new EventHandler(StaticForwardHandler);
             // 
             // menuFourthSeparator1
             // 
@@ -1236,8 +1237,8 @@ namespace Zallarex.iPhoneBE.Forms
             // 
             this.menuFourthItem3.Name = "menuFourthItem3";
             this.menuFourthItem3.Size = new Size(147, 22);
-            this.menuFourthItem3.Text = "";
-            this.menuFourthItem3.Click += new EventHandler(this.menuFourthItem3_Click);
+            this.menuFourthItem3.Text = "Show backup folder";
+            this.menuFourthItem3.Click += new EventHandler(PushPin2);
             // 
             // openFileDialog
             // 
@@ -1253,15 +1254,15 @@ namespace Zallarex.iPhoneBE.Forms
             // 
             this.menuFirstItem10.Name = "menuFirstItem10";
             this.menuFirstItem10.Size = new Size(236, 22);
-            this.menuFirstItem10.Text = "";
-            this.menuFirstItem10.Click += new EventHandler(this.menuFirstItem10_Click);
+            this.menuFirstItem10.Text = "Locations to CSV…";
+            this.menuFirstItem10.Click += new EventHandler(this.mapCsv_Click);
             // 
             // menuFirstItem11
             // 
             this.menuFirstItem11.Name = "menuFirstItem11";
             this.menuFirstItem11.Size = new Size(236, 22);
-            this.menuFirstItem11.Text = "";
-            this.menuFirstItem11.Click += new EventHandler(this.menuFirstItem11_Click);
+            this.menuFirstItem11.Text = "Locations to KML…";
+            this.menuFirstItem11.Click += new EventHandler(this.mapKml_Click);
             // 
             // menuFirstSeparator5
             // 
@@ -1293,7 +1294,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.Name = "FormMain";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "";
-            this.Shown += new EventHandler(this.FormMain_Shown);
+            this.Shown += new EventHandler(this.FormMain_Load);
             this.panelSelectBackup.ResumeLayout(false);
             this.panelSelectBackup.PerformLayout();
             this.panelBackupInfo.ResumeLayout(false);

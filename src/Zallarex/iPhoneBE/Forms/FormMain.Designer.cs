@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using Zallarex.iPhoneBE.Strings;
 
 namespace Zallarex.iPhoneBE.Forms
 {
@@ -29,128 +30,140 @@ namespace Zallarex.iPhoneBE.Forms
 		private Zallarex.iPhoneBE.Data.BackupCatalogue currentCatalogue;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog;
-		private System.ComponentModel.BackgroundWorker extractWorker;
-		private System.Windows.Forms.Panel panelMain;
-		private System.ComponentModel.BackgroundWorker exportWorker;
+		private System.ComponentModel.BackgroundWorker backgroundWorker1;
+		private System.Windows.Forms.Panel panelSelectBackup;
+		private System.ComponentModel.BackgroundWorker backgroundWorker3;
 		private System.Windows.Forms.Timer timer;
-		private System.Windows.Forms.ComboBox comboBackups;
-		private System.Windows.Forms.Label labelStatus;
-		private System.Windows.Forms.Label label1;
-		private System.Windows.Forms.Label label2;
-		private System.Windows.Forms.Label label3;
-		private System.Windows.Forms.Label label4;
-		private System.Windows.Forms.LinkLabel linkLabel1;
-		private System.Windows.Forms.Label label5;
-		private System.Windows.Forms.Label label6;
-		private System.Windows.Forms.LinkLabel linkLabel2;
-		private System.Windows.Forms.Label label7;
-		private System.Windows.Forms.Label label8;
+		private System.Windows.Forms.ComboBox comboBoxBackups;
+		private System.Windows.Forms.Label labelFilesStatus;
+		private System.Windows.Forms.Label labelSelectedBackup;
+		private System.Windows.Forms.Label labelCaptionRight5;
+		private System.Windows.Forms.Label labelValueLeft6;
+		private System.Windows.Forms.Label labelCaptionLeft6;
+		private System.Windows.Forms.LinkLabel linkLabelBackupHeading;
+		private System.Windows.Forms.Label labelCaptionLeft5;
+		private System.Windows.Forms.Label labelCaptionLeft1;
+		private System.Windows.Forms.LinkLabel linkLabelValueRight5;
+		private System.Windows.Forms.Label labelCaptionRight3;
+		private System.Windows.Forms.Label labelCaptionLeft2;
 		public System.Windows.Forms.Button btnRegister;
-		private System.Windows.Forms.Button button1;
-		private System.Windows.Forms.LinkLabel linkLabel3;
-		private System.Windows.Forms.LinkLabel linkLabel4;
-		private System.Windows.Forms.LinkLabel linkLabel5;
-		private System.Windows.Forms.Label label9;
-		private System.Windows.Forms.Label label10;
-		private System.Windows.Forms.Label label11;
-		private System.Windows.Forms.LinkLabel linkLabel6;
-		private System.Windows.Forms.LinkLabel linkLabel7;
-		private System.Windows.Forms.LinkLabel linkLabel8;
-		private System.Windows.Forms.Label label12;
-		private System.Windows.Forms.Label label13;
-		private System.Windows.Forms.Label label14;
-		private System.Windows.Forms.Label label15;
-		private System.Windows.Forms.LinkLabel linkLabel9;
-		private System.Windows.Forms.Label label16;
-		private System.Windows.Forms.Label label17;
-		private System.Windows.Forms.Label label18;
-		private System.Windows.Forms.Label label19;
-		private System.Windows.Forms.Label label20;
-		private System.Windows.Forms.Label label21;
-		private System.Windows.Forms.Label label22;
-		private System.Windows.Forms.LinkLabel linkOtherBackups;
-		private System.Windows.Forms.LinkLabel linkLabel10;
-		private System.Windows.Forms.Label label23;
-		private System.Windows.Forms.Label label24;
-		private System.Windows.Forms.Button button2;
-		private System.Windows.Forms.PictureBox pictureBox1;
-		private System.Windows.Forms.PictureBox pictureBox2;
-		private System.Windows.Forms.PictureBox pictureBox3;
-		private System.Windows.Forms.TextBox textFilter;
-		private System.Windows.Forms.Label label25;
-		private System.Windows.Forms.Panel panelTree;
-		private Zallarex.iPhoneBE.Controls.MyTreeView treeFiles;
-		private System.Windows.Forms.LinkLabel linkLabel11;
-		private System.Windows.Forms.Panel panelButtons;
-		private System.Windows.Forms.Panel panelError;
-		private System.Windows.Forms.Button button3;
-		private System.Windows.Forms.Panel panelExpert;
-		private System.Windows.Forms.Button button4;
-		private System.Windows.Forms.Panel panelLoading;
-		private System.Windows.Forms.PictureBox pictureLoading;
-		private System.Windows.Forms.Label labelLoading;
-		private System.Windows.Forms.Label label26;
-		private System.Windows.Forms.LinkLabel linkLabel12;
-		private System.Windows.Forms.Label label27;
-		private System.Windows.Forms.Label label28;
-		private System.Windows.Forms.Label label29;
-		private System.ComponentModel.BackgroundWorker loadBackupWorker;
-		private System.Windows.Forms.MenuStrip menuStrip;
-		private System.Windows.Forms.ToolStripMenuItem menuItem1;
-		private System.Windows.Forms.ToolStripMenuItem menuItem2;
-		private System.Windows.Forms.ToolStripMenuItem menuItem3;
-		private System.Windows.Forms.ToolStripMenuItem menuItem4;
-		private System.Windows.Forms.ToolStripMenuItem menuItem5;
-		private System.Windows.Forms.ToolStripMenuItem menuItem6;
-		private System.Windows.Forms.ToolStripMenuItem menuItem7;
+		private System.Windows.Forms.Button buttonInfoAction;
+		private System.Windows.Forms.LinkLabel linkLabelValueLeft5;
+		private System.Windows.Forms.LinkLabel linkLabelValueLeft2;
+		private System.Windows.Forms.LinkLabel linkLabelValueLeft1;
+		private System.Windows.Forms.Label labelCaptionRight2;
+		private System.Windows.Forms.Label labelCaptionRight1;
+		private System.Windows.Forms.Label labelCaptionLeft3;
+		private System.Windows.Forms.LinkLabel linkLabelValueRight2;
+		private System.Windows.Forms.LinkLabel linkLabelValueRight1;
+		private System.Windows.Forms.LinkLabel linkLabelValueLeft3;
+		private System.Windows.Forms.Label labelCaptionLeft4;
+		private System.Windows.Forms.Label labelValueRight6;
+		private System.Windows.Forms.Label labelCaptionRight4;
+		private System.Windows.Forms.Label labelCaptionRight6;
+		private System.Windows.Forms.LinkLabel linkLabelValueLeft4;
+		private System.Windows.Forms.Label labelDeviceTitle;
+		private System.Windows.Forms.Label labelDeviceValueRight1;
+		private System.Windows.Forms.Label labelDeviceValueLeft1;
+		private System.Windows.Forms.Label labelDeviceCaptionRight1;
+		private System.Windows.Forms.Label labelDeviceCaptionLeft1;
+		private System.Windows.Forms.Label labelDeviceValueRight3;
+		private System.Windows.Forms.Label labelDeviceCaptionRight3;
+		private System.Windows.Forms.LinkLabel linkLabelBackupHelp;
+		private System.Windows.Forms.LinkLabel linkLabelValueRight3;
+		private System.Windows.Forms.Label labelDeviceValueRight2;
+		private System.Windows.Forms.Label labelDeviceValueLeft3;
+		private System.Windows.Forms.Button buttonPasswordOk;
+		private System.Windows.Forms.PictureBox pictureBoxIpsw;
+		private System.Windows.Forms.PictureBox pictureBoxDevice;
+		private System.Windows.Forms.PictureBox pictureBoxInfo;
+		private System.Windows.Forms.TextBox textBoxPassword;
+		private System.Windows.Forms.Label labelDeviceValueLeft2;
+		private System.Windows.Forms.Panel panelFiles;
+		private Zallarex.iPhoneBE.Controls.MyTreeView treeViewFiles;
+		private System.Windows.Forms.LinkLabel linkLabelValueRight4;
+		private System.Windows.Forms.Panel panelBackupInfo;
+		private System.Windows.Forms.Panel panelPassword;
+		private System.Windows.Forms.Button buttonBottomRight;
+		private System.Windows.Forms.Panel panelDeviceInfo;
+		private System.Windows.Forms.Button buttonFilesRight;
+		private System.Windows.Forms.Panel panelWait;
+		private System.Windows.Forms.PictureBox pictureBoxWait;
+		private System.Windows.Forms.Label labelWaitStatus;
+		private System.Windows.Forms.Label labelDeviceCaptionRight2;
+		private System.Windows.Forms.LinkLabel linkLabelDeviceValueLeft4;
+		private System.Windows.Forms.Label labelDeviceCaptionLeft4;
+		private System.Windows.Forms.Label labelDeviceCaptionLeft3;
+		private System.Windows.Forms.Label labelDeviceCaptionLeft2;
+		private System.ComponentModel.BackgroundWorker backgroundWorker2;
+		private System.Windows.Forms.MenuStrip menuStripMain;
+		private System.Windows.Forms.ToolStripMenuItem menuFirst;
+		private System.Windows.Forms.ToolStripMenuItem menuFirstItem1;
+		private System.Windows.Forms.ToolStripMenuItem menuFirstItem2;
+		private System.Windows.Forms.ToolStripMenuItem menuFirstItem3;
+		private System.Windows.Forms.ToolStripMenuItem menuFirstItem4;
+		private System.Windows.Forms.ToolStripMenuItem menuFirstItem5;
+		private System.Windows.Forms.ToolStripMenuItem menuFirstItem6;
 		private System.Windows.Forms.OpenFileDialog openFileDialog;
-		private System.Windows.Forms.Button buttonExtractSelected;
+		private System.Windows.Forms.Button buttonFilesLeft;
 		private System.Windows.Forms.ImageList imageList;
-		private System.Windows.Forms.ToolStripSeparator separator1;
-		private System.Windows.Forms.ToolStripMenuItem menuItem8;
-		private System.Windows.Forms.ToolStripMenuItem menuItem9;
-		private System.Windows.Forms.ToolStripMenuItem menuItem10;
-		private System.Windows.Forms.ToolStripMenuItem menuItem11;
-		private System.Windows.Forms.ToolStripMenuItem menuItem12;
-		private System.Windows.Forms.ToolStripMenuItem menuItem13;
-		private System.Windows.Forms.ToolStripMenuItem menuItem14;
-		private System.Windows.Forms.ToolStripMenuItem menuItem15;
-		private System.Windows.Forms.ToolStripMenuItem menuItem16;
-		private System.Windows.Forms.ToolStripMenuItem menuItem17;
-		private System.Windows.Forms.ToolStripMenuItem menuItem18;
-		private System.Windows.Forms.ToolStripMenuItem menuItem19;
-		private System.Windows.Forms.ToolStripMenuItem menuItem20;
-		private System.Windows.Forms.ToolStripSeparator separator2;
-		private System.Windows.Forms.ToolStripMenuItem menuItem21;
-		private System.Windows.Forms.ToolStripSeparator separator3;
-		private System.Windows.Forms.ToolStripMenuItem menuItem22;
-		private System.Windows.Forms.ToolStripSeparator separator4;
-		private System.Windows.Forms.ToolStripSeparator separator5;
-		private System.Windows.Forms.ToolStripMenuItem menuItem23;
-		private System.Windows.Forms.ToolStripSeparator separator6;
-		private System.Windows.Forms.ToolStripMenuItem menuItem24;
-		private System.Windows.Forms.ToolStripSeparator separator7;
-		private System.Windows.Forms.ToolStripMenuItem menuItem25;
-		private System.Windows.Forms.ToolStripMenuItem menuItem26;
-		private System.Windows.Forms.ToolStripSeparator separator8;
-		private System.Windows.Forms.ToolStripMenuItem menuItem27;
-		private System.Windows.Forms.ToolStripMenuItem menuItem28;
-		private System.Windows.Forms.ToolStripMenuItem menuItem29;
-		private System.Windows.Forms.ToolStripMenuItem menuItem30;
-		private System.Windows.Forms.ToolStripMenuItem menuItem31;
-		private System.Windows.Forms.ToolStripMenuItem menuItem32;
-		private System.Windows.Forms.ToolStripMenuItem menuItem33;
-		private System.Windows.Forms.ToolStripMenuItem menuItem34;
-		private System.Windows.Forms.ToolStripSeparator separator9;
-		private System.Windows.Forms.Label label30;
-		private System.Windows.Forms.LinkLabel linkLabel13;
-		private System.Windows.Forms.ToolStripMenuItem menuItem35;
-		private System.Windows.Forms.ToolStripMenuItem menuItem36;
-		private System.Windows.Forms.ToolStripSeparator separator10;
+		private System.Windows.Forms.ToolStripSeparator menuFirstSeparator1;
+		private System.Windows.Forms.ToolStripMenuItem menuFirstItem7;
+		private System.Windows.Forms.ToolStripMenuItem menuFirstItem8;
+		private System.Windows.Forms.ToolStripMenuItem menuFirstItem9;
+		private System.Windows.Forms.ToolStripMenuItem menuFirstItem12;
+		private System.Windows.Forms.ToolStripMenuItem menuSecond;
+		private System.Windows.Forms.ToolStripMenuItem menuSecondItem1;
+		private System.Windows.Forms.ToolStripMenuItem menuSecondItem2;
+		private System.Windows.Forms.ToolStripMenuItem menuSecondItem3;
+		private System.Windows.Forms.ToolStripMenuItem menuThird;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem1;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem2;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem3;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem4;
+		private System.Windows.Forms.ToolStripSeparator menuFirstSeparator2;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem5;
+		private System.Windows.Forms.ToolStripSeparator menuFirstSeparator3;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem6;
+		private System.Windows.Forms.ToolStripSeparator menuFirstSeparator4;
+		private System.Windows.Forms.ToolStripSeparator menuThirdSeparator1;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem7;
+		private System.Windows.Forms.ToolStripSeparator menuThirdSeparator2;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem8;
+		private System.Windows.Forms.ToolStripSeparator menuThirdSeparator3;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem9;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem10;
+		private System.Windows.Forms.ToolStripSeparator menuThirdSeparator4;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem11;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem12;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem13;
+		private System.Windows.Forms.ToolStripMenuItem menuThirdItem14;
+		private System.Windows.Forms.ToolStripMenuItem menuFourth;
+		private System.Windows.Forms.ToolStripMenuItem menuFourthItem1;
+		private System.Windows.Forms.ToolStripMenuItem menuFourthItem2;
+		private System.Windows.Forms.ToolStripMenuItem menuFourthItem3;
+		private System.Windows.Forms.ToolStripSeparator menuFourthSeparator1;
+		private System.Windows.Forms.Label labelPasswordPrompt;
+		private System.Windows.Forms.LinkLabel linkLabelFooter;
+		private System.Windows.Forms.ToolStripMenuItem menuFirstItem10;
+		private System.Windows.Forms.ToolStripMenuItem menuFirstItem11;
+		private System.Windows.Forms.ToolStripSeparator menuFirstSeparator5;
+
+		public FormMain()
+		{
+			InitializeComponent();
+			pathList = new System.Collections.Generic.List<string>();
+			catalogueNodes = new System.Collections.Generic.Dictionary<Zallarex.iPhoneBE.Data.BackupCatalogue, System.Windows.Forms.TreeNode>();
+		}
+
+		private void backgroundWorker3_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+		{
+			iPhoneBackupExtractor.Program.CheckLicence();
+		}
 
 		private void LoadBackupCatalogues()
 		{
-			if (comboBackups.Items.Count == 0)
+			if (comboBoxBackups.Items.Count == 0)
 			{
 				System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(Zallarex.iPhoneBE.Data.BackupCatalogue.GetBackupCataloguesPath());
 				System.Console.WriteLine("No backup directory found in " + Zallarex.iPhoneBE.Data.BackupCatalogue.GetBackupCataloguesPath() + ".");
@@ -178,34 +191,34 @@ namespace Zallarex.iPhoneBE.Forms
 				System.Array.Sort(list.ToArray(), array);
 				for (int j = array.Length - 1; j >= 0; j--)
 				{
-					comboBackups.Items.Add(array[j]);
+					comboBoxBackups.Items.Add(array[j]);
 				}
-				comboBackups.Items.Add(StringStore.Get(3214));
-				linkOtherBackups.Text = PelroBex.Util.StringHelper.NicelyFormatNumber(comboBackups.Items.Count - 1) + StringStore.Get(3280) + linkOtherBackups.Text;
-				linkOtherBackups.LinkArea = new System.Windows.Forms.LinkArea(28 + PelroBex.Util.StringHelper.NicelyFormatNumber(comboBackups.Items.Count - 1).Length, 14);
+				comboBoxBackups.Items.Add(StringStore.Get(3214));
+				linkLabelBackupHelp.Text = PelroBex.Util.StringHelper.NicelyFormatNumber(comboBoxBackups.Items.Count - 1) + StringStore.Get(3280) + linkLabelBackupHelp.Text;
+				linkLabelBackupHelp.LinkArea = new System.Windows.Forms.LinkArea(28 + PelroBex.Util.StringHelper.NicelyFormatNumber(comboBoxBackups.Items.Count - 1).Length, 14);
 			}
-			if (comboBackups.SelectedIndex == -1 && comboBackups.Items.Count > 1)
+			if (comboBoxBackups.SelectedIndex == -1 && comboBoxBackups.Items.Count > 1)
 			{
-				comboBackups.SelectedIndex = 0;
+				comboBoxBackups.SelectedIndex = 0;
 			}
 			if (!selectionHandlerAttached)
 			{
 				selectionHandlerAttached = true;
-				comboBackups.SelectedIndexChanged += new System.EventHandler(comboBackups_SelectedIndexChanged);
+				comboBoxBackups.SelectedIndexChanged += new System.EventHandler(Catalogue_SelectedIndexChanged);
 			}
-			if (comboBackups.SelectedIndex == -1 || comboBackups.Items.Count == 1)
+			if (comboBoxBackups.SelectedIndex == -1 || comboBoxBackups.Items.Count == 1)
 			{
-				comboBackups.Enabled = true;
+				comboBoxBackups.Enabled = true;
 				return;
 			}
-			Zallarex.iPhoneBE.Data.BackupCatalogue backupCatalogue2 = (Zallarex.iPhoneBE.Data.BackupCatalogue)comboBackups.SelectedItem;
+			Zallarex.iPhoneBE.Data.BackupCatalogue backupCatalogue2 = (Zallarex.iPhoneBE.Data.BackupCatalogue)comboBoxBackups.SelectedItem;
 			if (!System.IO.Directory.Exists(backupCatalogue2.Directory))
 			{
 				return;
 			}
-			panelError.Visible = false;
-			textFilter.Text = "";
-			buttonExtractSelected.Enabled = false;
+			panelPassword.Visible = false;
+			textBoxPassword.Text = "";
+			buttonFilesLeft.Enabled = false;
 			currentCatalogue = backupCatalogue2;
 			if (backupCatalogue2.Encrypted || catalogueNodes.ContainsKey(currentCatalogue))
 			{
@@ -215,24 +228,24 @@ namespace Zallarex.iPhoneBE.Forms
 				string text2 = PelroBex.Util.StringHelper.NoNull(registryHelper.Read(StringStore.Get(3486)));
 				if (text.Length == 0 || text2.Length == 0)
 				{
-					Licensing.Status.Registered = false;
+					iPhoneBackupExtractor.Program.IsRegistered = false;
 				}
 			}
 			else
 			{
-				comboBackups.Enabled = false;
+				comboBoxBackups.Enabled = false;
 				btnRegister.Enabled = false;
-				menuStrip.Enabled = false;
-				panelExpert.Visible = false;
-				panelButtons.Visible = false;
-				panelTree.Visible = false;
-				panelError.Visible = false;
-				UpdateProgress(0);
-				labelLoading.Text = "Loading backup...";
-				panelLoading.Visible = true;
+				menuStripMain.Enabled = false;
+				panelDeviceInfo.Visible = false;
+				panelBackupInfo.Visible = false;
+				panelFiles.Visible = false;
+				panelPassword.Visible = false;
+				setBackupFlipState(0);
+				labelWaitStatus.Text = "Loading backup...";
+				panelWait.Visible = true;
 				try
 				{
-					loadBackupWorker.RunWorkerAsync();
+					backgroundWorker2.RunWorkerAsync();
 				}
 				catch (System.InvalidOperationException)
 				{

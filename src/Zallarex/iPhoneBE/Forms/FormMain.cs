@@ -14,75 +14,75 @@ namespace Zallarex.iPhoneBE.Forms {
 		/// content types whose count is above zero.
 		/// </summary>
 		private void UpdateBackupInformationView(BackupCatalogue bc) {
-			this.statusIcon.Visible = false;
-			this.lblSummaryDeviceType.Text = bc.DeviceType;
-			this.lblSummaryLastBackup.Text = bc.LastBackup.ToLongTimeString();
-			this.lblDeviceSerial.Text = bc.DeviceSerial;
-			this.lblSummaryDeviceFirmware.Text = bc.DeviceFirmware;
-			this.lblDeviceIMEI.Text = bc.DeviceIMEI;
-			this.lblSummaryLastSuccessful.Text = (bc.Successful ? LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulYes : LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulNo) + LanguageSettingsHelper.LanguageBundle.Main.Extraction + (bc.Encrypted ? LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulYesEncrypted : LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulYesEncryptedNot);
+			this.pictureBoxInfo.Visible = false;
+			this.labelDeviceValueLeft1.Text = bc.DeviceType;
+			this.labelDeviceValueLeft2.Text = bc.LastBackup.ToLongTimeString();
+			this.labelDeviceValueLeft3.Text = bc.DeviceSerial;
+			this.labelDeviceValueRight1.Text = bc.DeviceFirmware;
+			this.labelDeviceValueRight2.Text = bc.DeviceIMEI;
+			this.labelDeviceValueRight3.Text = (bc.Successful ? LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulYes : LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulNo) + LanguageSettingsHelper.LanguageBundle.Main.Extraction + (bc.Encrypted ? LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulYesEncrypted : LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulYesEncryptedNot);
 			// The label shows only the last folder name, while the link data carries the full
 			// directory path.
-			this.lblBackupFolder.Text = new DirectoryInfo(bc.Directory).Name;
-			this.lblBackupFolder.Links.Clear();
-			this.lblBackupFolder.Links.Add(0, this.lblBackupFolder.Text.Length, bc.Directory);
+			this.linkLabelDeviceValueLeft4.Text = new DirectoryInfo(bc.Directory).Name;
+			this.linkLabelDeviceValueLeft4.Links.Clear();
+			this.linkLabelDeviceValueLeft4.Links.Add(0, this.linkLabelDeviceValueLeft4.Text.Length, bc.Directory);
 			// An encrypted backup gets no count queries, and every export button is turned off.
 			if(bc.Encrypted) {
-				this.btnNotes.Enabled = false;
-				this.btnAddressBook.Enabled = false;
-				this.btnVCards.Enabled = false;
-				this.btnvCalendarFile.Enabled = false;
-				this.btnCallHistory.Enabled = false;
-				this.btnVoicemails.Enabled = false;
-				this.btnVideos.Enabled = false;
-				this.btnVoiceMemos.Enabled = false;
-				this.btnSMS.Enabled = false;
-				this.btnCalendar.Enabled = false;
-				this.btnSchedule.Enabled = false;
-				this.btnPhotos.Enabled = false;
-				this.btnStickies.Enabled = false;
-				this.btnMessages.Enabled = false;
-				this.btnReminders.Enabled = false;
+				this.menuThirdItem8.Enabled = false;
+				this.menuThirdItem1.Enabled = false;
+				this.menuThirdItem2.Enabled = false;
+				this.menuThirdItem3.Enabled = false;
+				this.menuThirdItem7.Enabled = false;
+				this.menuThirdItem13.Enabled = false;
+				this.menuThirdItem12.Enabled = false;
+				this.menuThirdItem14.Enabled = false;
+				this.menuThirdItem6.Enabled = false;
+				this.menuThirdItem4.Enabled = false;
+				this.menuThirdItem5.Enabled = false;
+				this.menuThirdItem11.Enabled = false;
+				this.menuSecondItem3.Enabled = false;
+				this.menuSecondItem1.Enabled = false;
+				this.menuSecondItem2.Enabled = false;
 			} else {
 				if(bc.GetVoicemailCount() > 0) {
-					this.lblVoicemails.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoicemails, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetVoicemailCount()));
+					this.linkLabelValueLeft1.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoicemails, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetVoicemailCount()));
 					// The link starts at character 8 and stops 3 characters before the end, so
 					// every count format string must keep that shape. For a 30-character text the
 					// link covers characters 8 to 26, which is 19 characters. The same rule
 					// applies to every count label below.
-					this.lblVoicemails.LinkArea = new LinkArea(8, lblVoicemails.Text.Length - 11);
-					this.btnVoicemails.Enabled = true;
+					this.linkLabelValueLeft1.LinkArea = new LinkArea(8, linkLabelValueLeft1.Text.Length - 11);
+					this.menuThirdItem13.Enabled = true;
 				} else {
-					this.lblVoicemails.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoicemailsNone;
-					this.lblVoicemails.Links.Clear();
-					this.btnVoicemails.Enabled = false;
+					this.linkLabelValueLeft1.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoicemailsNone;
+					this.linkLabelValueLeft1.Links.Clear();
+					this.menuThirdItem13.Enabled = false;
 				}
 				if(bc.GetRecordingsCount() > 0) {
-					this.lblVoiceMemos.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoiceMemos, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetRecordingsCount()));
-					this.lblVoiceMemos.LinkArea = new LinkArea(8, lblVoiceMemos.Text.Length - 11);
-					this.btnVoiceMemos.Enabled = true;
+					this.linkLabelValueLeft2.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoiceMemos, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetRecordingsCount()));
+					this.linkLabelValueLeft2.LinkArea = new LinkArea(8, linkLabelValueLeft2.Text.Length - 11);
+					this.menuThirdItem14.Enabled = true;
 				} else {
-					this.lblVoiceMemos.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoiceMemosNone;
-					this.lblVoiceMemos.Links.Clear();
-					this.btnVoiceMemos.Enabled = false;
+					this.linkLabelValueLeft2.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoiceMemosNone;
+					this.linkLabelValueLeft2.Links.Clear();
+					this.menuThirdItem14.Enabled = false;
 				}
 				if(bc.GetPhotosCount() > 0) {
-					this.lblPhotos.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentPhotos, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetPhotosCount()));
-					this.lblPhotos.LinkArea = new LinkArea(8, lblPhotos.Text.Length - 11);
-					this.btnPhotos.Enabled = true;
+					this.linkLabelValueLeft3.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentPhotos, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetPhotosCount()));
+					this.linkLabelValueLeft3.LinkArea = new LinkArea(8, linkLabelValueLeft3.Text.Length - 11);
+					this.menuThirdItem11.Enabled = true;
 				} else {
-					this.lblPhotos.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentPhotosNone;
-					this.lblPhotos.Links.Clear();
-					this.btnPhotos.Enabled = false;
+					this.linkLabelValueLeft3.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentPhotosNone;
+					this.linkLabelValueLeft3.Links.Clear();
+					this.menuThirdItem11.Enabled = false;
 				}
 				if(bc.GetVideoCount() > 0) {
-					this.lblVideos.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVideos, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetVideoCount()));
-					this.lblVideos.LinkArea = new LinkArea(8, lblVideos.Text.Length - 11);
-					this.btnVideos.Enabled = true;
+					this.linkLabelValueLeft4.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVideos, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetVideoCount()));
+					this.linkLabelValueLeft4.LinkArea = new LinkArea(8, linkLabelValueLeft4.Text.Length - 11);
+					this.menuThirdItem12.Enabled = true;
 				} else {
-					this.lblVideos.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVideosNone;
-					this.lblVideos.Links.Clear();
-					this.btnVideos.Enabled = false;
+					this.linkLabelValueLeft4.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVideosNone;
+					this.linkLabelValueLeft4.Links.Clear();
+					this.menuThirdItem12.Enabled = false;
 				}
 				// These counts are read through the SQLite layer. A missing or wrong-architecture
 				// native library surfaces as FileNotFoundException or BadImageFormatException, and
@@ -90,73 +90,73 @@ namespace Zallarex.iPhoneBE.Forms {
 				// failure keep their new values.
 				try {
 					if(bc.GetSmsCount() > 0) {
-						this.lblSMS.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentSMS, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetSmsCount()));
-						this.lblSMS.LinkArea = new LinkArea(8, lblSMS.Text.Length - 11);
-						this.btnSMS.Enabled = true;
+						this.linkLabelValueLeft5.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentSMS, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetSmsCount()));
+						this.linkLabelValueLeft5.LinkArea = new LinkArea(8, linkLabelValueLeft5.Text.Length - 11);
+						this.menuThirdItem6.Enabled = true;
 					} else {
-						this.lblSMS.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentSMSNone;
-						this.lblSMS.Links.Clear();
-						this.btnSMS.Enabled = false;
+						this.linkLabelValueLeft5.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentSMSNone;
+						this.linkLabelValueLeft5.Links.Clear();
+						this.menuThirdItem6.Enabled = false;
 					}
 					if(bc.GetContactsCount() > 0) {
-						this.lblContacts.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentContacts, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetContactsCount()));
-						this.lblContacts.LinkArea = new LinkArea(8, lblContacts.Text.Length - 11);
-						this.btnAddressBook.Enabled = true;
-						this.btnVCards.Enabled = true;
-						this.btnvCalendarFile.Enabled = true;
+						this.linkLabelValueRight1.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentContacts, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetContactsCount()));
+						this.linkLabelValueRight1.LinkArea = new LinkArea(8, linkLabelValueRight1.Text.Length - 11);
+						this.menuThirdItem1.Enabled = true;
+						this.menuThirdItem2.Enabled = true;
+						this.menuThirdItem3.Enabled = true;
 					} else {
-						this.lblContacts.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentContactsNone;
-						this.lblContacts.Links.Clear();
-						this.btnAddressBook.Enabled = false;
-						this.btnVCards.Enabled = false;
-						this.btnvCalendarFile.Enabled = false;
+						this.linkLabelValueRight1.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentContactsNone;
+						this.linkLabelValueRight1.Links.Clear();
+						this.menuThirdItem1.Enabled = false;
+						this.menuThirdItem2.Enabled = false;
+						this.menuThirdItem3.Enabled = false;
 					}
 					if(bc.GetHistoryCount() > 0) {
-						this.lblCallHistory.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCallHistory, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetHistoryCount()));
-						this.lblCallHistory.LinkArea = new LinkArea(8, lblCallHistory.Text.Length - 11);
-						this.btnCallHistory.Enabled = true;
+						this.linkLabelValueRight2.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCallHistory, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetHistoryCount()));
+						this.linkLabelValueRight2.LinkArea = new LinkArea(8, linkLabelValueRight2.Text.Length - 11);
+						this.menuThirdItem7.Enabled = true;
 					} else {
-						this.lblCallHistory.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCallHistoryNone;
-						this.lblCallHistory.Links.Clear();
-						this.btnCallHistory.Enabled = false;
+						this.linkLabelValueRight2.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCallHistoryNone;
+						this.linkLabelValueRight2.Links.Clear();
+						this.menuThirdItem7.Enabled = false;
 					}
 					// Messages export needs at least one of SMS, contacts or call history, so it
 					// is enabled if any of those three counts is above zero.
-					btnMessages.Enabled = ((bc.GetSmsCount() > 0) || (bc.GetContactsCount() > 0) || (bc.GetHistoryCount() > 0));
+					menuSecondItem1.Enabled = ((bc.GetSmsCount() > 0) || (bc.GetContactsCount() > 0) || (bc.GetHistoryCount() > 0));
 					if(bc.GetCalendarCount() > 0) {
-						this.lblCalendar.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCalendar, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetCalendarCount()));
-						this.lblCalendar.LinkArea = new LinkArea(8, lblCalendar.Text.Length - 11);
-						this.btnCalendar.Enabled = true;
-						this.btnSchedule.Enabled = true;
-						this.btnReminders.Enabled = true;
+						this.linkLabelValueRight3.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCalendar, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetCalendarCount()));
+						this.linkLabelValueRight3.LinkArea = new LinkArea(8, linkLabelValueRight3.Text.Length - 11);
+						this.menuThirdItem4.Enabled = true;
+						this.menuThirdItem5.Enabled = true;
+						this.menuSecondItem2.Enabled = true;
 					} else {
-						this.lblCalendar.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCalendarNone;
-						this.lblCalendar.Links.Clear();
-						this.btnCalendar.Enabled = false;
-						this.btnSchedule.Enabled = false;
-						this.btnReminders.Enabled = false;
+						this.linkLabelValueRight3.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCalendarNone;
+						this.linkLabelValueRight3.Links.Clear();
+						this.menuThirdItem4.Enabled = false;
+						this.menuThirdItem5.Enabled = false;
+						this.menuSecondItem2.Enabled = false;
 					}
 					if(bc.GetNotesCount() > 0) {
-						this.lblNotes.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentNotes, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetNotesCount()));
-						this.lblNotes.LinkArea = new LinkArea(8, lblNotes.Text.Length - 11);
-						this.btnNotes.Enabled = true;
-						this.btnStickies.Enabled = true;
+						this.linkLabelValueRight4.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentNotes, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetNotesCount()));
+						this.linkLabelValueRight4.LinkArea = new LinkArea(8, linkLabelValueRight4.Text.Length - 11);
+						this.menuThirdItem8.Enabled = true;
+						this.menuSecondItem3.Enabled = true;
 					} else {
-						this.lblNotes.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentNotesNone;
-						this.lblNotes.Links.Clear();
-						this.btnNotes.Enabled = false;
-						this.btnStickies.Enabled = false;
+						this.linkLabelValueRight4.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentNotesNone;
+						this.linkLabelValueRight4.Links.Clear();
+						this.menuThirdItem8.Enabled = false;
+						this.menuSecondItem3.Enabled = false;
 					}
 					if(bc.GetLocationsCount() > 0) {
-						this.lblLocations.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentLocations, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetLocationsCount()));
-						this.lblLocations.LinkArea = new LinkArea(8, lblLocations.Text.Length - 11);
-						this.btnLocations.Enabled = true;
-						this.btnCache.Enabled = true;
+						this.linkLabelValueRight5.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentLocations, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetLocationsCount()));
+						this.linkLabelValueRight5.LinkArea = new LinkArea(8, linkLabelValueRight5.Text.Length - 11);
+						this.menuThirdItem9.Enabled = true;
+						this.menuThirdItem10.Enabled = true;
 					} else {
-						this.lblLocations.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentLocationsNone;
-						this.lblLocations.Links.Clear();
-						this.btnLocations.Enabled = false;
-						this.btnCache.Enabled = false;
+						this.linkLabelValueRight5.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentLocationsNone;
+						this.linkLabelValueRight5.Links.Clear();
+						this.menuThirdItem9.Enabled = false;
+						this.menuThirdItem10.Enabled = false;
 					}
 				} catch(FileNotFoundException e) {
 					MessageBox.Show(LanguageSettingsHelper.LanguageBundle.Main.SummaryInformationFileNotFoundException + AppleSqliteHelper.GetPertinentDll() + LanguageSettingsHelper.LanguageBundle.Main.SummaryInformationFileNotFoundException2);
@@ -166,17 +166,29 @@ namespace Zallarex.iPhoneBE.Forms {
 			}
 			// Only one of the two open-folder labels is visible, chosen by whether the backup is
 			// encrypted.
-			this.lblOpenBackupFolder.Visible = bc.Encrypted;
-			this.lblOpenBackupFolder2.Visible = !bc.Encrypted;
-			this.pnlSummary.Visible = true;
-			this.btnDeepExtract.Enabled = true;
-			this.btnRegister.Enabled = !RegistrationSettingsHelper.Registered;
-			this.mnuRegister.Enabled = !RegistrationSettingsHelper.Registered;
-			if(RegistrationSettingsHelper.IsRegistrationInvalid("", "", "")) {
-				RegistrationSettingsHelper.Registered = false;
-			}
-			this.btnConfigure.Enabled = true;
-			this.btnConfigure.Focus();
+			this.labelPasswordPrompt.Visible = bc.Encrypted;
+			this.labelCaptionLeft6.Visible = !bc.Encrypted;
+			this.panelDeviceInfo.Visible = true;
+			this.buttonInfoAction.Enabled = true;
+			this.btnRegister.Enabled = !iPhoneBackupExtractor.Program.IsRegistered;
+			this.menuFourthItem2.Enabled = !iPhoneBackupExtractor.Program.IsRegistered;
+			this.buttonBottomRight.Enabled = true;
+			this.buttonBottomRight.Focus();
+		}
+
+		/// <summary>
+		/// Shows a loaded catalogue: its summary, or the password panel for an encrypted backup,
+		/// and unlocks the backup list and the menu again.
+		/// </summary>
+		private void ShowCatalogue(BackupCatalogue catalogue) {
+			this.panelWait.Visible = false;
+			this.panelFiles.Visible = false;
+			this.panelBackupInfo.Visible = !catalogue.Encrypted;
+			this.panelPassword.Visible = catalogue.Encrypted;
+			this.UpdateBackupInformationView(catalogue);
+			this.labelDeviceTitle.Text = catalogue.DeviceName;
+			this.comboBoxBackups.Enabled = true;
+			this.menuStripMain.Enabled = true;
 		}
 
 		/// <summary>

@@ -11,6 +11,10 @@ using PelroBex.Util;
 
 namespace Zallarex.iPhoneBE.Forms {
     public class FormRegister : Form {
+        public FormRegister() {
+            InitializeComponent();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void emailTextBox_TextChanged(object sender, EventArgs e) {
             registrationKeyTextBox.Enabled = emailTextBox.Text.Length > 0;
@@ -73,11 +77,11 @@ namespace Zallarex.iPhoneBE.Forms {
                 fXd5Kh80G2MWN7xp2C.eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(38124),
                 registrationKeyTextBox.Text);
 
-            Hx4BCgCK7VXi5M2Ni4.YCAgON0yw60m63HqxL.ADBlBnyecQ();
+            iPhoneBackupExtractor.Program.LoadRegistration();
 
-            Hx4BCgCK7VXi5M2Ni4.YCAgON0yw60m63HqxL.jhvlRbqVls();
+            iPhoneBackupExtractor.Program.CheckLicence();
 
-            if (Hx4BCgCK7VXi5M2Ni4.YCAgON0yw60m63HqxL.ARRlToEtRO)
+            if (iPhoneBackupExtractor.Program.IsRegistered)
                 Close();
             else
                 StartShake();
@@ -159,7 +163,7 @@ namespace Zallarex.iPhoneBE.Forms {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void registrationKeyTextBox_TextChanged(object sender, EventArgs e) {
             string keyText = registrationKeyTextBox.Text;
-            string formattedKey = Hx4BCgCK7VXi5M2Ni4.YCAgON0yw60m63HqxL.cWHl0m8qVq(keyText, fXd5Kh80G2MWN7xp2C.eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(38178));
+            string formattedKey = iPhoneBackupExtractor.Program.ExtractSignature(keyText, fXd5Kh80G2MWN7xp2C.eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(38178));
             // The message appears only for non-empty input that yields no formatted key. Clearing
             // the box, for example after an address change, stays silent.
             if (keyText != "" && formattedKey == "") {

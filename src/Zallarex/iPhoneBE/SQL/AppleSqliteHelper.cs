@@ -11,6 +11,11 @@ namespace Zallarex.iPhoneBE.SQL
 {
 	public static class AppleSqliteHelper
 	{
+		/// <summary>
+		/// Stands for the phone's owner in the sender or recipient column.
+		/// </summary>
+		public const string OMITTED_ADDRESS_TEXT = "Me";
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string GetPertinentDll()
 		{
@@ -112,7 +117,7 @@ namespace Zallarex.iPhoneBE.SQL
 				{
 					// Matching on the type name catches the SQLite exception from whichever
 					// library was loaded.
-					if (ex.GetType().Name == "SQLiteException")
+					if (string.Equals(ex.GetType().Name, "SQLiteException", StringComparison.OrdinalIgnoreCase))
 						throw new UnderlyingSqliteException("Error opening file. File could be corrupt.", ex);
 					else
 						throw;
@@ -163,7 +168,7 @@ namespace Zallarex.iPhoneBE.SQL
 					}
 				} catch (Exception ex)
 				{
-					if (ex.GetType().Name == "SQLiteException")
+					if (string.Equals(ex.GetType().Name, "SQLiteException", StringComparison.OrdinalIgnoreCase))
 						throw new UnderlyingSqliteException("Error parsing sqlite query. Maybe the table doesn't exist.", ex);
 					else
 						throw;

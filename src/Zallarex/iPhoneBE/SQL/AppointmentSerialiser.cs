@@ -72,15 +72,15 @@ namespace Zallarex.iPhoneBE.SQL
 
 		public static string ICalEvent(DateTime startDate, DateTime endDate, string summary, string location, string description)
 		{
-			// The event is produced with no line break after END:VEVENT, so whatever is appended
-			// next continues on the same line.
+			// The event ends with a line break, so whatever is appended next starts a new line.
 			return string.Format(@"BEGIN:VEVENT
 DTSTART:{0}
 DTEND:{1}
 SUMMARY:{2}
 LOCATION:{3}
 DESCRIPTION:{4}
-END:VEVENT"
+END:VEVENT
+"
 , ICalTimestamp(startDate), ICalTimestamp(endDate), IcsHelper(summary), IcsHelper(location), IcsHelper(description));
 		}
 

@@ -97,6 +97,26 @@ namespace Zallarex.iPhoneBE.SQL
 		public string Birthday;
 
 		/// <summary>
+		/// Makes a contact with no numbers, e-mails, websites, addresses or tags yet. The phonetic names are not kept.
+		/// </summary>
+		public Contact(string forename, string surname, string middlename, string title, string suffix, string nickname, string phoneticFirst, string phoneticLast, string phoneticMiddle, string company, string birthday)
+		{
+			Forename = forename;
+			Surname = surname;
+			Middlename = middlename;
+			Title = title;
+			Suffix = suffix;
+			Nickname = nickname;
+			Company = company;
+			Birthday = birthday;
+			Emails = new List<Email>();
+			Telephones = new List<Telephone>();
+			Urls = new List<Url>();
+			Addresses = new List<Address>();
+			Tags = new List<Tag>();
+		}
+
+		/// <summary>
 		/// Renders a contact as a string.
 		/// </summary>
 		override public string ToString()
@@ -114,11 +134,11 @@ namespace Zallarex.iPhoneBE.SQL
 		/// </summary>
 		public string GetTelephoneIfPresent(string key)
 		{
-			// Returns the first telephone whose Name matches exactly, case included; returns null
-			// when none does.
+			// Returns the first telephone whose Name matches, case ignored (the labels are stored
+			// lower-cased); returns null when none does.
 			foreach (Telephone t in Telephones)
 			{
-				if (t.Name == key)
+				if (string.Equals(t.Name, key, StringComparison.OrdinalIgnoreCase))
 				{
 					return t.Number;
 				}

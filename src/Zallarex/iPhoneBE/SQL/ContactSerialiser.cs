@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using PelroBex.Util;
 using Zallarex.iPhoneBE.SQL.Contacts;
 using System.Runtime.CompilerServices;
+using Util = PelroBex.Util;
 
 namespace Zallarex.iPhoneBE.SQL
 {
@@ -32,7 +33,7 @@ namespace Zallarex.iPhoneBE.SQL
                 string company = row[10];
                 // An empty or null birthday becomes "" rather than being parsed; ToVCard uses that
                 // empty string to omit the BDAY line.
-                string birthday = StringHelper.NoNull(row[11]).Length != 0 ? AppleSqliteHelper.ParseDate(row[11], true).ToString() : "";
+                string birthday = StringHelper.NoNull(row[13]).Length != 0 ? AppleSqliteHelper.ParseDate(row[13], true).ToString() : "";
 
                 Contact contact = new Contact(
                     forename, surname, middlename, title, suffix, nickname,
@@ -215,15 +216,15 @@ namespace Zallarex.iPhoneBE.SQL
             {
                 sb.Append("BEGIN:VCARD\r\nVERSION:3.0");
                 sb.AppendFormat("\r\nNICKNAME;CHARSET=UTF-8:{0}", Util.StringHelper.Escape(contact.Nickname));
-                // The five name parts are formatted with ';' first and escaped as one string, so
-                // any escaping of ';' done by Escape also applies to the separators.
+                // The five name parts are formatted with ';' first and escaped as one string;
+                // Escape leaves ';' alone, so the separators stay as they are.
                 sb.AppendFormat("\r\nN;CHARSET=UTF-8:{0}", Util.StringHelper.Escape(string.Format("{0};{1};{2};{3};{4}", contact.Surname, contact.Forename, contact.Middlename, contact.Title, contact.Suffix)));
                 sb.AppendFormat("\r\nTITLE;CHARSET=UTF-8:{0}", Util.StringHelper.Escape(contact.JobTitle));
                 if (StringHelper.NoNull(contact.Birthday).Length > 0)
                 {
-                    // The stored birthday is parsed again with a different flag than in
-                    // GetContacts, so the BDAY format comes from ParseDate.
-                    sb.AppendFormat("\r\nBDAY:{0}", AppleSqliteHelper.ParseDate(contact.Birthday, false));
+                    // The stored birthday is the date text GetContacts made; BDAY takes it as an
+                    // ISO 8601 date.
+                    sb.AppendFormat("\r\nBDAY:{0}", DateTime.Parse(contact.Birthday).ToString("yyyy-MM-dd"));
                 }
 
                 foreach (Address address in contact.Addresses)
@@ -231,7 +232,7 @@ namespace Zallarex.iPhoneBE.SQL
                     // The two leading empty fields are the PO box and extended address slots.
                     // Street, city, state and zip are escaped as one string, like N above.
                     sb.AppendFormat("\r\nADR;TYPE={0};CHARSET=UTF-8:;;{1};;",
-                        Util.StringHelper.Nz(address.Name).ToUpper(),
+                        Util.StringHelper.NoNull(address.Name).ToUpper(),
                         Util.StringHelper.Escape(string.Format("{0};{1};{2};{3}", address.Street, address.City, address.State, address.Zip)));
                 }
 
@@ -239,7 +240,7 @@ namespace Zallarex.iPhoneBE.SQL
                 {
                     if (StringHelper.NoNull(email.Name).Length != 0)
                     {
-                        sb.AppendFormat("\r\nEMAIL;TYPE=INTERNET;TYPE={0}:{1}", Util.StringHelper.Nz(email.Name).ToUpper(), email.Address);
+                        sb.AppendFormat("\r\nEMAIL;TYPE=INTERNET;TYPE={0}:{1}", Util.StringHelper.NoNull(email.Name).ToUpper(), email.Address);
                     }
                     else
                     {
@@ -251,7 +252,7 @@ namespace Zallarex.iPhoneBE.SQL
 
                 foreach (Telephone phone in contact.Telephones)
                 {
-                    string param = Util.StringHelper.Nz(phone.Name).ToUpper();
+                    string param = Util.StringHelper.NoNull(phone.Name).ToUpper();
                     // Any label containing MOBILE, such as WORKMOBILE, is folded into CELL before
                     // the single-CELL check below.
                     if (param.IndexOf("MOBILE") >= 0)
@@ -279,7 +280,7 @@ namespace Zallarex.iPhoneBE.SQL
 
                 sb.AppendFormat("\r\nORG;CHARSET=UTF-8:{0}", Util.StringHelper.Escape(contact.Company));
                 sb.AppendFormat("\r\nNOTE;CHARSET=UTF-8:{0}", Util.StringHelper.Escape(contact.Note));
-                sb.Append("\r\nEND:VCARD");
+                sb.Append("\r\nEND:VCARD\r\n");
             }
 
             return sb.ToString();

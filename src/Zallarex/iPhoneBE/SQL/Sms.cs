@@ -44,7 +44,7 @@ namespace Zallarex.iPhoneBE.SQL {
 				case "0": case "2": case "4": case "6":
 					// Each flag is mutually exclusive here, so a "4" row is undelivered but never
 					// incoming, and "0" is a plain sent message.
-					smses.Add(new Sms { Actor = row[0], Message = row[2], Received = AppleSqliteHelper.ParseDate(row[1]), Incoming = row[3] == "2", Undelivered = row[3] == "4", Archived = row[3] == "6" });
+					smses.Add(new Sms { Actor = row[0], Message = row[2], Received = AppleSqliteHelper.ParseDate(row[1], true), Incoming = row[3] == "2", Undelivered = row[3] == "4", Archived = row[3] == "6" });
 					break;
 				default:
 					Console.WriteLine(row[3] + ": what's this?");
@@ -61,7 +61,7 @@ namespace Zallarex.iPhoneBE.SQL {
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static string ToCsv (Sms[] smses) {
 			StringBuilder ret = new StringBuilder();
-			ret.Append("SMS_CSV_HEADER");
+			ret.Append("From,To,Date,Message\n");
 
 			foreach (Sms sms in smses) {
 				// The sender column holds the other party only for incoming texts; the recipient

@@ -102,9 +102,6 @@ namespace Zallarex.iPhoneBE.SQL {
 			}
 
 			string ical = AppointmentSerialiser.ToIcal(appointments);
-			// Event begin and end markers are removed, so each event's lines are separated only by
-			// a blank line instead of VEVENT blocks.
-			ical = ical.Replace("BEGIN:VEVENT\n", "").Replace("END:VEVENT\n", "\n\n");
 
 			// Written as ASCII, so characters outside that range are replaced by the encoder.
 			File.WriteAllText(csv, ical, Encoding.ASCII);

@@ -10,5 +10,10 @@ namespace Zallarex.iPhoneBE.SQL.Contacts {
 		/// Address.
 		/// </summary>
 		public string Address;
+
+		public Email(string name, string address) {
+			Name = name;
+			Address = address;
+		}
 	}
 }

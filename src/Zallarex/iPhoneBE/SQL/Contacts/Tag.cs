@@ -8,5 +8,10 @@ namespace Zallarex.iPhoneBE.SQL.Contacts {
 
 		/// <summary>Contact's data.</summary>
 		public string Data;
+
+		public Tag(string name, string data) {
+			Name = name;
+			Data = data;
+		}
 	}
 }

@@ -10,5 +10,10 @@ namespace Zallarex.iPhoneBE.SQL.Contacts {
 		/// Number.
 		/// </summary>
 		public string Number;
+
+		public Telephone(string name, string number) {
+			Name = name;
+			Number = number;
+		}
 	}
 }

@@ -12,5 +12,10 @@ namespace Zallarex.iPhoneBE.SQL.Contacts {
 		/// URI.
 		/// </summary>
 		public string Uri;
+
+		public Url(string name, string uri) {
+			Name = name;
+			Uri = uri;
+		}
 	}
 }
