@@ -13,9 +13,9 @@ namespace Zallarex.iPhoneBE.Helpers
 			{
 				public const string SummaryLastSuccessfulYes = "Complete";
 				public const string SummaryLastSuccessfulNo = "Incomplete";
-				public const string Extraction = ", extraction ";
-				public const string SummaryLastSuccessfulYesEncrypted = "needs the password";
-				public const string SummaryLastSuccessfulYesEncryptedNot = "possible";
+				public const string Extraction = ", ";
+				public const string SummaryLastSuccessfulYesEncrypted = "encrypted";
+				public const string SummaryLastSuccessfulYesEncryptedNot = "unencrypted";
 
 				public const string SummaryContentVoicemails = "Extract {0} voicemails...";
 				public const string SummaryContentVoicemailsNone = "None found";
