@@ -18,7 +18,7 @@ namespace Zallarex.iPhoneBE.Forms
         {
             // The Filter is set on each use because openFileDialog is shared by several handlers, and
             // each one wants a different file type.
-            openFileDialog.Filter = "Address Book (AddressBook.sqlitedb)|*.sqlitedb";
+            openFileDialog.Filter = CallHistoryFileFilter;
             if (openFileDialog.ShowDialog() != DialogResult.OK)
             {
                 return;

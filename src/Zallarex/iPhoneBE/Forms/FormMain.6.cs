@@ -83,7 +83,7 @@ namespace Zallarex.iPhoneBE.Forms
 
 		private void mapCsv_Click(object sender, EventArgs e)
 		{
-			this.openFileDialog.Filter = "CSV Files|*.csv";
+			this.openFileDialog.Filter = LocationFileFilter;
 			// Short-circuit evaluation means the folder dialog is shown only after a source file
 			// has been chosen, and cancelling either dialog does nothing.
 			if (this.openFileDialog.ShowDialog() != DialogResult.OK || this.folderBrowserDialog.ShowDialog() != DialogResult.OK)
@@ -125,8 +125,8 @@ namespace Zallarex.iPhoneBE.Forms
 
 		private void mapKml_Click(object sender, EventArgs e)
 		{
-			// The open dialog is shared with mapCsv_Click, which sets a CSV-only filter, so the
-			// filter has to be reset here on every click.
+			// The open dialog is shared with mapCsv_Click, which sets the location database filter,
+			// so the filter has to be reset here on every click.
 			this.openFileDialog.Filter = "All Files|*.*";
 			if (this.openFileDialog.ShowDialog() != DialogResult.OK)
 			{

@@ -16,7 +16,7 @@ namespace Zallarex.iPhoneBE.Forms {
 		private void UpdateBackupInformationView(BackupCatalogue bc) {
 			this.pictureBoxInfo.Visible = false;
 			this.labelDeviceValueLeft1.Text = bc.DeviceType;
-			this.labelDeviceValueLeft2.Text = bc.LastBackup.ToLongTimeString();
+			this.labelDeviceValueLeft2.Text = bc.LastBackup.ToString();
 			this.labelDeviceValueLeft3.Text = bc.DeviceSerial;
 			this.labelDeviceValueRight1.Text = bc.DeviceFirmware;
 			this.labelDeviceValueRight2.Text = bc.DeviceIMEI;
@@ -169,6 +169,9 @@ namespace Zallarex.iPhoneBE.Forms {
 			this.labelPasswordPrompt.Visible = bc.Encrypted;
 			this.labelCaptionLeft6.Visible = !bc.Encrypted;
 			this.panelDeviceInfo.Visible = true;
+			if(!iPhoneBackupExtractor.Program.IsRegistered) {
+				iPhoneBackupExtractor.Program.IsRegistered = false;
+			}
 			this.buttonInfoAction.Enabled = true;
 			this.btnRegister.Enabled = !iPhoneBackupExtractor.Program.IsRegistered;
 			this.menuFourthItem2.Enabled = !iPhoneBackupExtractor.Program.IsRegistered;
