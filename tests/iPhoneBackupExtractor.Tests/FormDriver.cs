@@ -17,50 +17,86 @@ namespace iPhoneBackupExtractor.Tests
 		/// <summary>Texts of the message boxes closed since the last Reset.</summary>
 		public static readonly List<string> Messages = new List<string>();
 		/// <summary>What the next common dialog answers: a file or folder path, or null for Cancel.</summary>
-		public static Queue<string> Answers = new Queue<string>();
-		static System.Windows.Forms.Timer timer;
+		public static readonly Queue<string> Answers = new Queue<string>();
+		/// <summary>Names of the other modal forms closed since the last Reset.</summary>
+		public static readonly List<string> Dialogs = new List<string>();
+		/// <summary>Runs on each other modal form before it is closed.</summary>
+		public static Action<Form> OnDialog;
+		static System.Windows.Forms.Timer boxTimer, formTimer;
+		static bool busy;
+		static readonly HashSet<Form> handled = new HashSet<Form>();
 
 		/// <summary>A fresh backup folder (ApplicationData is read from XDG_CONFIG_HOME) and a fresh start.</summary>
-		public static string Reset()
+		public static string Reset(bool withBackupFolder = true)
 		{
 			string config = Path.Combine(Path.GetTempPath(), "t-gui-" + Guid.NewGuid().ToString("N"));
 			string backups = Path.Combine(config, "Apple", "MobileSync", "Backup");
-			Directory.CreateDirectory(backups);
+			Directory.CreateDirectory(withBackupFolder ? backups : config);
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
 			if (!(SynchronizationContext.Current is WindowsFormsSynchronizationContext))
 				SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+			// Modal forms are closed, not disposed; disposing them here keeps Mono's finalizer from
+			// laying them out after the display is gone.
+			foreach (Form form in handled)
+				form.Dispose();
+			handled.Clear();
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
 			Messages.Clear();
 			Answers.Clear();
-			if (timer == null)
+			Dialogs.Clear();
+			OnDialog = null;
+			// Two timers: a timer does not tick again while its own Tick runs, and a form's
+			// handler may open a message box.
+			if (boxTimer == null)
 			{
-				timer = new System.Windows.Forms.Timer { Interval = 50 };
-				timer.Tick += Answer;
+				boxTimer = new System.Windows.Forms.Timer { Interval = 50 };
+				boxTimer.Tick += (s, e) => Answer(false);
+				formTimer = new System.Windows.Forms.Timer { Interval = 50 };
+				formTimer.Tick += (s, e) => Answer(true);
 			}
-			timer.Start();
+			// Restarted, so they tick on this test's thread.
+			boxTimer.Stop();
+			formTimer.Stop();
+			boxTimer.Start();
+			formTimer.Start();
 			return backups;
 		}
 
-		static void Answer(object sender, EventArgs e)
+		static void Answer(bool forms)
 		{
 			foreach (Form form in new List<Form>(OpenForms()))
 			{
 				if (!form.Visible || !form.Modal)
 					continue;
 				Type type = form.GetType();
-				if (type.Name == "MessageBoxForm")
+				if (type.Name == "MessageBoxForm" && !forms)
 				{
 					Messages.Add((string)type.GetField("msgbox_text", Any).GetValue(form));
 					form.DialogResult = DialogResult.OK;
 				}
-				else if (type.Name == "DialogForm")
+				else if (type.Name == "DialogForm" && !forms)
 				{
 					CommonDialog dialog = (CommonDialog)type.GetField("owner", Any)?.GetValue(form);
 					string answer = Answers.Count > 0 ? Answers.Dequeue() : null;
 					if (answer != null && dialog is FileDialog)
-						typeof(FileDialog).GetField("fileNames", Any).SetValue(dialog, new[] { answer });
-					else if (answer != null && dialog is FolderBrowserDialog)
+					{
+						// A file dialog takes its answer the way a user gives it: name typed, Open pressed.
+						((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = answer;
+						((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick();
+						continue;
+					}
+					if (answer != null && dialog is FolderBrowserDialog)
 						typeof(FolderBrowserDialog).GetField("selectedPath", Any).SetValue(dialog, answer);
 					form.DialogResult = answer != null ? DialogResult.OK : DialogResult.Cancel;
+				}
+				else if (forms && type.Name != "MessageBoxForm" && type.Name != "DialogForm" && !busy && handled.Add(form))
+				{
+					busy = true;
+					Dialogs.Add(type.Name);
+					try { OnDialog?.Invoke(form); }
+					finally { busy = false; }
+					form.Close();
 				}
 			}
 		}

@@ -43,11 +43,18 @@ namespace Zallarex.iPhoneBE.Forms
 				}
 				else
 				{
-					// Create catalogue
-					backupCatalogue = new BackupCatalogue(folderBrowserDialog.SelectedPath);
+					// Create catalogue; a folder with no readable Manifest.mbdb holds no backup
+					try
+					{
+						backupCatalogue = new BackupCatalogue(folderBrowserDialog.SelectedPath);
+					}
+					catch (InvalidMbdbException)
+					{
+						backupCatalogue = null;
+					}
 
 					// Any content?
-					if (backupCatalogue.GetFileCount() == 0)
+					if (backupCatalogue == null || backupCatalogue.GetFileCount() == 0)
 					{
 						MessageBox.Show("Catalogue was empty", "Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 						// The list was disabled at the top, so it must be re-enabled before this

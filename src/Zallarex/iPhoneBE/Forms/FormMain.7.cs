@@ -362,7 +362,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelCaptionRight2.Name = "labelCaptionRight2";
             this.labelCaptionRight2.Size = new Size(69, 14);
             this.labelCaptionRight2.TabIndex = 31;
-            this.labelCaptionRight2.Text = "Call history:";
+            this.labelCaptionRight2.Text = "Calls:";
             this.labelCaptionRight2.TextAlign = ContentAlignment.MiddleRight;
             // 
             // labelCaptionRight1

@@ -40,6 +40,8 @@ namespace Zallarex.iPhoneBE.Forms {
 				this.menuThirdItem4.Enabled = false;
 				this.menuThirdItem5.Enabled = false;
 				this.menuThirdItem11.Enabled = false;
+				this.menuThirdItem9.Enabled = false;
+				this.menuThirdItem10.Enabled = false;
 				this.menuSecondItem3.Enabled = false;
 				this.menuSecondItem1.Enabled = false;
 				this.menuSecondItem2.Enabled = false;
