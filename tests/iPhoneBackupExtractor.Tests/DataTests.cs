@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Linq;
+using System.Text;
+using System.Threading;
 using BackupBuilder;
 using Xunit;
 using Zallarex.iPhoneBE.Data;
@@ -131,11 +134,13 @@ namespace iPhoneBackupExtractor.Tests
 			}
 		}
 
-		// Job 16: binary and XML plists load and show as XML in the viewer.
+		// Job 16: binary and XML plists load and show as XML in the viewer, written on a machine
+		// whose numbers take a decimal comma; that XML is a plist that loads back the same. An
+		// integer object that two keys share reads the same for both.
 		[Theory]
 		[InlineData(true)]
 		[InlineData(false)]
-		public void PlistLoadsAndShowsAsXml(bool binary)
+		public void PlistLoadsAndShowsAsXmlThatLoadsBack(bool binary)
 		{
 			using (var t = new TestFolder())
 			{
@@ -146,15 +151,31 @@ namespace iPhoneBackupExtractor.Tests
 					Backups.WriteXmlPlist(file);
 				BType plist = BType.Load(file);
 				Dictionary<string, BType> dict = plist.ValueAsDict();
-				string xml = BTypeXmlSerialiser.ToXml(plist);
-				Assert.Equal(Backups.PlistEntries.Length, dict.Count);
+				CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+				string xml;
+				try { xml = BTypeXmlSerialiser.ToXml(plist); }
+				finally { Thread.CurrentThread.CurrentCulture = culture; }
+				Assert.Equal(Backups.PlistEntries.Length + (binary ? Backups.PlistSharedIntegerKeys.Length : Backups.PlistTypedEntries.Count), dict.Count);
 				foreach (string[] e in Backups.PlistEntries)
 				{
 					Assert.Equal(e[1], dict[e[0]].Value);
 					Assert.Contains(">" + e[0] + "<", xml);
 					Assert.Contains(">" + e[1] + "<", xml);
 				}
+				if (binary)
+					Assert.All(Backups.PlistSharedIntegerKeys, k => Assert.Equal((ulong)Backups.PlistSharedInteger, dict[k].Value));
+				Func<object, string> text = v => v is byte[] ? Convert.ToBase64String((byte[])v) : Convert.ToString(v, CultureInfo.InvariantCulture);
+				Dictionary<string, BType> back = BTypeXmlLoader.Load(Encoding.UTF8.GetBytes(xml.Replace("utf-16", "utf-8"))).ValueAsDict();
+				Assert.Equal(dict.Keys.Select(k => k + "=" + text(dict[k].Value)), back.Keys.Select(k => k + "=" + text(back[k].Value)));
 			}
+		}
+
+		// The date helper's midnight: today's date with no time left, down to the tick.
+		[Fact]
+		public void NowNoTimeComponentIsTodaysMidnight()
+		{
+			Assert.Equal(DateTime.Today, PelroBex.Util.DateHelper.NowNoTimeComponent());
 		}
 
 		// Job 16's error path: a file that is no plist gives the InvalidPListException FormMain catches.

@@ -111,6 +111,7 @@ namespace iPhoneBackupExtractor.Tests
 				Assert.False(C<Panel>(form, "panelPassword").Visible);
 				Assert.Equal(Backups.DeviceName, C<Label>(form, "labelDeviceTitle").Text);
 				Assert.Equal(Backups.ProductType, C<Label>(form, "labelDeviceValueLeft1").Text);
+				Assert.StartsWith(Backups.LastBackup.ToShortDateString(), C<Label>(form, "labelDeviceValueLeft2").Text);
 				Assert.Equal(Backups.SerialNumber, C<Label>(form, "labelDeviceValueLeft3").Text);
 				Assert.Equal(Backups.Firmware, C<Label>(form, "labelDeviceValueRight1").Text);
 				Assert.Equal(Backups.Imei, C<Label>(form, "labelDeviceValueRight2").Text);
@@ -125,6 +126,32 @@ namespace iPhoneBackupExtractor.Tests
 				}
 				Assert.All(ThirdMenu(form), m => Assert.True(m.Enabled));
 				Assert.Empty(Messages);
+			}
+		}
+
+		// An export from the backup whose database SQLite cannot read (here a file that is no
+		// database, and the location queries) shows a message and writes nothing.
+		[Fact]
+		public void BackupExportFailingInSqlite_ShowsMessage()
+		{
+			string root = Reset();
+			string dir = Backups.Build(root);
+			foreach (string[] db in new[] { new[] { "HomeDomain", "Library/SMS/sms.db" }, new[] { "HomeDomain", "Library/AddressBook/AddressBook.sqlitedb" },
+				new[] { "HomeDomain", "Library/Calendar/Calendar.sqlitedb" }, new[] { "HomeDomain", "Library/Notes/notes.sqlite" }, new[] { "WirelessDomain", "Library/CallHistory/call_history.db" } })
+				File.WriteAllText(Path.Combine(dir, Backups.FileHash(db[0], db[1])), "This is not an SQLite database, just some text long enough to fill a header of a hundred bytes or so.");
+			string target = Path.Combine(Path.GetTempPath(), "t-gui-out-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(target);
+			using (FormMain form = Start())
+			{
+				// Texts, calls, calendar and notes links, the vCards menu item, the location link.
+				foreach (string handler in new[] { "RestoreText_Click", "CallHistory_Click", "EventslinkLabel_LinkClicked", "DumpNotesLinkClicked", "ContactsToVCardExtraction", "mapTween_LinkClicked" })
+				{
+					int shown = Messages.Count;
+					Answers.Enqueue(target);
+					Call(form, handler, null, null);
+					Assert.Equal(handler == "mapTween_LinkClicked" ? 1 : 2, Messages.Count - shown);
+				}
+				Assert.Empty(Directory.GetFileSystemEntries(target));
 			}
 		}
 

@@ -72,16 +72,15 @@ namespace iPhoneBackupExtractor.Tests
 			}
 		}
 
-		// Job 9: of the two notes queries only the older firmware's can run; it writes one file a note.
+		// Job 9: the notes of an iOS 6 backup, one file a note.
 		[Fact]
-		public void NotesOfOlderFirmwareWriteOneFileANote()
+		public void NotesWriteOneFileANote()
 		{
 			using (var t = new TestFolder())
 			{
-				string db = t.Sub("notes.sqlite"), folder = t.Sub("notes");
-				Backups.WriteNotesDb(db);
+				string folder = t.Sub("notes");
 				Directory.CreateDirectory(folder);
-				SqliteSerialisationHelper.DumpNotesToFolder(folder, db, "3.1.3", 0);
+				new BackupCatalogue(Backups.Build(t.Path)).DumpNotesToFolder(folder, 0);
 				for (int i = 0; i < Backups.NotesCount; i++)
 				{
 					string note = File.ReadAllText(Path.Combine(folder, (i + 1) + ".txt"));
@@ -94,12 +93,12 @@ namespace iPhoneBackupExtractor.Tests
 		}
 
 		// Job 10: the contacts CSV, one vCard file and a folder of vCards hold each contact with
-		// its number, e-mail and birthday.
+		// its number, e-mail, birthday and address.
 		[Theory]
 		[InlineData("csv")]
 		[InlineData("vcard")]
 		[InlineData("vcards")]
-		public void ContactsExportHoldsNumbersEmailAndBirthday(string kind)
+		public void ContactsExportHoldsNumbersEmailBirthdayAndAddress(string kind)
 		{
 			using (var t = new TestFolder())
 			{
@@ -128,12 +127,14 @@ namespace iPhoneBackupExtractor.Tests
 					Assert.Contains(Backups.ContactFirst[i], records[i]);
 					Assert.Contains(Backups.ContactPhones[i], records[i]);
 					Assert.Contains(Backups.ContactEmails[i], records[i]);
+					Assert.Contains(Backups.ContactStreets[i], records[i]);
+					Assert.Contains(Backups.ContactCities[i], records[i]);
 					Assert.Contains(kind == "csv" ? birthday.ToString() : "BDAY:" + birthday.ToString("yyyy-MM-dd"), records[i]);
 				}
 			}
 		}
 
-		// Job 11: the calendar CSV and iCal file hold each event.
+		// Job 11: the calendar CSV and iCal file hold each event, accented letters kept.
 		[Theory]
 		[InlineData(false)]
 		[InlineData(true)]
@@ -165,11 +166,10 @@ namespace iPhoneBackupExtractor.Tests
 			}
 		}
 
-		// Jobs 9 and 12 and AppleSqliteHelper's rule: a query that cannot run (the iOS 4+ notes
-		// query, the location queries) or a file that is no database surfaces as the
-		// UnderlyingSqliteException the callers catch, wrapping the engine's exception.
+		// Job 12 and AppleSqliteHelper's rule: a query that cannot run (the location queries) or a
+		// file that is no database surfaces as the UnderlyingSqliteException the callers catch,
+		// wrapping the engine's exception.
 		[Theory]
-		[InlineData("notes")]
 		[InlineData("locations csv")]
 		[InlineData("locations kml")]
 		[InlineData("not a database")]
@@ -182,7 +182,6 @@ namespace iPhoneBackupExtractor.Tests
 				File.WriteAllText(junk, "This is not an SQLite database, just some text long enough to fill a header of a hundred bytes or so.");
 				Directory.CreateDirectory(output);
 				Action export =
-					job == "notes" ? () => c.DumpNotesToFolder(output, Limit) :
 					job == "locations csv" ? () => c.DumpLocationDataToCsv(Path.Combine(output, "l.csv"), LocationLimit) :
 					job == "locations kml" ? () => c.DumpLocationDataToKml(Path.Combine(output, "l.kml"), LocationLimit) :
 					(Action)(() => SqliteSerialisationHelper.DumpSmsToCsv(Path.Combine(output, "t.csv"), junk, 0));
@@ -201,7 +200,7 @@ namespace iPhoneBackupExtractor.Tests
 		[InlineData("vcards", 0)] [InlineData("vcards", 1)]
 		[InlineData("calendar csv", 0)] [InlineData("calendar csv", 1)]
 		[InlineData("ical", 0)] [InlineData("ical", 1)]
-		[InlineData("notes", 1)]   // 0 is NotesOfOlderFirmwareWriteOneFileANote
+		[InlineData("notes", 1)]   // older firmware's query; 0 is NotesWriteOneFileANote's
 		public void DatabaseFileExportKeepsAllOrFirstN(string kind, int limit)
 		{
 			using (var t = new TestFolder())

@@ -34,6 +34,7 @@ namespace PelroBex.Util
 			now = now.AddMinutes (0 - now.Minute);
 			now = now.AddSeconds (0 - now.Second);
 			now = now.AddMilliseconds (0 - now.Millisecond);
+			now = now.AddTicks (0 - now.Ticks % TimeSpan.TicksPerMillisecond);
 			
 			return now;
 		}

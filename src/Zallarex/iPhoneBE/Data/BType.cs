@@ -103,10 +103,9 @@ namespace Zallarex.iPhoneBE.Data
 
 				foreach (string key in valueDict.Keys)
 				{
-					// Dictionary entries that are nodes print with a "Key: " prefix but without
-					// the key itself.
+					// Dictionary entries that are nodes print with a "Key: " prefix and the key.
 					if (valueDict[key].GetType() == typeof(BType))
-						newString.Append("Key: ").Append(valueDict[key].ToDeepString()).Append('\n');
+						newString.Append("Key: ").Append(key).Append(' ').Append(valueDict[key].ToDeepString()).Append('\n');
 					else newString.Append('\t').Append(valueDict[key]).Append('\n');
 				}
 

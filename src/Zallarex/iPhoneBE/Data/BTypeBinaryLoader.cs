@@ -18,8 +18,9 @@ namespace Zallarex.iPhoneBE.Data
         /// <summary>The epoch used for dates read from binary plists.</summary>
         public static readonly DateTime EPOCH = new DateTime(2001, 1, 1);
 
-        /// <summary>A set of strings (ASCII bytes) that we have loaded.</summary>
-        private static readonly Dictionary<byte[], int> distinctStrings = new Dictionary<byte[], int>();
+        /// <summary>A set of strings (their bytes as hex) that the current load on this thread has read.</summary>
+        [ThreadStatic]
+        private static Dictionary<string, int> distinctStrings;
 
         /// <summary>Object indexes currently being dereferenced on this thread.</summary>
         [ThreadStatic]
@@ -121,6 +122,7 @@ namespace Zallarex.iPhoneBE.Data
 
             // Read from the top until we have mapped out every structure.
             int mlen = 0, ilen = 0, slen = 0; // estimate of memory usage
+            distinctStrings = new Dictionary<string, int>();
 			return ReadBObjectAt(((topObject)), offsets, objRefIntSize, data,
 			    ref mlen, ref ilen, ref slen);
         }
@@ -337,12 +339,12 @@ namespace Zallarex.iPhoneBE.Data
                         byte[] bts = StringHelper.GetBytes(data, startAt, size);
                         startAt += (uint) bts.Length;
 						
-						if (distinctStrings.ContainsKey(bts)) {
+						if (distinctStrings.ContainsKey(BitConverter.ToString(bts))) {
 							ilen -= CountIntSize(size);
 						}
 						else {
 							slen += size + 1;
-							distinctStrings[bts] = 1;
+							distinctStrings[BitConverter.ToString(bts)] = 1;
 						}
                         return new BType(BType.BTYPE_STRING,
 						    Encoding.UTF8.GetString(bts));
@@ -360,12 +362,12 @@ namespace Zallarex.iPhoneBE.Data
                         byte[] bts = StringHelper.GetBytes(data, startAt, 2 * size);
                         startAt += (uint) bts.Length;
 
-						if (distinctStrings.ContainsKey(bts)) {
+						if (distinctStrings.ContainsKey(BitConverter.ToString(bts))) {
 							ilen -= CountIntSize(size);
 						}
 						else {
 							slen += 2 * size + 1;
-							distinctStrings[bts] = 1;
+							distinctStrings[BitConverter.ToString(bts)] = 1;
 						}
                         string str = Encoding.GetEncoding("utf-16BE").GetString(
 						    bts);

@@ -3,6 +3,7 @@ namespace Zallarex.iPhoneBE.Data
     using PelroBex.Util;
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Runtime.CompilerServices;
     using System.Text;
     using System.Xml;
@@ -36,19 +37,19 @@ namespace Zallarex.iPhoneBE.Data
         {
             XmlWriter writer = (XmlWriter) _writer;
             BType type = (BType) _type;
-            // Element names come straight from the node's Type, so each branch writes Type as the
-            // tag.
+            // Element names come from the node's Type, but for the plist's own names: integer,
+            // string, key and the empty true and false elements.
             if (type.Type != BType.BTYPE_DATA)
             {
                 if (type.Type == BType.BTYPE_DICT)
                 {
                     Dictionary<string, BType> value = type.ValueAsDict();
-                    // Each key is written as a name element followed directly by its value node,
+                    // Each key is written as a key element followed directly by its value node,
                     // pairs kept in key enumeration order.
                     writer.WriteStartElement(type.Type);
                     foreach (string str in value.Keys)
                     {
-                        writer.WriteElementString("name", str);
+                        writer.WriteElementString(BType.BTYPE_KEY, str);
                         WriteNode(writer, value[str]);
                     }
                     writer.WriteEndElement();
@@ -65,21 +66,34 @@ namespace Zallarex.iPhoneBE.Data
                     }
                     writer.WriteEndElement();
                 }
+                else if (type.Value is bool)
+                {
+                    writer.WriteStartElement((bool) type.Value ? BType.BTYPE_TRUE : BType.BTYPE_FALSE);
+                    writer.WriteEndElement();
+                }
                 else
                 {
-                    writer.WriteStartElement(type.Type);
-                    // Scalar values use their ToString text, so formatting follows the current
-                    // culture for numbers.
-                    writer.WriteString(type.Value.ToString());
+                    writer.WriteStartElement(type.Type == BType.BTYPE_INT ? "integer" : type.Type == BType.BTYPE_USTRING ? BType.BTYPE_STRING : type.Type);
+                    // Scalar values are written in the invariant culture, dates in the plist's
+                    // UTC form.
+                    if (type.Value is DateTime)
+                    {
+                        DateTime date = (DateTime) type.Value;
+                        writer.WriteString((date.Kind == DateTimeKind.Local ? date.ToUniversalTime() : date).ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", CultureInfo.InvariantCulture));
+                    }
+                    else
+                    {
+                        writer.WriteString(Convert.ToString(type.Value, CultureInfo.InvariantCulture));
+                    }
                     writer.WriteEndElement();
                 }
             }
             else
             {
-                // Binary data is written as hex text from DecToHex.
+                // Binary data is written as Base64 text, as the plist format has it.
                 byte[] value = (byte[]) type.Value;
                 writer.WriteStartElement(type.Type);
-                writer.WriteString(PelroBex.Util.StringHelper.DecToHex(value));
+                writer.WriteString(Convert.ToBase64String(value));
                 writer.WriteEndElement();
             }
         }

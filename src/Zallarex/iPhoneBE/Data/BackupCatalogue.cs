@@ -484,11 +484,12 @@ namespace Zallarex.iPhoneBE.Data
             List<BackupFile> temp = new List<BackupFile>();
             foreach (BackupFile testingFile in GetFiles().Values)
             {
-                // The match is by substring only: any name containing both "mobile" and "dcim"
-                // counts.
+                // The match is by substring only: any name containing "mobile", "dcim" and "mov"
+                // counts, so the camera roll's photos beside the videos are left out.
                 if (
                     testingFile.Filename.ToLower().IndexOf("mobile") > -1 &&
-                    testingFile.Filename.ToLower().IndexOf("dcim") > -1
+                    testingFile.Filename.ToLower().IndexOf("dcim") > -1 &&
+                    testingFile.Filename.ToLower().IndexOf("mov") > -1
                    )
                 {
                     temp.Add(testingFile);

@@ -54,10 +54,8 @@ namespace Zallarex.iPhoneBE.Forms
 
     		foreach (SQL.Contacts.Telephone telephone in contact.Telephones)
     		{
-				// Name is upper-cased without passing through NoNull, so a telephone with a null
-				// Name throws NullReferenceException, unlike the nickname, company and note
-				// checks.
-				text.AppendFormat ("TEL {0} {1}", telephone.Name.ToUpper(), telephone.Number);
+				// Name passes through NoNull, like the nickname, company and note checks.
+				text.AppendFormat ("TEL {0} {1}", StringHelper.NoNull (telephone.Name).ToUpper(), telephone.Number);
 			}
     			
         	foreach (SQL.Contacts.Url url in contact.Urls)
@@ -77,8 +75,7 @@ namespace Zallarex.iPhoneBE.Forms
 			
     		foreach (Address address in contact.Addresses)
     		{
-    			// Address.Name is upper-cased directly as well, so a null name here throws too.
-    			text.AppendFormat (" {0} - {1} {2} {3}, {4}", address.Name.ToUpper(), address.Street, address.City, address.State, address.Zip);
+    			text.AppendFormat (" {0} - {1} {2} {3}, {4}", StringHelper.NoNull (address.Name).ToUpper(), address.Street, address.City, address.State, address.Zip);
     		}
 
     		infoTextBox.Text = text.ToString ();
@@ -106,9 +103,8 @@ namespace Zallarex.iPhoneBE.Forms
     		{
     			if (contact.HasNumber (call.Actor))
     			{
-        			// Unlike the other entries, call lines have no leading separator, so
-        			// consecutive calls join without any space between them.
-        			text.AppendFormat ("[{0}] | {1} | {2}", (call.Incoming ? "<" : ">"), call.Duration, call.Start);
+        			// Like the e-mails, each call line has a leading separator.
+        			text.AppendFormat (", [{0}] | {1} | {2}", (call.Incoming ? "<" : ">"), call.Duration, call.Start);
     			}
     		}
 

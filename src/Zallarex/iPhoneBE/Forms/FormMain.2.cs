@@ -219,9 +219,10 @@ namespace Zallarex.iPhoneBE.Forms
 			strings[1] = " file";
 			strings[2] = StringHelper.NicelyFormatNumber(backupFiles.Count);
 			strings[3] = " of ";
-			// The wording depends on whether more than one file was in the list.
+			// The wording depends on whether more than one file was in the list: one of the two
+			// phrases is empty.
 			strings[4] = this.backupFiles.Count > 1 ? "the selected files have" : "";
-			strings[5] = "the selected file has";
+			strings[5] = this.backupFiles.Count > 1 ? "" : "the selected file has";
 			strings[6] = Environment.NewLine;
 			strings[7] = Environment.NewLine;
 			strings[8] = "Files are expanded at ";
@@ -345,6 +346,11 @@ namespace Zallarex.iPhoneBE.Forms
 				// export. Unregistered users see the licence message and the export still runs.
 				currentCatalogue.DumpSmsToCsv(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "texts.csv", iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
+			catch (UnderlyingSqliteException ex)
+			{
+				iPhoneBackupExtractor.Program.ReportError(ex);
+				MessageBox.Show("Message database is corrupt or incompatible");
+			}
 			catch (MissingPListBackupContentsException mpblce)
 			{
 				MessageBox.Show(string.Format("Error trying to extract the Database from the backup: {0}", mpblce.Message));
@@ -389,6 +395,11 @@ namespace Zallarex.iPhoneBE.Forms
 				// The same limit rule applies as for texts: 0 when registered, the preview export
 				// limit otherwise.
 				currentCatalogue.DumpCalendarToIcal(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "events.ical", iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
+			}
+			catch (UnderlyingSqliteException ex)
+			{
+				iPhoneBackupExtractor.Program.ReportError(ex);
+				MessageBox.Show("Calendar database is corrupt or incompatible");
 			}
 			catch (MissingPListBackupContentsException mpblce)
 			{
@@ -439,6 +450,11 @@ namespace Zallarex.iPhoneBE.Forms
 				// The same limit rule applies as for texts: 0 when registered, the preview export
 				// limit otherwise.
 				currentCatalogue.DumpHistoryToCsv(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "calls.csv", iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
+			}
+			catch (UnderlyingSqliteException ex)
+			{
+				iPhoneBackupExtractor.Program.ReportError(ex);
+				MessageBox.Show("Call history database is corrupt or incompatible");
 			}
 			catch (MissingPListBackupContentsException mpblce)
 			{

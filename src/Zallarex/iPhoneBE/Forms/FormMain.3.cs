@@ -33,6 +33,10 @@ namespace Zallarex.iPhoneBE.Forms {
 				// UnregisteredLimit.
 				this.currentCatalogue.DumpNotesToFolder(this.folderBrowserDialog.SelectedPath, iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
+			catch (UnderlyingSqliteException ex) {
+				iPhoneBackupExtractor.Program.ReportError(ex);
+				MessageBox.Show(StringTable.Get(10116));
+			}
 			catch (MissingPListBackupContentsException ex) {
 				MessageBox.Show(string.Format(StringTable.Get(8896), ex.Message));
 			}
@@ -164,6 +168,9 @@ namespace Zallarex.iPhoneBE.Forms {
 			// A fresh copy of the base image is taken only when 0 is reported. Other values draw
 			// onto the bitmap already held, so cells accumulate.
 			if (newState == 0) {
+				if (this.backdropBitmap != null) {
+					this.backdropBitmap.Dispose();
+				}
 				this.backdropBitmap = new Bitmap(this.pictureBoxDevice.Image);
 			}
 
@@ -188,6 +195,7 @@ namespace Zallarex.iPhoneBE.Forms {
 					}
 				}
 			}
+			graphics.Dispose();
 
 			this.pictureBoxWait.Image = this.backdropBitmap;
 		}

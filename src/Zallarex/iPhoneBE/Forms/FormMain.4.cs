@@ -326,6 +326,11 @@ namespace Zallarex.iPhoneBE.Forms
             {
                 currentCatalogue.DumpContactsToVCard(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "contacts_vcard", iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
             }
+            catch (UnderlyingSqliteException ex)
+            {
+                iPhoneBackupExtractor.Program.ReportError(ex);
+                MessageBox.Show("Contact database is corrupt or incompatible.");
+            }
             catch (MissingPListBackupContentsException ex)
             {
                 MessageBox.Show(string.Format("Backup info is missing needed data: '{0}'", ex.Message));

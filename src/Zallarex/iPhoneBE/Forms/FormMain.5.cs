@@ -99,6 +99,7 @@ namespace Zallarex.iPhoneBE.Forms
 			// cleared after it returns; the parsed file is not kept once the dialog closes.
 			iPhoneBackupExtractor.Program.PlistViewerXml = BTypeXmlSerialiser.ToXml(plist);
 			viewer.ShowDialog(this);
+			viewer.Dispose();
 			iPhoneBackupExtractor.Program.PlistViewerXml = null;
 		}
 

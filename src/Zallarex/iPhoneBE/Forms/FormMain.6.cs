@@ -59,6 +59,11 @@ namespace Zallarex.iPhoneBE.Forms
 			{
 				this.currentCatalogue.DumpLocationDataToKml(this.folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + "iPBE-iOS-location-tween.kml", iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.MinimumCount);
 			}
+			catch (UnderlyingSqliteException underlyingSqliteException)
+			{
+				iPhoneBackupExtractor.Program.ReportError(underlyingSqliteException);
+				MessageBox.Show("Something bad happened. Contact OU IT reporting the below error.\n");
+			}
 			catch (MissingPListBackupContentsException missingPListBackupContentsException)
 			{
 				MessageBox.Show(string.Format("Your backup is legacy and so does not record this information.\n\nMore details:\n{0}", missingPListBackupContentsException.Message));

@@ -222,8 +222,9 @@ namespace Zallarex.iPhoneBE.Forms {
 				try {
 					if(icon == null) {
 						// If the shell returns no icon, the embedded folder icon is used instead.
-						Stream icons = Assembly.GetExecutingAssembly().GetManifestResourceStream("Zallarex.iPhoneBE.Resources.Folder.ico");
-						icon = new Icon(icons);
+						using(Stream icons = Assembly.GetExecutingAssembly().GetManifestResourceStream("Zallarex.iPhoneBE.Resources.Folder.ico")) {
+							icon = new Icon(icons);
+						}
 					}
 					// The image list belongs to the UI thread, so additions are marshalled through
 					// Invoke once the form has a handle. Before that, or after disposal, the

@@ -172,6 +172,9 @@ namespace Zallarex.iPhoneBE.SQL
 						throw new UnderlyingSqliteException("Error parsing sqlite query. Maybe the table doesn't exist.", ex);
 					else
 						throw;
+				} finally
+				{
+					comm.Dispose();
 				}
 
 				conn.Close();

@@ -55,8 +55,9 @@ namespace Zallarex.iPhoneBE.SQL
 					else
 						l = Math.Min(((string) s).Length - i, 59);
 
-					// The chunks are appended with no separator, so only the breaks made from the
-					// value's own newlines end up in the output.
+					// Each later chunk starts a folded continuation line.
+					if (i != 0)
+						b.Append("\n ");
 					b.Append(((string) s).Substring(i, l));
 				}
 				return b.ToString();

@@ -185,7 +185,7 @@ namespace Zallarex.iPhoneBE.SQL
 			// "001" becomes "1"; for example "0014155551234" becomes "14155551234".
 			if (number.StartsWith("001"))
 			{
-				number = "1" + number.Substring(2, number.Length - 2);
+				number = "1" + number.Substring(3, number.Length - 3);
 			}
 
 			//If greater than 7 characters long, show the last seven characters.

@@ -100,7 +100,7 @@ namespace Zallarex.iPhoneBE.SQL
         {
             Address address = new Address();
             address.Name = (string)x;
-            Dictionary<int, string[]> results = AppleSqliteHelper.QuickQuery((string)a, "SELECT ab.value, abl.value, abl.property FROM ABMultiValueEntry ab JOIN ABMultiValueEntryKey abk ON ab.key = abk.rowid JOIN ABMultiValueLabel abl ON ab.value = abl.rowid WHERE parent_id = " + ID + " AND value != '(null)'");
+            Dictionary<int, string[]> results = AppleSqliteHelper.QuickQuery((string)a, "SELECT ab.value, abk.value FROM ABMultiValueEntry ab JOIN ABMultiValueEntryKey abk ON ab.key = abk.rowid WHERE parent_id = " + ID + " AND ab.value != '(null)'");
 
             foreach (string[] row in results.Values)
             {

@@ -34,17 +34,17 @@ namespace Zallarex.iPhoneBE.SQL {
 		public static Sms[] GetSmses (string db) {
 			List<Sms> smses = new List<Sms>();
 
-			// The left joins keep messages with no handle; COALESCE then falls back to the chat
-			// identifier for the actor.
-			var rows = AppleSqliteHelper.QuickQuery(db, "SELECT COALESCE(handle.id, chat_identifier), date, text, is_from_me, is_delivered, is_archived FROM message LEFT OUTER JOIN chat_handle_join ON message.ROWID = chat_handle_join.message_id LEFT OUTER JOIN handle ON chat_handle_join.handle_id = handle.ROWID LEFT OUTER JOIN chat ON message.ROWID = chat.ROWID");
+			// The left joins keep messages with no handle; COALESCE then falls back to the
+			// identifier of the message's chat for the actor.
+			var rows = AppleSqliteHelper.QuickQuery(db, "SELECT COALESCE(handle.id, chat_identifier), date, text, is_from_me, is_delivered, is_archived FROM message LEFT OUTER JOIN chat_handle_join ON message.ROWID = chat_handle_join.message_id LEFT OUTER JOIN handle ON chat_handle_join.handle_id = handle.ROWID LEFT OUTER JOIN chat_message_join ON message.ROWID = chat_message_join.message_id LEFT OUTER JOIN chat ON chat_message_join.chat_id = chat.ROWID");
 			foreach (var row in rows.Values) {
-				// Only flag values "0", "2", "4" and "6" are kept; any other value is reported on
-				// the console and the message is dropped from the result.
+				// Only is_from_me values "0" and "1" are kept; any other value is reported on the
+				// console and the message is dropped from the result.
 				switch (row[3]) {
-				case "0": case "2": case "4": case "6":
-					// Each flag is mutually exclusive here, so a "4" row is undelivered but never
-					// incoming, and "0" is a plain sent message.
-					smses.Add(new Sms { Actor = row[0], Message = row[2], Received = AppleSqliteHelper.ParseDate(row[1], true), Incoming = row[3] == "2", Undelivered = row[3] == "4", Archived = row[3] == "6" });
+				case "0": case "1":
+					// "0" is a received message, "1" a sent one; is_delivered and is_archived give
+					// the other two flags.
+					smses.Add(new Sms { Actor = row[0], Message = row[2], Received = AppleSqliteHelper.ParseDate(row[1], true), Incoming = row[3] == "0", Undelivered = row[4] == "0", Archived = row[5] == "1" });
 					break;
 				default:
 					Console.WriteLine(row[3] + ": what's this?");

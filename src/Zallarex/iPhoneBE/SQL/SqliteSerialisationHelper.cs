@@ -20,8 +20,8 @@ namespace Zallarex.iPhoneBE.SQL {
 		public static void DumpSmsToCsv (string csv, string db, int limit) {
 			Sms[] smses = SmsSerialiser.GetSmses(db);
 			// A limit of 0 means no cap; the cap keeps the first records in query order. A
-			// negative limit is larger than no length, so it leaves the array unchanged.
-			if (smses.Length > limit && limit != 0) {
+			// negative limit is not a cap either, so it leaves the array unchanged.
+			if (smses.Length > limit && limit > 0) {
 				Sms[] newSmses = new Sms[limit];
 				Array.Copy(smses, newSmses, limit);
 				smses = newSmses;
@@ -41,7 +41,7 @@ namespace Zallarex.iPhoneBE.SQL {
 			Appointment[] appointments = AppointmentSerialiser.GetAppointments(db);
 			// Same capping rule as for messages: 0 means all, otherwise the first limit records
 			// are kept.
-			if (limit != 0 && appointments.Length > limit) {
+			if (limit > 0 && appointments.Length > limit) {
 				Appointment[] newAppointments = new Appointment[limit];
 				Array.Copy(appointments, newAppointments, limit);
 				appointments = newAppointments;
@@ -59,7 +59,7 @@ namespace Zallarex.iPhoneBE.SQL {
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpLocationDataToCsv (string csv, string db, int limit) {
 			Location[] locations = LocationSerialiser.GetLocations(db);
-			if (limit != 0 && locations.Length > limit) {
+			if (limit > 0 && locations.Length > limit) {
 				Location[] newLocations = new Location[limit];
 				Array.Copy(locations, newLocations, limit);
 				locations = newLocations;
@@ -77,7 +77,7 @@ namespace Zallarex.iPhoneBE.SQL {
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpLocationDataToKml (string kml, string db, int limit) {
 			Location[] locations = LocationSerialiser.GetLocations(db);
-			if (limit != 0 && locations.Length > limit) {
+			if (limit > 0 && locations.Length > limit) {
 				Location[] newLocations = new Location[limit];
 				Array.Copy(locations, newLocations, limit);
 				locations = newLocations;
@@ -95,7 +95,7 @@ namespace Zallarex.iPhoneBE.SQL {
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpCalendarToIcal (string csv, string db, int limit) {
 			Appointment[] appointments = AppointmentSerialiser.GetAppointments(db);
-			if (limit != 0 && appointments.Length > limit) {
+			if (limit > 0 && appointments.Length > limit) {
 				Appointment[] newAppointments = new Appointment[limit];
 				Array.Copy(appointments, newAppointments, limit);
 				appointments = newAppointments;
@@ -103,8 +103,7 @@ namespace Zallarex.iPhoneBE.SQL {
 
 			string ical = AppointmentSerialiser.ToIcal(appointments);
 
-			// Written as ASCII, so characters outside that range are replaced by the encoder.
-			File.WriteAllText(csv, ical, Encoding.ASCII);
+			File.WriteAllText(csv, ical, Encoding.UTF8);
 		}
 
 		/// <summary>
@@ -118,7 +117,7 @@ namespace Zallarex.iPhoneBE.SQL {
 		public static void DumpNotesToFolder (string folder, string db, string deviceFirmware, int limit) {
 			Note[] notes = NoteSerialiser.GetNotes(db, deviceFirmware);
 			// Same capping rule: 0 means all, otherwise the first limit notes are kept.
-			if (notes.Length > limit && limit != 0) {
+			if (notes.Length > limit && limit > 0) {
 				Note[] newNotes = new Note[limit];
 				Array.Copy(notes, newNotes, limit);
 				notes = newNotes;
@@ -149,7 +148,7 @@ namespace Zallarex.iPhoneBE.SQL {
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpContactsToCsv (string csv, string db, int limit) {
 			Contact[] contacts = ContactSerialiser.GetContacts(db);
-			if (contacts.Length > limit && limit != 0) {
+			if (contacts.Length > limit && limit > 0) {
 				Contact[] newRecords = new Contact[limit];
 				Array.Copy(contacts, newRecords, limit);
 				contacts = newRecords;
@@ -167,7 +166,7 @@ namespace Zallarex.iPhoneBE.SQL {
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpContactsToVCard (string csv, string db, int limit) {
 			Contact[] contacts = ContactSerialiser.GetContacts(db);
-			if (contacts.Length > limit && limit != 0) {
+			if (contacts.Length > limit && limit > 0) {
 				Contact[] newRecords = new Contact[limit];
 				Array.Copy(contacts, newRecords, limit);
 				contacts = newRecords;
@@ -185,7 +184,7 @@ namespace Zallarex.iPhoneBE.SQL {
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpContactsToVCards (string folder, string db, int limit) {
 			Contact[] contacts = ContactSerialiser.GetContacts(db);
-			if (contacts.Length > limit && limit != 0) {
+			if (contacts.Length > limit && limit > 0) {
 				Contact[] newRecords = new Contact[limit];
 				Array.Copy(contacts, newRecords, limit);
 				contacts = newRecords;
@@ -219,7 +218,7 @@ namespace Zallarex.iPhoneBE.SQL {
 		public static void DumpHistoryToCsv (string csv, string db, int limit) {
 			Call[] calls = CallSerialiser.GetCalls(db);
 			// Same capping rule: 0 means all, otherwise the first limit calls are kept.
-			if (calls.Length > limit && limit != 0) {
+			if (calls.Length > limit && limit > 0) {
 				Call[] newCalls = new Call[limit];
 				Array.Copy(calls, newCalls, limit);
 				calls = newCalls;
