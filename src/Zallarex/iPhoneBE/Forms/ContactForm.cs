@@ -54,7 +54,6 @@ namespace Zallarex.iPhoneBE.Forms
 
     		foreach (SQL.Contacts.Telephone telephone in contact.Telephones)
     		{
-				// Name passes through NoNull, like the nickname, company and note checks.
 				text.AppendFormat ("TEL {0} {1}", StringHelper.NoNull (telephone.Name).ToUpper(), telephone.Number);
 			}
     			
