@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 
 namespace PelroBex.Util
 {
@@ -12,7 +11,6 @@ namespace PelroBex.Util
 		/// Takes a valid System.DateTime and formats it for use in the HTTP
 		/// headers, rather than a system-specific culture/language.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string FormatForHttp(DateTime date)
 		{
 			return date.ToString(fXd5Kh80G2MWN7xp2C.eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(55706));
@@ -21,7 +19,6 @@ namespace PelroBex.Util
 		/// <summary>
 		/// Returns the current date/time, but without the time components.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static DateTime NowNoTimeComponent()
 		{
 			DateTime now = default(DateTime);
@@ -45,7 +42,6 @@ namespace PelroBex.Util
 		/// only has a 53rd week when it starts or ends on a Thursday.
 		/// </summary>
 		
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static int GetWeekNumber(DateTime date)
 		{
 			double dayOfYear = 0;
@@ -104,7 +100,6 @@ namespace PelroBex.Util
 		/// and will convert it into a valid System.DateTime.
 		/// </summary>
 		
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static DateTime UtcToDateTime(long utc)
 		{
 			DateTime origin = default(DateTime);

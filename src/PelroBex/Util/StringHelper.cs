@@ -3,7 +3,6 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Runtime.CompilerServices;
 using fXd5Kh80G2MWN7xp2C;
 
 namespace PelroBex.Util
@@ -18,7 +17,7 @@ namespace PelroBex.Util
 			ISO88591 = Encoding.GetEncoding("ISO-8859-1");
 			UTF8 = new UTF8Encoding();
 		}
-        [MethodImpl(MethodImplOptions.NoInlining)]
+
         public static string GetUniquePath(string path)
 		{
 			// This repeats until neither a file nor a directory has the name, so a name that a
@@ -30,7 +29,6 @@ namespace PelroBex.Util
 			return path;
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string IncrementPathElement(string element)
 		{
 			// Null means the name has no dot, or its last dot comes before the last '/'.
@@ -68,7 +66,6 @@ namespace PelroBex.Util
 			return string.Format(eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(56698), element, eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(56720), extension);
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string Slugify(string phrase, int maxLength = 50)
 		{
 			string result = RemoveAccents(phrase);
@@ -80,7 +77,6 @@ namespace PelroBex.Util
 			return result;
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string RemoveAccents(string txt)
 		{
 			// Characters that the source encoding cannot map come back as substitutes, and the
@@ -88,7 +84,6 @@ namespace PelroBex.Util
 			return Encoding.ASCII.GetString(Encoding.GetEncoding("ISO-8859-6").GetBytes(txt));
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string MakeSafeFilename(string filename)
 		{
 			char[] array = Path.GetInvalidFileNameChars();
@@ -100,7 +95,6 @@ namespace PelroBex.Util
 			return filename;
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string NoNull(object obj)
 		{
 			if (obj == null)
@@ -115,7 +109,6 @@ namespace PelroBex.Util
 			return text;
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string Escape(string text)
 		{
 			// Escapes a vCard text value: backslash, comma and line breaks. ';' is left alone,
@@ -123,7 +116,6 @@ namespace PelroBex.Util
 			return NoNull(text).Replace("\\", "\\\\").Replace(",", "\\,").Replace("\r\n", "\\n").Replace("\r", "\\n").Replace("\n", "\\n");
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] GetBytes(byte[] source, int start, int length)
 		{
 			// The checked cast to uint throws OverflowException for a negative start, before any
@@ -131,7 +123,6 @@ namespace PelroBex.Util
 			return GetBytes(source, checked((uint)start), length);
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] GetBytes(byte[] source, uint start, int length)
 		{
 			byte[] array = new byte[length];
@@ -139,7 +130,6 @@ namespace PelroBex.Util
 			return array;
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string Join(string[] toJoin, string joiner)
 		{
 			StringBuilder stringBuilder = new StringBuilder(checked(toJoin.Length * 3));
@@ -155,7 +145,6 @@ namespace PelroBex.Util
 			return stringBuilder.ToString(0, checked(stringBuilder.Length - joiner.Length));
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string RotateReduceHexString(string input, int length)
 		{
 			if (input.Length < length)
@@ -188,10 +177,8 @@ namespace PelroBex.Util
 			return new string(array).ToUpper();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static int HexIndexOf(char e) => HexSource.IndexOf(e);
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
         public static string DecToHex(byte data)
 		{
 			byte[] array = new byte[1];
@@ -199,7 +186,6 @@ namespace PelroBex.Util
 			return DecToHex(array);
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string DecToHex(byte[] data)
 		{
 			StringBuilder stringBuilder = new StringBuilder();
@@ -210,7 +196,6 @@ namespace PelroBex.Util
 			return stringBuilder.ToString();
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string NicelyFormatNumber(long number)
 		{
 			if (number == 0L)
@@ -220,13 +205,11 @@ namespace PelroBex.Util
 			return string.Format("{0:#,#}", number);
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ExtractExtensionFromFilename(string filename)
 		{
 			return ExtractExtensionFromFilename(filename.ToCharArray());
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ExtractExtensionFromFilename(char[] filename)
 		{
 			// Only '/' counts as a separator, so with backslash paths a dot in a folder name is
@@ -249,13 +232,11 @@ namespace PelroBex.Util
 			return new string(filename).Substring(extensionStart, checked(filename.Length - extensionStart));
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int ArrayIndexInArray(byte[] toSearch, byte[] toFind)
 		{
 			return ArrayIndexInArray(toSearch, toFind, 0);
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int ArrayIndexInArray(byte[] toSearch, byte[] toFind, int startPos)
 		{
 			while (startPos < toSearch.Length)

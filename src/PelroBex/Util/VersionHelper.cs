@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 
 namespace PelroBex.Util
 {
@@ -13,7 +12,6 @@ namespace PelroBex.Util
         /// <param name="thisVersion">The current version string.</param>
         /// <param name="otherVersion">The version string to compare with.</param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool OtherVersionIsNewer(string thisVersion, string otherVersion)
         {
             // Missing or null versions go through NoNull before the split, and each dot-separated

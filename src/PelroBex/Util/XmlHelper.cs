@@ -1,14 +1,12 @@
 using System.IO;
 using System.Text;
 using System.Xml;
-using System.Runtime.CompilerServices;
 using fXd5Kh80G2MWN7xp2C;
 
 namespace PelroBex.Util
 {
     public static class XmlHelper
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static XmlNode ToXmlNode(byte[] xml)
 		{
 			if (xml == null || xml.Length == 0)

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Drawing;
 
@@ -56,7 +55,6 @@ namespace Zallarex.iPhoneBE
 
 
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static Icon GetSystemIcon(string sFilename)
 		{
 			SHFILEINFO shfi = new SHFILEINFO();
@@ -90,7 +88,6 @@ namespace Zallarex.iPhoneBE
 
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static Icon GetFolderIcon()
 		{
 			SHFILEINFO shfi = new SHFILEINFO();

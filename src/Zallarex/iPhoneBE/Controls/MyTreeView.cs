@@ -3,7 +3,6 @@ namespace Zallarex.iPhoneBE.Controls
     using Data;
     using System;
     using System.Drawing;
-    using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
     /// <summary>
@@ -14,7 +13,6 @@ namespace Zallarex.iPhoneBE.Controls
     {
         private const int MARGIN = 12;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void WndProc(ref Message m)
         {
             // 515 is the double-click message; the check only applies when checkboxes are shown.
@@ -30,15 +28,12 @@ namespace Zallarex.iPhoneBE.Controls
             base.WndProc(ref m);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static int LOWORD(IntPtr i) => 
             (i.ToInt32() & 0xffff);
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static int HIWORD(IntPtr i) => 
             (i.ToInt32() >> 0x10);
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool HitTestCustom(Message m)
         {
             // LParam packs the client x in the low 16 bits and y in the high 16 bits.

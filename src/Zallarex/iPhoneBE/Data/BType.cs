@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Text;
 
 namespace Zallarex.iPhoneBE.Data
@@ -35,7 +34,6 @@ namespace Zallarex.iPhoneBE.Data
 			this.Value = value;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static BType Load(string filename)
 		{
 			byte[] data;
@@ -56,20 +54,17 @@ namespace Zallarex.iPhoneBE.Data
 			throw new InvalidPListException("The input data isn't recognised as being in any property list format.");
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Dictionary<string, BType> ValueAsDict()
 		{
 			// Only valid when Type is BTYPE_DICT; otherwise the cast throws.
 			return (Dictionary<string, BType>)this.Value;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override string ToString()
 		{
 			return this.Type + ": " + Value;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string ToDeepString()
 		{
 			if (this.Type == BTYPE_ARRAY)

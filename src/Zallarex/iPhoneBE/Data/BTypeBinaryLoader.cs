@@ -27,7 +27,6 @@ namespace Zallarex.iPhoneBE.Data
         private static HashSet<uint> objectsInProgress;
 
         /// <summary>Returns whether the given buffer is a Binary PList buffer.</summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static bool IsPListBinary(byte[] data)
         {
             if (StringHelper.ArrayIndexInArray(data,
@@ -49,7 +48,6 @@ namespace Zallarex.iPhoneBE.Data
         /// <summary>
         /// Loads the given Binary PList buffer and dereferences it recursively.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static BType Load(byte[] data)
         {
             if (!IsPListBinary(data))
@@ -128,7 +126,6 @@ namespace Zallarex.iPhoneBE.Data
         }
 
         /// <summary>Read the object at the given index.</summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected static BType ReadBObjectAt(uint index, uint[] offsets,
 		    int objRefSize, byte[] data, ref int mlen, ref int ilen,
 		    ref int slen)
@@ -164,7 +161,6 @@ namespace Zallarex.iPhoneBE.Data
         }
 
         /// <summary>Read the object at the start of the buffer.</summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected static BType ReadBObject(ref uint startAt, uint[] offsets,
 		    int objRefSize, byte[] data, ref int mlen, ref int ilen,
 		    ref int slen)
@@ -200,7 +196,6 @@ namespace Zallarex.iPhoneBE.Data
 			    data, ref mlen, ref ilen, ref slen);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected static BType ReadBType(char code, uint[] offsets, int size,
 		    ref uint startAt, int objRefSize, byte[] data, ref int mlen,
 		    ref int ilen, ref int slen)
@@ -438,7 +433,6 @@ namespace Zallarex.iPhoneBE.Data
 
         /// <summary>Unpack a reference integer of given length from the
         /// buffer.</summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected static uint UnpackBuffer(int objRefSize, byte[] buf, int i)
         {
             switch (objRefSize)
@@ -462,7 +456,6 @@ namespace Zallarex.iPhoneBE.Data
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected static uint[] UnpackBuffers(int objRefSize, byte[] buf)
         {
             uint[] temp = new uint[buf.Length / objRefSize];
@@ -477,7 +470,6 @@ namespace Zallarex.iPhoneBE.Data
 
         /// <summary>Counts the number of bytes you will need to store a value
         /// of magnitude size.</summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected static int CountIntSize(int num)
         {
             int ctr = 0; // 0 byte

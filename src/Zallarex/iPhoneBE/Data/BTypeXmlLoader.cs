@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Text;
 using System.Xml;
 using PelroBex.Util;
-using System.Runtime.CompilerServices;
 
 namespace Zallarex.iPhoneBE.Data
 {
@@ -20,7 +19,6 @@ namespace Zallarex.iPhoneBE.Data
 		/// Loads an XML property list from a byte array.
 		/// </summary>
 		/// <param name="data">The plist (xml) to read.</param>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static BType Load(byte[] data)
 		{
 			if (!IsPListXml(data))
@@ -44,7 +42,6 @@ namespace Zallarex.iPhoneBE.Data
 			return ReadNode(root.ChildNodes[0]);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool IsPListXml(byte[] data)
 		{
 			// The file must begin with the XML declaration, but the plist tag may appear anywhere
@@ -53,7 +50,6 @@ namespace Zallarex.iPhoneBE.Data
 				&& StringHelper.ArrayIndexInArray(data, PlistXmlTag, 0) > -1;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected static BType ReadNode(XmlNode node)
 		{
 			if (node.Name == BType.BTYPE_DICT)
@@ -110,7 +106,6 @@ namespace Zallarex.iPhoneBE.Data
 			throw new InvalidPListException("Unrecognised Node Type: " + node.Name);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected static Dictionary<string, BType> ReadDict(XmlNode node)
 		{
 			// Entries alternate key then value, so an odd child count means a key without a value,

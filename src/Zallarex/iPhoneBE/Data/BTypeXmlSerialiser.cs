@@ -4,13 +4,11 @@ namespace Zallarex.iPhoneBE.Data
     using System;
     using System.Collections.Generic;
     using System.Globalization;
-    using System.Runtime.CompilerServices;
     using System.Text;
     using System.Xml;
 
     public static class BTypeXmlSerialiser
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ToXml(BType type)
         {
             StringBuilder output = new StringBuilder();
@@ -32,7 +30,6 @@ namespace Zallarex.iPhoneBE.Data
             return output.ToString();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void WriteNode(object _writer, object _type)
         {
             XmlWriter writer = (XmlWriter) _writer;

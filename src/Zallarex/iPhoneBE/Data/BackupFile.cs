@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 
 using System.Security.Cryptography;
-using System.Runtime.CompilerServices;
 using PelroBex.Util;
 
 namespace Zallarex.iPhoneBE.Data
@@ -46,13 +45,11 @@ namespace Zallarex.iPhoneBE.Data
         /// </summary>
         /// <param name="plistFilename"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static BackupFile LoadFromPList(string plistFilename)
         {
             return BackupFile.FromBTypeWithError(BType.Load(plistFilename), plistFilename);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static BackupFile LoadFromMbdbEntry(string folder, string filename, string domain, string version)
         {
             // Suffix that is added to the hashed file name. It stays only for one version value
@@ -72,7 +69,6 @@ namespace Zallarex.iPhoneBE.Data
             return new BackupFile(filename, null, false, version, domain, null, hashed);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string Hash(string domain, string filename) {
             // Full path (plist backups)
             if (domain == fXd5Kh80G2MWN7xp2C.eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(44708)) {
@@ -92,7 +88,6 @@ namespace Zallarex.iPhoneBE.Data
         /// <param name="plist"></param>
         /// <param name="source"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static BackupFile FromBTypeWithError(BType plist, string source)
         {
             Dictionary<string, BType> rootProperties;
@@ -192,7 +187,6 @@ namespace Zallarex.iPhoneBE.Data
             return new BackupFile(iPhoneBackupFilename, plainDataContent, greylist, externalVersion, domainName, storageVersionNumber, source);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private BackupFile(string filename, byte[] contents, bool greylist, string version, string domain, string storageVersion, string source)
         {
             // Store the name before the domain rewrite changes filename below.
@@ -227,7 +221,6 @@ namespace Zallarex.iPhoneBE.Data
             this.Contents = contents;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetHash()
         {
             // Discard the extension before doing the hash
@@ -269,7 +262,6 @@ namespace Zallarex.iPhoneBE.Data
             return hash;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool HasContents() {
             return !(Contents == null);
         }
@@ -278,7 +270,6 @@ namespace Zallarex.iPhoneBE.Data
         /// Get the file contents for viewing
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Stream GetContents()
         {
             string sourceFile;
@@ -305,7 +296,6 @@ namespace Zallarex.iPhoneBE.Data
         /// the file might have originally been.
         /// </summary>
         /// <param name="filename"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteContents(string filename)
         {
             FileInfo file;
@@ -331,7 +321,6 @@ namespace Zallarex.iPhoneBE.Data
             new FileInfo(filename).IsReadOnly = false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetSourcePath() {
             // Only entries without inline contents have a file on disk, so asking for a path
             // otherwise is an error.
@@ -349,7 +338,6 @@ namespace Zallarex.iPhoneBE.Data
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
             // Shows a placeholder instead of a byte count when the contents live in a file rather

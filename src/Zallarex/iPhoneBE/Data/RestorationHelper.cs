@@ -30,7 +30,6 @@ namespace Zallarex.iPhoneBE.Data
         /// </summary>
         /// <param name="path">Raw filename</param>
         /// <returns>Sanitized filename</returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string CleanRestorePath(string path)
         {
             StringBuilder buffer = new StringBuilder();
@@ -74,7 +73,6 @@ namespace Zallarex.iPhoneBE.Data
         /// <param name="file">File object to write</param>
         /// <param name="filename">Folder to write the file into</param>
         /// <exception cref="RestorationException">Error writing to file</exception>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void RestoreFile(BackupFile file, string filename)
         {
             FileInfo info;
@@ -181,14 +179,12 @@ namespace Zallarex.iPhoneBE.Data
             MessageBox.Show("Unexpected error:\r\n" + message, "Error", MessageBoxButtons.OK);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void AddImage(string key, Image image,
             ImageList.ImageCollection images)
         {
             images.Add(key, image);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void AddIcon(string key, Icon icon,
             ImageList.ImageCollection images)
         {

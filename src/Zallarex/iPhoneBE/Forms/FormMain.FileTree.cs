@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Management;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 using PelroBex.Util;
@@ -16,7 +15,6 @@ using Zallarex.iPhoneBE.SQL;
 
 namespace Zallarex.iPhoneBE.Forms {
     public partial class FormMain : Form {
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void DumpNotesLinkClicked(object e, LinkLabelLinkClickedEventArgs i) {
 			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
@@ -55,7 +53,7 @@ namespace Zallarex.iPhoneBE.Forms {
 				MessageBox.Show(StringTable.Get(9406) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(9438));
 			}
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private void DumpVoicemailLinkClicked(object e, LinkLabelLinkClickedEventArgs i) {
 			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
@@ -63,7 +61,7 @@ namespace Zallarex.iPhoneBE.Forms {
 
 			this.RestoreClick(this.currentCatalogue.GetVoicemail(), this.folderBrowserDialog.SelectedPath);
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private void DumpLinkClicked(object e, LinkLabelLinkClickedEventArgs i) {
 			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
@@ -71,7 +69,7 @@ namespace Zallarex.iPhoneBE.Forms {
 
 			this.RestoreClick(this.currentCatalogue.GetVideo(), this.folderBrowserDialog.SelectedPath);
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private void ChooseFilesClick(object e, EventArgs i) {
 			// While files are being chosen, the other controls are hidden or disabled.
 			// CancelChooseFilesClick restores them in the reverse order.
@@ -92,14 +90,14 @@ namespace Zallarex.iPhoneBE.Forms {
 			this.labelFilesStatus.Text = StringHelper.NicelyFormatNumber(this.pathList.Count) + StringTable.Get(9622) + StringHelper.NicelyFormatNumber(this.currentCatalogue.GetFileCount()) + StringTable.Get(9634);
 			this.panelFiles.Visible = true;
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private void CancelChooseFilesClick(object e, EventArgs i) {
 			this.panelFiles.Visible = false;
 			this.panelBackupInfo.Visible = true;
 			this.panelDeviceInfo.Visible = true;
 			this.comboBoxBackups.Enabled = true;
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private void RestoreSelectedFilesClick(object e, EventArgs i) {
 			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
@@ -114,7 +112,7 @@ namespace Zallarex.iPhoneBE.Forms {
 
 			this.RestoreClick(files, this.folderBrowserDialog.SelectedPath);
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private void DumpRecordingsLinkClicked(object e, LinkLabelLinkClickedEventArgs i) {
 			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
@@ -122,7 +120,7 @@ namespace Zallarex.iPhoneBE.Forms {
 
 			this.RestoreClick(this.currentCatalogue.GetRecordings(), this.folderBrowserDialog.SelectedPath);
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private void FilesLoadingBackgroundWorkerDoWork(object e, DoWorkEventArgs i) {
 			try {
 				BackupCatalogue catalogue = this.currentCatalogue;
@@ -155,15 +153,15 @@ namespace Zallarex.iPhoneBE.Forms {
 				RestorationHelper.ShowThreadException(ex);
 			}
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private void FilesLoadingBackgroundWorkerProgressChanged(object e, ProgressChangedEventArgs i) {
 			this.setBackupFlipState(i.ProgressPercentage);
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private void FilesLoadingBackgroundWorkerRunWorkerCompleted(object e, RunWorkerCompletedEventArgs i) {
 			this.ShowCatalogue(this.currentCatalogue);
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private void setBackupFlipState(int newState) {
 			// A fresh copy of the base image is taken only when 0 is reported. Other values draw
 			// onto the bitmap already held, so cells accumulate.
@@ -199,17 +197,16 @@ namespace Zallarex.iPhoneBE.Forms {
 
 			this.pictureBoxWait.Image = this.backdropBitmap;
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private static void LinkClicked(object e, object a) {
 			Process.Start(((LinkLabelLinkClickedEventArgs)a).Link.LinkData.ToString());
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void NodeMouseClick(object e, object a) {
 			TreeNodeMouseClickEventArgs args = (TreeNodeMouseClickEventArgs)a;
 			Console.WriteLine(string.Concat(args.Node.Text, StringTable.Get(9668), args.Node.Name, StringTable.Get(9696)));
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private void DumpNotesDatabaseClicked(object e, EventArgs i) {
 			// The file filter is set again on each use because the same open dialog is shared by
 			// the notes, contacts and calendar exports.
@@ -257,7 +254,7 @@ namespace Zallarex.iPhoneBE.Forms {
 				MessageBox.Show(StringTable.Get(10790) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(10822));
 			}
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private void DumpContactsLinkClicked(object e, EventArgs i) {
 			this.openFileDialog.Filter = ContactsFileFilter;
 			if (this.openFileDialog.ShowDialog() != DialogResult.OK) {
@@ -299,7 +296,7 @@ namespace Zallarex.iPhoneBE.Forms {
 				MessageBox.Show(StringTable.Get(12106) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(12138));
 			}
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
+
 		private void DumpCalendarLinkClicked(object e, EventArgs i) {
 			this.openFileDialog.Filter = CalendarFileFilter;
 			if (this.openFileDialog.ShowDialog() != DialogResult.OK) {

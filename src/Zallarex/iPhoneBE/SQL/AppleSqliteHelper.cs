@@ -4,7 +4,6 @@ using System.Text;
 using System.Reflection;
 using System.IO;
 using System.Globalization;
-using System.Runtime.CompilerServices;
 using Zallarex.iPhoneBE.Data;
 
 namespace Zallarex.iPhoneBE.SQL
@@ -16,7 +15,6 @@ namespace Zallarex.iPhoneBE.SQL
 		/// </summary>
 		public const string OMITTED_ADDRESS_TEXT = "Me";
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string GetPertinentDll()
 		{
 			// The file name and assembly name must agree with the connection type name chosen in
@@ -27,7 +25,6 @@ namespace Zallarex.iPhoneBE.SQL
 				return "System.Data.SQLite.dll";
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string GetPertinentAssembly()
 		{
 			if (Zallarex.iPhoneBE.Rehomed.PlatformHelper.IsUnix())
@@ -36,7 +33,6 @@ namespace Zallarex.iPhoneBE.SQL
 				return "System.Data.SQLite";
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static Type GetSqliteConnectionType()
 		{
 			Assembly sqliteAssembly = null;
@@ -65,13 +61,11 @@ namespace Zallarex.iPhoneBE.SQL
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool IsPertinentDllAvailable()
 		{
 			return (GetSqliteConnectionType() != null);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static Dictionary<int, string[]> QuickQuery(BackupFile plist, string query)
 		{
 			// The backup file is copied to a unique temp path because the database engine needs a
@@ -91,7 +85,6 @@ namespace Zallarex.iPhoneBE.SQL
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static Dictionary<int, string[]> QuickQuery(string db, string query)
 		{
 			Dictionary<int, string[]> rows = new Dictionary<int, string[]>();
@@ -183,7 +176,6 @@ namespace Zallarex.iPhoneBE.SQL
 			return rows;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void WriteCsvItem(StringBuilder builder, TimeSpan span)
 		{
 			// Every CSV writer wraps the value in quotes and leaves a trailing comma, so the
@@ -191,19 +183,16 @@ namespace Zallarex.iPhoneBE.SQL
 			builder.Append('\"').Append(span.ToString()).Append('\"').Append(',');
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void WriteCsvItem(StringBuilder builder, bool flag)
 		{
 			builder.Append('\"').Append(flag ? "yes" : "no").Append('\"').Append(',');
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void WriteCsvItem(StringBuilder builder, DateTime date)
 		{
 			builder.Append('\"').Append(date.ToLongDateString()).Append(' ').Append(date.ToShortTimeString()).Append('\"').Append(',');
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void WriteCsvItem(StringBuilder builder, string item)
 		{
 			// Embedded quotes are doubled as CSV requires, and null is written as an empty field.
@@ -212,7 +201,6 @@ namespace Zallarex.iPhoneBE.SQL
 				 ).Append('\"').Append(',');
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static DateTime ParseDate(string appleDate, bool start2001)
 		{
 			try

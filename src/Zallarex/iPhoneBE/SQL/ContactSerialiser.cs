@@ -4,14 +4,12 @@ using System.Text;
 using System.Windows.Forms;
 using PelroBex.Util;
 using Zallarex.iPhoneBE.SQL.Contacts;
-using System.Runtime.CompilerServices;
 using Util = PelroBex.Util;
 
 namespace Zallarex.iPhoneBE.SQL
 {
     public static class ContactSerialiser
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Contact[] GetContacts(string db)
         {
             List<Contact> contacts = new List<Contact>();
@@ -95,7 +93,6 @@ namespace Zallarex.iPhoneBE.SQL
             return contacts.ToArray();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static Address Process(object x, int ID, object a)
         {
             Address address = new Address();
@@ -138,7 +135,6 @@ namespace Zallarex.iPhoneBE.SQL
             return address;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ToCsv(Contact[] contacts)
         {
             StringBuilder sb = new StringBuilder();
@@ -201,13 +197,11 @@ namespace Zallarex.iPhoneBE.SQL
             return sb.ToString();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ToVCard(Contact contact)
         {
             return ToVCard(new[] { contact });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ToVCard(Contact[] contacts)
         {
             StringBuilder sb = new StringBuilder();

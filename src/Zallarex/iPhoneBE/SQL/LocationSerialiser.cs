@@ -4,7 +4,6 @@ namespace Zallarex.iPhoneBE.SQL {
     using System.Diagnostics.CodeAnalysis;
     using System.Globalization;
     using System.IO;
-    using System.Runtime.CompilerServices;
     using System.Text;
     using System.Xml;
 
@@ -21,7 +20,6 @@ namespace Zallarex.iPhoneBE.SQL {
     /// Reads points from the backup database and writes them out as text or as map markup.
     /// </summary>
     public static class LocationSerialiser {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Location[] GetLocationsUS(string db) {
             List<Location> Locations = new List<Location>();
 
@@ -64,7 +62,6 @@ namespace Zallarex.iPhoneBE.SQL {
             return Locations.ToArray();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Location[] GetLocationsIntl(string db) {
             List<Location> Locations = new List<Location>();
 
@@ -106,7 +103,6 @@ namespace Zallarex.iPhoneBE.SQL {
             return Locations.ToArray();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Location[] GetLocationsWiFi(string db) {
             List<Location> Locations = new List<Location>();
 
@@ -148,7 +144,6 @@ namespace Zallarex.iPhoneBE.SQL {
             return Locations.ToArray();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Location[] GetLocations(string db) {
             List<Location> Locations = new List<Location>();
             Locations.AddRange(GetLocationsIntl(db));
@@ -160,7 +155,6 @@ namespace Zallarex.iPhoneBE.SQL {
             return LocationsArray;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ToCsv(Location[] locations) {
             StringBuilder sb = new StringBuilder();
             sb.Append(StringEncryption.StringDecoder.Decode(54766));
@@ -179,7 +173,6 @@ namespace Zallarex.iPhoneBE.SQL {
             return sb.ToString();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ToKml(Location[] locations) {
             MemoryStream stream = null;
             XmlTextWriter xmlTextWriter = null;

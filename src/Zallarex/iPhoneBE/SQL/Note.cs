@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 
 namespace Zallarex.iPhoneBE.SQL {
@@ -24,7 +23,6 @@ namespace Zallarex.iPhoneBE.SQL {
 		/// <param name="db">Notes database file (normally "NotesV7.sqlite").</param>
 		/// <param name="deviceFirmware">iOS version, e.g. "6.1.2" for iPhone 4S.</param>
 		/// <returns>Array of notes.</returns>
-		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static Note[] GetNotes (string db, string deviceFirmware) {
 			// Notes keep the row order returned by the query; no sorting is applied.
 			List<Note> notes = new List<Note>();

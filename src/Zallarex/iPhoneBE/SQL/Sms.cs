@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 
 namespace Zallarex.iPhoneBE.SQL {
@@ -30,7 +29,6 @@ namespace Zallarex.iPhoneBE.SQL {
 		/// <summary>Parses SMS data from a database.</summary>
 		/// <param name="db">SMS database file (normally "sms.db").</param>
 		/// <returns><c>List</c> of parsed SMSes.</returns>
-		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static Sms[] GetSmses (string db) {
 			List<Sms> smses = new List<Sms>();
 
@@ -58,7 +56,6 @@ namespace Zallarex.iPhoneBE.SQL {
 		/// <summary>Serialises messages to values suitable for a CSV file.</summary>
 		/// <param name="smses">SMSes to format for a CSV file.</param>
 		/// <returns>CSV file contents.</returns>
-		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static string ToCsv (Sms[] smses) {
 			StringBuilder ret = new StringBuilder();
 			ret.Append("From,To,Date,Message\n");

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Text;
-using System.Runtime.CompilerServices;
 using PelroBex.Util;
 
 namespace Zallarex.iPhoneBE.SQL {
@@ -16,7 +15,6 @@ namespace Zallarex.iPhoneBE.SQL {
 		/// <param name="csv">File name to write CSV into.</param>
 		/// <param name="db">Database to serialise.</param>
 		/// <param name="limit">0 for unlimit;ed.</param>
-		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpSmsToCsv (string csv, string db, int limit) {
 			Sms[] smses = SmsSerialiser.GetSmses(db);
 			// A limit of 0 means no cap; the cap keeps the first records in query order. A
@@ -36,7 +34,6 @@ namespace Zallarex.iPhoneBE.SQL {
 		/// <param name="csv">File name to write CSV into.</param>
 		/// <param name="db">Database to serialise.</param>
 		/// <param name="limit">0 for unlimit;ed.</param>
-		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpCalendarToCsv (string csv, string db, int limit) {
 			Appointment[] appointments = AppointmentSerialiser.GetAppointments(db);
 			// Same capping rule as for messages: 0 means all, otherwise the first limit records
@@ -56,7 +53,6 @@ namespace Zallarex.iPhoneBE.SQL {
 		/// <param name="csv">File name to write CSV into.</param>
 		/// <param name="db">Database to serialise.</param>
 		/// <param name="limit">0 for unlimit;ed.</param>
-		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpLocationDataToCsv (string csv, string db, int limit) {
 			Location[] locations = LocationSerialiser.GetLocations(db);
 			if (limit > 0 && locations.Length > limit) {
@@ -74,7 +70,6 @@ namespace Zallarex.iPhoneBE.SQL {
 		/// <param name="kml">File name to write KML into.</param>
 		/// <param name="db">Database to serialise.</param>
 		/// <param name="limit">0 for unlimit;ed.</param>
-		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpLocationDataToKml (string kml, string db, int limit) {
 			Location[] locations = LocationSerialiser.GetLocations(db);
 			if (limit > 0 && locations.Length > limit) {
@@ -92,7 +87,6 @@ namespace Zallarex.iPhoneBE.SQL {
 		/// <param name="csv">File name to write iCal into.</param>
 		/// <param name="db">Database to serialise.</param>
 		/// <param name="limit">0 for unlimit;ed.</param>
-		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpCalendarToIcal (string csv, string db, int limit) {
 			Appointment[] appointments = AppointmentSerialiser.GetAppointments(db);
 			if (limit > 0 && appointments.Length > limit) {
@@ -113,7 +107,6 @@ namespace Zallarex.iPhoneBE.SQL {
 		/// <param name="db">Database to serialise.</param>
 		/// <param name="deviceFirmware">Device firmware to import from.</param>
 		/// <param name="limit">0 for unlimit;ed.</param>
-		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpNotesToFolder (string folder, string db, string deviceFirmware, int limit) {
 			Note[] notes = NoteSerialiser.GetNotes(db, deviceFirmware);
 			// Same capping rule: 0 means all, otherwise the first limit notes are kept.
@@ -145,7 +138,6 @@ namespace Zallarex.iPhoneBE.SQL {
 		/// <param name="csv">File name to write CSV into.</param>
 		/// <param name="db">Database to serialise.</param>
 		/// <param name="limit">0 for unlimit;ed.</param>
-		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpContactsToCsv (string csv, string db, int limit) {
 			Contact[] contacts = ContactSerialiser.GetContacts(db);
 			if (contacts.Length > limit && limit > 0) {
@@ -163,7 +155,6 @@ namespace Zallarex.iPhoneBE.SQL {
 		/// <param name="csv">File name to write vCard into.</param>
 		/// <param name="db">Database to serialise.</param>
 		/// <param name="limit">0 for unlimit;ed.</param>
-		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpContactsToVCard (string csv, string db, int limit) {
 			Contact[] contacts = ContactSerialiser.GetContacts(db);
 			if (contacts.Length > limit && limit > 0) {
@@ -181,7 +172,6 @@ namespace Zallarex.iPhoneBE.SQL {
 		/// <param name="folder">Folder to write contact files into.</param>
 		/// <param name="db">Database to serialise.</param>
 		/// <param name="limit">0 for unlimit;ed.</param>
-		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpContactsToVCards (string folder, string db, int limit) {
 			Contact[] contacts = ContactSerialiser.GetContacts(db);
 			if (contacts.Length > limit && limit > 0) {
@@ -214,7 +204,6 @@ namespace Zallarex.iPhoneBE.SQL {
 		/// <param name="csv">File name to write CSV into.</param>
 		/// <param name="db">Database to serialise.</param>
 		/// <param name="limit">0 for unlimit;ed.</param>
-		[MethodImpl (MethodImplOptions.NoInlining)]
 		public static void DumpHistoryToCsv (string csv, string db, int limit) {
 			Call[] calls = CallSerialiser.GetCalls(db);
 			// Same capping rule: 0 means all, otherwise the first limit calls are kept.
