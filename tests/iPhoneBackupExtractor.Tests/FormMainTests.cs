@@ -28,9 +28,9 @@ namespace iPhoneBackupExtractor.Tests
 
 		internal static T C<T>(FormMain form, string name) { return Get<T>(form, name); }
 
-		static ToolStripMenuItem[] ThirdMenu(FormMain form)
+		static ToolStripMenuItem[] ExportMenu(FormMain form)
 		{
-			return Enumerable.Range(1, 14).Select(i => C<ToolStripMenuItem>(form, "menuThirdItem" + i)).ToArray();
+			return C<ToolStripMenuItem>(form, "menuExport").DropDownItems.OfType<ToolStripMenuItem>().ToArray();
 		}
 
 		[Fact]
@@ -83,7 +83,7 @@ namespace iPhoneBackupExtractor.Tests
 				Assert.Equal(3, list.Items.Count);
 				Assert.Equal(1, list.SelectedIndex);
 				Assert.Equal(other, ((BackupCatalogue)list.Items[1]).Directory);
-				Assert.Equal(Path.GetFileName(other), C<LinkLabel>(form, "linkLabelDeviceValueLeft4").Text);
+				Assert.Equal(Path.GetFileName(other), C<LinkLabel>(form, "linkLabelFolder").Text);
 
 				list.SelectedIndex = 2;
 				Assert.Equal(0, list.SelectedIndex);
@@ -110,21 +110,21 @@ namespace iPhoneBackupExtractor.Tests
 				Assert.True(C<Panel>(form, "panelDeviceInfo").Visible);
 				Assert.False(C<Panel>(form, "panelPassword").Visible);
 				Assert.Equal(Backups.DeviceName, C<Label>(form, "labelDeviceTitle").Text);
-				Assert.Equal(Backups.ProductType, C<Label>(form, "labelDeviceValueLeft1").Text);
-				Assert.StartsWith(Backups.LastBackup.ToShortDateString(), C<Label>(form, "labelDeviceValueLeft2").Text);
-				Assert.Equal(Backups.SerialNumber, C<Label>(form, "labelDeviceValueLeft3").Text);
-				Assert.Equal(Backups.Firmware, C<Label>(form, "labelDeviceValueRight1").Text);
-				Assert.Equal(Backups.Imei, C<Label>(form, "labelDeviceValueRight2").Text);
-				Assert.Equal(dir, C<LinkLabel>(form, "linkLabelDeviceValueLeft4").Links[0].LinkData);
+				Assert.Equal(Backups.ProductType, C<Label>(form, "labelDeviceType").Text);
+				Assert.StartsWith(Backups.LastBackup.ToShortDateString(), C<Label>(form, "labelLastBackup").Text);
+				Assert.Equal(Backups.SerialNumber, C<Label>(form, "labelSerial").Text);
+				Assert.Equal(Backups.Firmware, C<Label>(form, "labelFirmware").Text);
+				Assert.Equal(Backups.Imei, C<Label>(form, "labelImei").Text);
+				Assert.Equal(dir, C<LinkLabel>(form, "linkLabelFolder").Links[0].LinkData);
 				var counts = new[] { 1, 1, 1, 1, Backups.SmsCount, Backups.ContactsCount, Backups.CallsCount, Backups.CalendarCount, Backups.NotesCount, Backups.LocationsCount };
-				var links = new[] { "Left1", "Left2", "Left3", "Left4", "Left5", "Right1", "Right2", "Right3", "Right4", "Right5" };
+				var links = new[] { "Voicemails", "Recordings", "Photos", "Videos", "Messages", "Contacts", "Calls", "Calendar", "Notes", "Locations" };
 				for (int i = 0; i < links.Length; i++)
 				{
-					LinkLabel link = C<LinkLabel>(form, "linkLabelValue" + links[i]);
+					LinkLabel link = C<LinkLabel>(form, "linkLabel" + links[i]);
 					Assert.Equal(counts[i].ToString(), link.Text.Substring(8, link.Text.Length - 11).Split(' ')[0]);
 					Assert.Equal(new LinkArea(8, link.Text.Length - 11), link.LinkArea);
 				}
-				Assert.All(ThirdMenu(form), m => Assert.True(m.Enabled));
+				Assert.All(ExportMenu(form), m => Assert.True(m.Enabled));
 				Assert.Empty(Messages);
 			}
 		}
@@ -166,10 +166,10 @@ namespace iPhoneBackupExtractor.Tests
 				C<ComboBox>(form, "comboBoxBackups").SelectedIndex = 1;
 				Assert.True(C<Panel>(form, "panelPassword").Visible);
 				Assert.False(C<Panel>(form, "panelBackupInfo").Visible);
-				Assert.All(ThirdMenu(form), m => Assert.False(m.Enabled));
+				Assert.All(ExportMenu(form), m => Assert.False(m.Enabled));
 
 				TextBox box = C<TextBox>(form, "textBoxPassword");
-				Button verify = C<Button>(form, "buttonPasswordOk");
+				Button verify = C<Button>(form, "buttonVerify");
 				Assert.False(verify.Enabled);
 				box.Text = "wrong";
 				Assert.True(verify.Enabled);
@@ -191,7 +191,7 @@ namespace iPhoneBackupExtractor.Tests
 			{
 				Assert.Equal(1, C<ComboBox>(form, "comboBoxBackups").Items.Count);
 				Assert.False(C<Panel>(form, "panelBackupInfo").Visible);
-				C<ToolStripMenuItem>(form, "menuFourthItem3").PerformClick();
+				C<ToolStripMenuItem>(form, "menuHelpBackupFolder").PerformClick();
 				Assert.Single(Messages);
 			}
 		}
@@ -200,7 +200,7 @@ namespace iPhoneBackupExtractor.Tests
 		public void QuitAndExit_CloseTheWindow()
 		{
 			Reset();
-			foreach (string quit in new[] { "buttonBottomRight", "menuFirstItem12" })
+			foreach (string quit in new[] { "buttonQuit", "menuFileExit" })
 			{
 				FormMain form = Start();
 				object control = Get<object>(form, quit);
@@ -218,12 +218,12 @@ namespace iPhoneBackupExtractor.Tests
 			Directory.CreateDirectory(target);
 			using (FormMain form = Start())
 			{
-				C<Button>(form, "buttonInfoAction").PerformClick();
+				C<Button>(form, "buttonChooseFiles").PerformClick();
 				TreeView tree = C<TreeView>(form, "treeViewFiles");
 				Assert.True(C<Panel>(form, "panelFiles").Visible);
 				Assert.True(tree.CheckBoxes);
 				Assert.NotEmpty(tree.Nodes);
-				Button restore = C<Button>(form, "buttonFilesLeft");
+				Button restore = C<Button>(form, "buttonExtractFiles");
 				Assert.False(restore.Enabled);
 				tree.Nodes[0].Checked = true;
 				Assert.True(restore.Enabled);

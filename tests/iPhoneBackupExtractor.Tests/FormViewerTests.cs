@@ -34,7 +34,7 @@ namespace iPhoneBackupExtractor.Tests
 			};
 			using (FormMain form = Start())
 			{
-				ToolStripMenuItem view = C<ToolStripMenuItem>(form, "menuFirstItem1");
+				ToolStripMenuItem view = C<ToolStripMenuItem>(form, "menuFileViewPlist");
 				Answers.Enqueue(plist);
 				view.PerformClick();
 				Assert.Equal(new[] { "PlistViewerForm" }, Dialogs);
@@ -56,7 +56,7 @@ namespace iPhoneBackupExtractor.Tests
 			Backups.Build(Reset());
 			using (FormMain form = Start())
 			{
-				C<ToolStripMenuItem>(form, "menuSecondItem1").PerformClick();
+				C<ToolStripMenuItem>(form, "menuViewContacts").PerformClick();
 				ContactForm contacts = Application.OpenForms.OfType<ContactForm>().Single();
 				try
 				{
@@ -86,8 +86,8 @@ namespace iPhoneBackupExtractor.Tests
 			Backups.Build(Reset());
 			using (FormMain form = Start())
 			{
-				C<ToolStripMenuItem>(form, "menuSecondItem2").PerformClick();
-				C<ToolStripMenuItem>(form, "menuSecondItem3").PerformClick();
+				C<ToolStripMenuItem>(form, "menuViewCalendar").PerformClick();
+				C<ToolStripMenuItem>(form, "menuViewNotes").PerformClick();
 				Form[] open = Application.OpenForms.Cast<Form>().Where(f => f is CalendarForm || f is NoteForm).ToArray();
 				Assert.Equal(2, open.Length);
 				Assert.All(open, f => { Assert.True(f.Visible); Assert.NotEqual("", f.Text); f.Close(); });

@@ -34,59 +34,59 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelBackupHelp = new LinkLabel();
             this.linkLabelBackupHeading = new LinkLabel();
             this.panelBackupInfo = new Panel();
-            this.linkLabelValueRight5 = new LinkLabel();
-            this.labelCaptionRight5 = new Label();
-            this.labelValueLeft6 = new Label();
-            this.labelCaptionLeft6 = new Label();
-            this.linkLabelValueLeft5 = new LinkLabel();
-            this.labelCaptionLeft5 = new Label();
-            this.labelCaptionLeft1 = new Label();
-            this.labelCaptionRight3 = new Label();
-            this.labelCaptionLeft2 = new Label();
-            this.buttonInfoAction = new Button();
-            this.labelCaptionRight2 = new Label();
-            this.labelCaptionRight1 = new Label();
-            this.linkLabelValueLeft2 = new LinkLabel();
-            this.linkLabelValueLeft1 = new LinkLabel();
-            this.linkLabelValueRight2 = new LinkLabel();
-            this.linkLabelValueRight1 = new LinkLabel();
-            this.labelCaptionLeft3 = new Label();
-            this.labelCaptionLeft4 = new Label();
-            this.linkLabelValueLeft3 = new LinkLabel();
-            this.linkLabelValueLeft4 = new LinkLabel();
-            this.linkLabelValueRight3 = new LinkLabel();
-            this.labelValueRight6 = new Label();
-            this.labelCaptionRight4 = new Label();
-            this.labelCaptionRight6 = new Label();
-            this.linkLabelValueRight4 = new LinkLabel();
+            this.linkLabelLocations = new LinkLabel();
+            this.labelLocationsCaption = new Label();
+            this.labelOtherFiles = new Label();
+            this.labelOtherFilesCaption = new Label();
+            this.linkLabelMessages = new LinkLabel();
+            this.labelMessagesCaption = new Label();
+            this.labelVoicemailsCaption = new Label();
+            this.labelCalendarCaption = new Label();
+            this.labelRecordingsCaption = new Label();
+            this.buttonChooseFiles = new Button();
+            this.labelCallsCaption = new Label();
+            this.labelContactsCaption = new Label();
+            this.linkLabelRecordings = new LinkLabel();
+            this.linkLabelVoicemails = new LinkLabel();
+            this.linkLabelCalls = new LinkLabel();
+            this.linkLabelContacts = new LinkLabel();
+            this.labelPhotosCaption = new Label();
+            this.labelVideosCaption = new Label();
+            this.linkLabelPhotos = new LinkLabel();
+            this.linkLabelVideos = new LinkLabel();
+            this.linkLabelCalendar = new LinkLabel();
+            this.labelFiles = new Label();
+            this.labelNotesCaption = new Label();
+            this.labelFilesCaption = new Label();
+            this.linkLabelNotes = new LinkLabel();
             this.labelDeviceTitle = new Label();
-            this.labelDeviceValueRight1 = new Label();
-            this.labelDeviceValueLeft1 = new Label();
-            this.labelDeviceCaptionRight1 = new Label();
-            this.labelDeviceCaptionLeft1 = new Label();
-            this.labelDeviceValueRight3 = new Label();
-            this.labelDeviceCaptionRight3 = new Label();
-            this.labelDeviceValueRight2 = new Label();
-            this.linkLabelDeviceValueLeft4 = new LinkLabel();
-            this.labelDeviceValueLeft3 = new Label();
-            this.labelDeviceValueLeft2 = new Label();
-            this.labelDeviceCaptionRight2 = new Label();
-            this.labelDeviceCaptionLeft4 = new Label();
-            this.labelDeviceCaptionLeft3 = new Label();
-            this.labelDeviceCaptionLeft2 = new Label();
+            this.labelFirmware = new Label();
+            this.labelDeviceType = new Label();
+            this.labelFirmwareCaption = new Label();
+            this.labelDeviceTypeCaption = new Label();
+            this.labelStatus = new Label();
+            this.labelStatusCaption = new Label();
+            this.labelImei = new Label();
+            this.linkLabelFolder = new LinkLabel();
+            this.labelSerial = new Label();
+            this.labelLastBackup = new Label();
+            this.labelImeiCaption = new Label();
+            this.labelFolderCaption = new Label();
+            this.labelSerialCaption = new Label();
+            this.labelLastBackupCaption = new Label();
             this.panelPassword = new Panel();
             this.labelPasswordPrompt = new Label();
             this.textBoxPassword = new TextBox();
-            this.buttonPasswordOk = new Button();
+            this.buttonVerify = new Button();
             this.backgroundWorker3 = new BackgroundWorker();
             this.timer = new System.Windows.Forms.Timer(this.components);
             this.btnRegister = new Button();
-            this.buttonBottomRight = new Button();
+            this.buttonQuit = new Button();
             this.linkLabelFooter = new LinkLabel();
             this.panelFiles = new Panel();
             this.labelFilesStatus = new Label();
-            this.buttonFilesLeft = new Button();
-            this.buttonFilesRight = new Button();
+            this.buttonExtractFiles = new Button();
+            this.buttonCancelFiles = new Button();
             this.treeViewFiles = new MyTreeView();
             this.panelDeviceInfo = new Panel();
             this.panelWait = new Panel();
@@ -97,54 +97,54 @@ namespace Zallarex.iPhoneBE.Forms
             this.pictureBoxDevice = new PictureBox();
             this.pictureBoxInfo = new PictureBox();
             this.menuStripMain = new MenuStrip();
-            this.menuFirst = new ToolStripMenuItem();
-            this.menuFirstItem1 = new ToolStripMenuItem();
-            this.menuFirstSeparator1 = new ToolStripSeparator();
-            this.menuFirstItem2 = new ToolStripMenuItem();
-            this.menuFirstItem3 = new ToolStripMenuItem();
-            this.menuFirstItem4 = new ToolStripMenuItem();
-            this.menuFirstSeparator2 = new ToolStripSeparator();
-            this.menuFirstItem5 = new ToolStripMenuItem();
-            this.menuFirstItem6 = new ToolStripMenuItem();
-            this.menuFirstSeparator3 = new ToolStripSeparator();
-            this.menuFirstItem7 = new ToolStripMenuItem();
-            this.menuFirstItem8 = new ToolStripMenuItem();
-            this.menuFirstItem9 = new ToolStripMenuItem();
-            this.menuFirstSeparator4 = new ToolStripSeparator();
-            this.menuFirstItem12 = new ToolStripMenuItem();
-            this.menuSecond = new ToolStripMenuItem();
-            this.menuSecondItem1 = new ToolStripMenuItem();
-            this.menuSecondItem2 = new ToolStripMenuItem();
-            this.menuSecondItem3 = new ToolStripMenuItem();
-            this.menuThird = new ToolStripMenuItem();
-            this.menuThirdItem1 = new ToolStripMenuItem();
-            this.menuThirdItem2 = new ToolStripMenuItem();
-            this.menuThirdItem3 = new ToolStripMenuItem();
-            this.menuThirdSeparator1 = new ToolStripSeparator();
-            this.menuThirdItem4 = new ToolStripMenuItem();
-            this.menuThirdItem5 = new ToolStripMenuItem();
-            this.menuThirdSeparator2 = new ToolStripSeparator();
-            this.menuThirdItem6 = new ToolStripMenuItem();
-            this.menuThirdItem7 = new ToolStripMenuItem();
-            this.menuThirdItem8 = new ToolStripMenuItem();
-            this.menuThirdSeparator3 = new ToolStripSeparator();
-            this.menuThirdItem9 = new ToolStripMenuItem();
-            this.menuThirdItem10 = new ToolStripMenuItem();
-            this.menuThirdSeparator4 = new ToolStripSeparator();
-            this.menuThirdItem11 = new ToolStripMenuItem();
-            this.menuThirdItem12 = new ToolStripMenuItem();
-            this.menuThirdItem13 = new ToolStripMenuItem();
-            this.menuThirdItem14 = new ToolStripMenuItem();
-            this.menuFourth = new ToolStripMenuItem();
-            this.menuFourthItem1 = new ToolStripMenuItem();
-            this.menuFourthItem2 = new ToolStripMenuItem();
-            this.menuFourthSeparator1 = new ToolStripSeparator();
-            this.menuFourthItem3 = new ToolStripMenuItem();
+            this.menuFile = new ToolStripMenuItem();
+            this.menuFileViewPlist = new ToolStripMenuItem();
+            this.menuFileSeparator1 = new ToolStripSeparator();
+            this.menuFileContactsCsv = new ToolStripMenuItem();
+            this.menuFileContactsVCard = new ToolStripMenuItem();
+            this.menuFileContactsVCards = new ToolStripMenuItem();
+            this.menuFileSeparator2 = new ToolStripSeparator();
+            this.menuFileCalendarCsv = new ToolStripMenuItem();
+            this.menuFileCalendarIcal = new ToolStripMenuItem();
+            this.menuFileSeparator3 = new ToolStripSeparator();
+            this.menuFileTextsCsv = new ToolStripMenuItem();
+            this.menuFileCallsCsv = new ToolStripMenuItem();
+            this.menuFileNotes = new ToolStripMenuItem();
+            this.menuFileSeparator4 = new ToolStripSeparator();
+            this.menuFileExit = new ToolStripMenuItem();
+            this.menuView = new ToolStripMenuItem();
+            this.menuViewContacts = new ToolStripMenuItem();
+            this.menuViewCalendar = new ToolStripMenuItem();
+            this.menuViewNotes = new ToolStripMenuItem();
+            this.menuExport = new ToolStripMenuItem();
+            this.menuExportContactsCsv = new ToolStripMenuItem();
+            this.menuExportContactsVCard = new ToolStripMenuItem();
+            this.menuExportContactsVCards = new ToolStripMenuItem();
+            this.menuExportSeparator1 = new ToolStripSeparator();
+            this.menuExportCalendarCsv = new ToolStripMenuItem();
+            this.menuExportCalendarIcal = new ToolStripMenuItem();
+            this.menuExportSeparator2 = new ToolStripSeparator();
+            this.menuExportTexts = new ToolStripMenuItem();
+            this.menuExportCalls = new ToolStripMenuItem();
+            this.menuExportNotes = new ToolStripMenuItem();
+            this.menuExportSeparator3 = new ToolStripSeparator();
+            this.menuExportLocationsCsv = new ToolStripMenuItem();
+            this.menuExportLocationsKml = new ToolStripMenuItem();
+            this.menuExportSeparator4 = new ToolStripSeparator();
+            this.menuExportPhotos = new ToolStripMenuItem();
+            this.menuExportVideos = new ToolStripMenuItem();
+            this.menuExportVoicemails = new ToolStripMenuItem();
+            this.menuExportVoiceMemos = new ToolStripMenuItem();
+            this.menuHelp = new ToolStripMenuItem();
+            this.menuHelpWebsite = new ToolStripMenuItem();
+            this.menuHelpRegister = new ToolStripMenuItem();
+            this.menuHelpSeparator1 = new ToolStripSeparator();
+            this.menuHelpBackupFolder = new ToolStripMenuItem();
             this.openFileDialog = new OpenFileDialog();
             this.imageList = new ImageList(this.components);
-            this.menuFirstItem10 = new ToolStripMenuItem();
-            this.menuFirstItem11 = new ToolStripMenuItem();
-            this.menuFirstSeparator5 = new ToolStripSeparator();
+            this.menuFileLocationsCsv = new ToolStripMenuItem();
+            this.menuFileLocationsKml = new ToolStripMenuItem();
+            this.menuFileSeparator5 = new ToolStripSeparator();
             this.panelSelectBackup.SuspendLayout();
             this.panelBackupInfo.SuspendLayout();
             this.panelPassword.SuspendLayout();
@@ -220,299 +220,299 @@ namespace Zallarex.iPhoneBE.Forms
             // 
             // panelBackupInfo
             // 
-            this.panelBackupInfo.Controls.Add(this.linkLabelValueRight5);
-            this.panelBackupInfo.Controls.Add(this.labelCaptionRight5);
-            this.panelBackupInfo.Controls.Add(this.labelValueLeft6);
-            this.panelBackupInfo.Controls.Add(this.labelCaptionLeft6);
-            this.panelBackupInfo.Controls.Add(this.linkLabelValueLeft5);
-            this.panelBackupInfo.Controls.Add(this.labelCaptionLeft5);
-            this.panelBackupInfo.Controls.Add(this.labelCaptionLeft1);
-            this.panelBackupInfo.Controls.Add(this.labelCaptionRight3);
-            this.panelBackupInfo.Controls.Add(this.labelCaptionLeft2);
-            this.panelBackupInfo.Controls.Add(this.buttonInfoAction);
-            this.panelBackupInfo.Controls.Add(this.labelCaptionRight2);
-            this.panelBackupInfo.Controls.Add(this.labelCaptionRight1);
-            this.panelBackupInfo.Controls.Add(this.linkLabelValueLeft2);
-            this.panelBackupInfo.Controls.Add(this.linkLabelValueLeft1);
-            this.panelBackupInfo.Controls.Add(this.linkLabelValueRight2);
-            this.panelBackupInfo.Controls.Add(this.linkLabelValueRight1);
-            this.panelBackupInfo.Controls.Add(this.labelCaptionLeft3);
-            this.panelBackupInfo.Controls.Add(this.labelCaptionLeft4);
-            this.panelBackupInfo.Controls.Add(this.linkLabelValueLeft3);
-            this.panelBackupInfo.Controls.Add(this.linkLabelValueLeft4);
-            this.panelBackupInfo.Controls.Add(this.linkLabelValueRight3);
-            this.panelBackupInfo.Controls.Add(this.labelValueRight6);
-            this.panelBackupInfo.Controls.Add(this.labelCaptionRight4);
-            this.panelBackupInfo.Controls.Add(this.labelCaptionRight6);
-            this.panelBackupInfo.Controls.Add(this.linkLabelValueRight4);
+            this.panelBackupInfo.Controls.Add(this.linkLabelLocations);
+            this.panelBackupInfo.Controls.Add(this.labelLocationsCaption);
+            this.panelBackupInfo.Controls.Add(this.labelOtherFiles);
+            this.panelBackupInfo.Controls.Add(this.labelOtherFilesCaption);
+            this.panelBackupInfo.Controls.Add(this.linkLabelMessages);
+            this.panelBackupInfo.Controls.Add(this.labelMessagesCaption);
+            this.panelBackupInfo.Controls.Add(this.labelVoicemailsCaption);
+            this.panelBackupInfo.Controls.Add(this.labelCalendarCaption);
+            this.panelBackupInfo.Controls.Add(this.labelRecordingsCaption);
+            this.panelBackupInfo.Controls.Add(this.buttonChooseFiles);
+            this.panelBackupInfo.Controls.Add(this.labelCallsCaption);
+            this.panelBackupInfo.Controls.Add(this.labelContactsCaption);
+            this.panelBackupInfo.Controls.Add(this.linkLabelRecordings);
+            this.panelBackupInfo.Controls.Add(this.linkLabelVoicemails);
+            this.panelBackupInfo.Controls.Add(this.linkLabelCalls);
+            this.panelBackupInfo.Controls.Add(this.linkLabelContacts);
+            this.panelBackupInfo.Controls.Add(this.labelPhotosCaption);
+            this.panelBackupInfo.Controls.Add(this.labelVideosCaption);
+            this.panelBackupInfo.Controls.Add(this.linkLabelPhotos);
+            this.panelBackupInfo.Controls.Add(this.linkLabelVideos);
+            this.panelBackupInfo.Controls.Add(this.linkLabelCalendar);
+            this.panelBackupInfo.Controls.Add(this.labelFiles);
+            this.panelBackupInfo.Controls.Add(this.labelNotesCaption);
+            this.panelBackupInfo.Controls.Add(this.labelFilesCaption);
+            this.panelBackupInfo.Controls.Add(this.linkLabelNotes);
             this.panelBackupInfo.Location = new Point(86, 267);
             this.panelBackupInfo.Name = "panelBackupInfo";
             this.panelBackupInfo.Size = new Size(383, 117);
             this.panelBackupInfo.TabIndex = 66;
             this.panelBackupInfo.Visible = false;
             // 
-            // linkLabelValueRight5
+            // linkLabelLocations
             // 
-            this.linkLabelValueRight5.AutoSize = true;
-            this.linkLabelValueRight5.LinkArea = new LinkArea(0, 0);
-            this.linkLabelValueRight5.Location = new Point(244, 70);
-            this.linkLabelValueRight5.Name = "linkLabelValueRight5";
-            this.linkLabelValueRight5.Size = new Size(16, 13);
-            this.linkLabelValueRight5.TabIndex = 64;
-            this.linkLabelValueRight5.Text = "";
-            this.linkLabelValueRight5.LinkClicked += new LinkLabelLinkClickedEventHandler(this.mapTween_LinkClicked);
+            this.linkLabelLocations.AutoSize = true;
+            this.linkLabelLocations.LinkArea = new LinkArea(0, 0);
+            this.linkLabelLocations.Location = new Point(244, 70);
+            this.linkLabelLocations.Name = "linkLabelLocations";
+            this.linkLabelLocations.Size = new Size(16, 13);
+            this.linkLabelLocations.TabIndex = 64;
+            this.linkLabelLocations.Text = "";
+            this.linkLabelLocations.LinkClicked += new LinkLabelLinkClickedEventHandler(this.mapTween_LinkClicked);
             // 
-            // labelCaptionRight5
+            // labelLocationsCaption
             // 
-            this.labelCaptionRight5.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelCaptionRight5.Location = new Point(145, 69);
-            this.labelCaptionRight5.Name = "labelCaptionRight5";
-            this.labelCaptionRight5.Size = new Size(100, 16);
-            this.labelCaptionRight5.TabIndex = 63;
-            this.labelCaptionRight5.Text = "Locations:";
-            this.labelCaptionRight5.TextAlign = ContentAlignment.MiddleRight;
+            this.labelLocationsCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelLocationsCaption.Location = new Point(145, 69);
+            this.labelLocationsCaption.Name = "labelLocationsCaption";
+            this.labelLocationsCaption.Size = new Size(100, 16);
+            this.labelLocationsCaption.TabIndex = 63;
+            this.labelLocationsCaption.Text = "Locations:";
+            this.labelLocationsCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // labelValueLeft6
+            // labelOtherFiles
             // 
-            this.labelValueLeft6.AutoSize = true;
-            this.labelValueLeft6.Location = new Point(78, 87);
-            this.labelValueLeft6.Name = "labelValueLeft6";
-            this.labelValueLeft6.Size = new Size(16, 13);
-            this.labelValueLeft6.TabIndex = 62;
-            this.labelValueLeft6.Text = "";
-            this.labelValueLeft6.Visible = false;
+            this.labelOtherFiles.AutoSize = true;
+            this.labelOtherFiles.Location = new Point(78, 87);
+            this.labelOtherFiles.Name = "labelOtherFiles";
+            this.labelOtherFiles.Size = new Size(16, 13);
+            this.labelOtherFiles.TabIndex = 62;
+            this.labelOtherFiles.Text = "";
+            this.labelOtherFiles.Visible = false;
             // 
-            // labelCaptionLeft6
+            // labelOtherFilesCaption
             // 
-            this.labelCaptionLeft6.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelCaptionLeft6.Location = new Point(3, 86);
-            this.labelCaptionLeft6.Name = "labelCaptionLeft6";
-            this.labelCaptionLeft6.Size = new Size(76, 15);
-            this.labelCaptionLeft6.TabIndex = 61;
-            this.labelCaptionLeft6.Text = "Other files:";
-            this.labelCaptionLeft6.TextAlign = ContentAlignment.MiddleRight;
-            this.labelCaptionLeft6.Visible = false;
+            this.labelOtherFilesCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelOtherFilesCaption.Location = new Point(3, 86);
+            this.labelOtherFilesCaption.Name = "labelOtherFilesCaption";
+            this.labelOtherFilesCaption.Size = new Size(76, 15);
+            this.labelOtherFilesCaption.TabIndex = 61;
+            this.labelOtherFilesCaption.Text = "Other files:";
+            this.labelOtherFilesCaption.TextAlign = ContentAlignment.MiddleRight;
+            this.labelOtherFilesCaption.Visible = false;
             // 
-            // linkLabelValueLeft5
+            // linkLabelMessages
             // 
-            this.linkLabelValueLeft5.AutoSize = true;
-            this.linkLabelValueLeft5.LinkArea = new LinkArea(0, 0);
-            this.linkLabelValueLeft5.Location = new Point(78, 70);
-            this.linkLabelValueLeft5.Name = "linkLabelValueLeft5";
-            this.linkLabelValueLeft5.Size = new Size(16, 13);
-            this.linkLabelValueLeft5.TabIndex = 60;
-            this.linkLabelValueLeft5.Text = "";
-            this.linkLabelValueLeft5.LinkClicked += new LinkLabelLinkClickedEventHandler(this.RestoreText_Click);
+            this.linkLabelMessages.AutoSize = true;
+            this.linkLabelMessages.LinkArea = new LinkArea(0, 0);
+            this.linkLabelMessages.Location = new Point(78, 70);
+            this.linkLabelMessages.Name = "linkLabelMessages";
+            this.linkLabelMessages.Size = new Size(16, 13);
+            this.linkLabelMessages.TabIndex = 60;
+            this.linkLabelMessages.Text = "";
+            this.linkLabelMessages.LinkClicked += new LinkLabelLinkClickedEventHandler(this.RestoreText_Click);
             // 
-            // labelCaptionLeft5
+            // labelMessagesCaption
             // 
-            this.labelCaptionLeft5.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelCaptionLeft5.Location = new Point(3, 69);
-            this.labelCaptionLeft5.Name = "labelCaptionLeft5";
-            this.labelCaptionLeft5.Size = new Size(76, 15);
-            this.labelCaptionLeft5.TabIndex = 59;
-            this.labelCaptionLeft5.Text = "Messages:";
-            this.labelCaptionLeft5.TextAlign = ContentAlignment.MiddleRight;
+            this.labelMessagesCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelMessagesCaption.Location = new Point(3, 69);
+            this.labelMessagesCaption.Name = "labelMessagesCaption";
+            this.labelMessagesCaption.Size = new Size(76, 15);
+            this.labelMessagesCaption.TabIndex = 59;
+            this.labelMessagesCaption.Text = "Messages:";
+            this.labelMessagesCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // labelCaptionLeft1
+            // labelVoicemailsCaption
             // 
-            this.labelCaptionLeft1.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelCaptionLeft1.Location = new Point(3, 0);
-            this.labelCaptionLeft1.Name = "labelCaptionLeft1";
-            this.labelCaptionLeft1.Size = new Size(76, 15);
-            this.labelCaptionLeft1.TabIndex = 29;
-            this.labelCaptionLeft1.Text = "Voicemails:";
-            this.labelCaptionLeft1.TextAlign = ContentAlignment.MiddleRight;
+            this.labelVoicemailsCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelVoicemailsCaption.Location = new Point(3, 0);
+            this.labelVoicemailsCaption.Name = "labelVoicemailsCaption";
+            this.labelVoicemailsCaption.Size = new Size(76, 15);
+            this.labelVoicemailsCaption.TabIndex = 29;
+            this.labelVoicemailsCaption.Text = "Voicemails:";
+            this.labelVoicemailsCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // labelCaptionRight3
+            // labelCalendarCaption
             // 
-            this.labelCaptionRight3.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelCaptionRight3.Location = new Point(181, 35);
-            this.labelCaptionRight3.Name = "labelCaptionRight3";
-            this.labelCaptionRight3.Size = new Size(64, 15);
-            this.labelCaptionRight3.TabIndex = 40;
-            this.labelCaptionRight3.Text = "Calendar:";
-            this.labelCaptionRight3.TextAlign = ContentAlignment.MiddleRight;
+            this.labelCalendarCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelCalendarCaption.Location = new Point(181, 35);
+            this.labelCalendarCaption.Name = "labelCalendarCaption";
+            this.labelCalendarCaption.Size = new Size(64, 15);
+            this.labelCalendarCaption.TabIndex = 40;
+            this.labelCalendarCaption.Text = "Calendar:";
+            this.labelCalendarCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // labelCaptionLeft2
+            // labelRecordingsCaption
             // 
-            this.labelCaptionLeft2.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelCaptionLeft2.Location = new Point(3, 17);
-            this.labelCaptionLeft2.Name = "labelCaptionLeft2";
-            this.labelCaptionLeft2.Size = new Size(76, 15);
-            this.labelCaptionLeft2.TabIndex = 30;
-            this.labelCaptionLeft2.Text = "Recordings:";
-            this.labelCaptionLeft2.TextAlign = ContentAlignment.MiddleRight;
+            this.labelRecordingsCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelRecordingsCaption.Location = new Point(3, 17);
+            this.labelRecordingsCaption.Name = "labelRecordingsCaption";
+            this.labelRecordingsCaption.Size = new Size(76, 15);
+            this.labelRecordingsCaption.TabIndex = 30;
+            this.labelRecordingsCaption.Text = "Recordings:";
+            this.labelRecordingsCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // buttonInfoAction
+            // buttonChooseFiles
             // 
-            this.buttonInfoAction.BackColor = SystemColors.Control;
-            this.buttonInfoAction.Location = new Point(278, 86);
-            this.buttonInfoAction.Name = "buttonInfoAction";
-            this.buttonInfoAction.Size = new Size(94, 24);
-            this.buttonInfoAction.TabIndex = 58;
-            this.buttonInfoAction.Text = "Choose files…";
-            this.buttonInfoAction.UseVisualStyleBackColor = false;
-            this.buttonInfoAction.Click += new EventHandler(this.ChooseFilesClick);
+            this.buttonChooseFiles.BackColor = SystemColors.Control;
+            this.buttonChooseFiles.Location = new Point(278, 86);
+            this.buttonChooseFiles.Name = "buttonChooseFiles";
+            this.buttonChooseFiles.Size = new Size(94, 24);
+            this.buttonChooseFiles.TabIndex = 58;
+            this.buttonChooseFiles.Text = "Choose files…";
+            this.buttonChooseFiles.UseVisualStyleBackColor = false;
+            this.buttonChooseFiles.Click += new EventHandler(this.ChooseFilesClick);
             // 
-            // labelCaptionRight2
+            // labelCallsCaption
             // 
-            this.labelCaptionRight2.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelCaptionRight2.Location = new Point(177, 17);
-            this.labelCaptionRight2.Name = "labelCaptionRight2";
-            this.labelCaptionRight2.Size = new Size(69, 14);
-            this.labelCaptionRight2.TabIndex = 31;
-            this.labelCaptionRight2.Text = "Calls:";
-            this.labelCaptionRight2.TextAlign = ContentAlignment.MiddleRight;
+            this.labelCallsCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelCallsCaption.Location = new Point(177, 17);
+            this.labelCallsCaption.Name = "labelCallsCaption";
+            this.labelCallsCaption.Size = new Size(69, 14);
+            this.labelCallsCaption.TabIndex = 31;
+            this.labelCallsCaption.Text = "Calls:";
+            this.labelCallsCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // labelCaptionRight1
+            // labelContactsCaption
             // 
-            this.labelCaptionRight1.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelCaptionRight1.Location = new Point(181, 0);
-            this.labelCaptionRight1.Name = "labelCaptionRight1";
-            this.labelCaptionRight1.Size = new Size(64, 15);
-            this.labelCaptionRight1.TabIndex = 32;
-            this.labelCaptionRight1.Text = "Contacts:";
-            this.labelCaptionRight1.TextAlign = ContentAlignment.MiddleRight;
+            this.labelContactsCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelContactsCaption.Location = new Point(181, 0);
+            this.labelContactsCaption.Name = "labelContactsCaption";
+            this.labelContactsCaption.Size = new Size(64, 15);
+            this.labelContactsCaption.TabIndex = 32;
+            this.labelContactsCaption.Text = "Contacts:";
+            this.labelContactsCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // linkLabelValueLeft2
+            // linkLabelRecordings
             // 
-            this.linkLabelValueLeft2.AutoSize = true;
-            this.linkLabelValueLeft2.LinkArea = new LinkArea(0, 0);
-            this.linkLabelValueLeft2.Location = new Point(79, 18);
-            this.linkLabelValueLeft2.Name = "linkLabelValueLeft2";
-            this.linkLabelValueLeft2.Size = new Size(16, 13);
-            this.linkLabelValueLeft2.TabIndex = 34;
-            this.linkLabelValueLeft2.Text = "";
-            this.linkLabelValueLeft2.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpRecordingsLinkClicked);
+            this.linkLabelRecordings.AutoSize = true;
+            this.linkLabelRecordings.LinkArea = new LinkArea(0, 0);
+            this.linkLabelRecordings.Location = new Point(79, 18);
+            this.linkLabelRecordings.Name = "linkLabelRecordings";
+            this.linkLabelRecordings.Size = new Size(16, 13);
+            this.linkLabelRecordings.TabIndex = 34;
+            this.linkLabelRecordings.Text = "";
+            this.linkLabelRecordings.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpRecordingsLinkClicked);
             // 
-            // linkLabelValueLeft1
+            // linkLabelVoicemails
             // 
-            this.linkLabelValueLeft1.AutoSize = true;
-            this.linkLabelValueLeft1.LinkArea = new LinkArea(0, 0);
-            this.linkLabelValueLeft1.Location = new Point(79, 2);
-            this.linkLabelValueLeft1.Name = "linkLabelValueLeft1";
-            this.linkLabelValueLeft1.Size = new Size(16, 13);
-            this.linkLabelValueLeft1.TabIndex = 55;
-            this.linkLabelValueLeft1.Text = "";
-            this.linkLabelValueLeft1.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpVoicemailLinkClicked);
+            this.linkLabelVoicemails.AutoSize = true;
+            this.linkLabelVoicemails.LinkArea = new LinkArea(0, 0);
+            this.linkLabelVoicemails.Location = new Point(79, 2);
+            this.linkLabelVoicemails.Name = "linkLabelVoicemails";
+            this.linkLabelVoicemails.Size = new Size(16, 13);
+            this.linkLabelVoicemails.TabIndex = 55;
+            this.linkLabelVoicemails.Text = "";
+            this.linkLabelVoicemails.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpVoicemailLinkClicked);
             // 
-            // linkLabelValueRight2
+            // linkLabelCalls
             // 
-            this.linkLabelValueRight2.AutoSize = true;
-            this.linkLabelValueRight2.LinkArea = new LinkArea(0, 0);
-            this.linkLabelValueRight2.Location = new Point(244, 18);
-            this.linkLabelValueRight2.Name = "linkLabelValueRight2";
-            this.linkLabelValueRight2.Size = new Size(16, 13);
-            this.linkLabelValueRight2.TabIndex = 35;
-            this.linkLabelValueRight2.Text = "";
-            this.linkLabelValueRight2.LinkClicked += new LinkLabelLinkClickedEventHandler(this.CallHistory_Click);
+            this.linkLabelCalls.AutoSize = true;
+            this.linkLabelCalls.LinkArea = new LinkArea(0, 0);
+            this.linkLabelCalls.Location = new Point(244, 18);
+            this.linkLabelCalls.Name = "linkLabelCalls";
+            this.linkLabelCalls.Size = new Size(16, 13);
+            this.linkLabelCalls.TabIndex = 35;
+            this.linkLabelCalls.Text = "";
+            this.linkLabelCalls.LinkClicked += new LinkLabelLinkClickedEventHandler(this.CallHistory_Click);
             // 
-            // linkLabelValueRight1
+            // linkLabelContacts
             // 
-            this.linkLabelValueRight1.AutoSize = true;
-            this.linkLabelValueRight1.LinkArea = new LinkArea(0, 0);
-            this.linkLabelValueRight1.Location = new Point(244, 1);
-            this.linkLabelValueRight1.Name = "linkLabelValueRight1";
-            this.linkLabelValueRight1.Size = new Size(16, 13);
-            this.linkLabelValueRight1.TabIndex = 36;
-            this.linkLabelValueRight1.Text = "";
-            this.linkLabelValueRight1.LinkClicked += new LinkLabelLinkClickedEventHandler(this.ContactsToCSVExtraction);
+            this.linkLabelContacts.AutoSize = true;
+            this.linkLabelContacts.LinkArea = new LinkArea(0, 0);
+            this.linkLabelContacts.Location = new Point(244, 1);
+            this.linkLabelContacts.Name = "linkLabelContacts";
+            this.linkLabelContacts.Size = new Size(16, 13);
+            this.linkLabelContacts.TabIndex = 36;
+            this.linkLabelContacts.Text = "";
+            this.linkLabelContacts.LinkClicked += new LinkLabelLinkClickedEventHandler(this.ContactsToCSVExtraction);
             // 
-            // labelCaptionLeft3
+            // labelPhotosCaption
             // 
-            this.labelCaptionLeft3.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelCaptionLeft3.Location = new Point(3, 35);
-            this.labelCaptionLeft3.Name = "labelCaptionLeft3";
-            this.labelCaptionLeft3.Size = new Size(76, 15);
-            this.labelCaptionLeft3.TabIndex = 37;
-            this.labelCaptionLeft3.Text = "Photos:";
-            this.labelCaptionLeft3.TextAlign = ContentAlignment.MiddleRight;
+            this.labelPhotosCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelPhotosCaption.Location = new Point(3, 35);
+            this.labelPhotosCaption.Name = "labelPhotosCaption";
+            this.labelPhotosCaption.Size = new Size(76, 15);
+            this.labelPhotosCaption.TabIndex = 37;
+            this.labelPhotosCaption.Text = "Photos:";
+            this.labelPhotosCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // labelCaptionLeft4
+            // labelVideosCaption
             // 
-            this.labelCaptionLeft4.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelCaptionLeft4.Location = new Point(3, 52);
-            this.labelCaptionLeft4.Name = "labelCaptionLeft4";
-            this.labelCaptionLeft4.Size = new Size(76, 15);
-            this.labelCaptionLeft4.TabIndex = 38;
-            this.labelCaptionLeft4.Text = "Videos:";
-            this.labelCaptionLeft4.TextAlign = ContentAlignment.MiddleRight;
+            this.labelVideosCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelVideosCaption.Location = new Point(3, 52);
+            this.labelVideosCaption.Name = "labelVideosCaption";
+            this.labelVideosCaption.Size = new Size(76, 15);
+            this.labelVideosCaption.TabIndex = 38;
+            this.labelVideosCaption.Text = "Videos:";
+            this.labelVideosCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // linkLabelValueLeft3
+            // linkLabelPhotos
             // 
-            this.linkLabelValueLeft3.AutoSize = true;
-            this.linkLabelValueLeft3.LinkArea = new LinkArea(0, 0);
-            this.linkLabelValueLeft3.Location = new Point(79, 36);
-            this.linkLabelValueLeft3.Name = "linkLabelValueLeft3";
-            this.linkLabelValueLeft3.Size = new Size(16, 13);
-            this.linkLabelValueLeft3.TabIndex = 41;
-            this.linkLabelValueLeft3.Text = "";
-            this.linkLabelValueLeft3.LinkClicked += new LinkLabelLinkClickedEventHandler(this.RestorePhotos_Click);
+            this.linkLabelPhotos.AutoSize = true;
+            this.linkLabelPhotos.LinkArea = new LinkArea(0, 0);
+            this.linkLabelPhotos.Location = new Point(79, 36);
+            this.linkLabelPhotos.Name = "linkLabelPhotos";
+            this.linkLabelPhotos.Size = new Size(16, 13);
+            this.linkLabelPhotos.TabIndex = 41;
+            this.linkLabelPhotos.Text = "";
+            this.linkLabelPhotos.LinkClicked += new LinkLabelLinkClickedEventHandler(this.RestorePhotos_Click);
             // 
-            // linkLabelValueLeft4
+            // linkLabelVideos
             // 
-            this.linkLabelValueLeft4.AutoSize = true;
-            this.linkLabelValueLeft4.LinkArea = new LinkArea(0, 0);
-            this.linkLabelValueLeft4.Location = new Point(79, 53);
-            this.linkLabelValueLeft4.Name = "linkLabelValueLeft4";
-            this.linkLabelValueLeft4.Size = new Size(16, 13);
-            this.linkLabelValueLeft4.TabIndex = 42;
-            this.linkLabelValueLeft4.Text = "";
-            this.linkLabelValueLeft4.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpLinkClicked);
+            this.linkLabelVideos.AutoSize = true;
+            this.linkLabelVideos.LinkArea = new LinkArea(0, 0);
+            this.linkLabelVideos.Location = new Point(79, 53);
+            this.linkLabelVideos.Name = "linkLabelVideos";
+            this.linkLabelVideos.Size = new Size(16, 13);
+            this.linkLabelVideos.TabIndex = 42;
+            this.linkLabelVideos.Text = "";
+            this.linkLabelVideos.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpLinkClicked);
             // 
-            // linkLabelValueRight3
+            // linkLabelCalendar
             // 
-            this.linkLabelValueRight3.AutoSize = true;
-            this.linkLabelValueRight3.LinkArea = new LinkArea(0, 0);
-            this.linkLabelValueRight3.Location = new Point(244, 36);
-            this.linkLabelValueRight3.Name = "linkLabelValueRight3";
-            this.linkLabelValueRight3.Size = new Size(16, 13);
-            this.linkLabelValueRight3.TabIndex = 44;
-            this.linkLabelValueRight3.Text = "";
-            this.linkLabelValueRight3.LinkClicked += new LinkLabelLinkClickedEventHandler(this.CallHistoryMenuItem_Click);
+            this.linkLabelCalendar.AutoSize = true;
+            this.linkLabelCalendar.LinkArea = new LinkArea(0, 0);
+            this.linkLabelCalendar.Location = new Point(244, 36);
+            this.linkLabelCalendar.Name = "linkLabelCalendar";
+            this.linkLabelCalendar.Size = new Size(16, 13);
+            this.linkLabelCalendar.TabIndex = 44;
+            this.linkLabelCalendar.Text = "";
+            this.linkLabelCalendar.LinkClicked += new LinkLabelLinkClickedEventHandler(this.CallHistoryMenuItem_Click);
             // 
-            // labelValueRight6
+            // labelFiles
             // 
-            this.labelValueRight6.AutoSize = true;
-            this.labelValueRight6.Location = new Point(244, 87);
-            this.labelValueRight6.Name = "labelValueRight6";
-            this.labelValueRight6.Size = new Size(16, 13);
-            this.labelValueRight6.TabIndex = 48;
-            this.labelValueRight6.Text = "";
-            this.labelValueRight6.Visible = false;
+            this.labelFiles.AutoSize = true;
+            this.labelFiles.Location = new Point(244, 87);
+            this.labelFiles.Name = "labelFiles";
+            this.labelFiles.Size = new Size(16, 13);
+            this.labelFiles.TabIndex = 48;
+            this.labelFiles.Text = "";
+            this.labelFiles.Visible = false;
             // 
-            // labelCaptionRight4
+            // labelNotesCaption
             // 
-            this.labelCaptionRight4.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelCaptionRight4.Location = new Point(167, 52);
-            this.labelCaptionRight4.Name = "labelCaptionRight4";
-            this.labelCaptionRight4.Size = new Size(78, 14);
-            this.labelCaptionRight4.TabIndex = 45;
-            this.labelCaptionRight4.Text = "Notes:";
-            this.labelCaptionRight4.TextAlign = ContentAlignment.MiddleRight;
+            this.labelNotesCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelNotesCaption.Location = new Point(167, 52);
+            this.labelNotesCaption.Name = "labelNotesCaption";
+            this.labelNotesCaption.Size = new Size(78, 14);
+            this.labelNotesCaption.TabIndex = 45;
+            this.labelNotesCaption.Text = "Notes:";
+            this.labelNotesCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // labelCaptionRight6
+            // labelFilesCaption
             // 
-            this.labelCaptionRight6.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelCaptionRight6.Location = new Point(181, 86);
-            this.labelCaptionRight6.Name = "labelCaptionRight6";
-            this.labelCaptionRight6.Size = new Size(64, 15);
-            this.labelCaptionRight6.TabIndex = 47;
-            this.labelCaptionRight6.Text = "Files:";
-            this.labelCaptionRight6.TextAlign = ContentAlignment.MiddleRight;
-            this.labelCaptionRight6.Visible = false;
+            this.labelFilesCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelFilesCaption.Location = new Point(181, 86);
+            this.labelFilesCaption.Name = "labelFilesCaption";
+            this.labelFilesCaption.Size = new Size(64, 15);
+            this.labelFilesCaption.TabIndex = 47;
+            this.labelFilesCaption.Text = "Files:";
+            this.labelFilesCaption.TextAlign = ContentAlignment.MiddleRight;
+            this.labelFilesCaption.Visible = false;
             // 
-            // linkLabelValueRight4
+            // linkLabelNotes
             // 
-            this.linkLabelValueRight4.AutoSize = true;
-            this.linkLabelValueRight4.LinkArea = new LinkArea(0, 0);
-            this.linkLabelValueRight4.Location = new Point(244, 53);
-            this.linkLabelValueRight4.Name = "linkLabelValueRight4";
-            this.linkLabelValueRight4.Size = new Size(16, 13);
-            this.linkLabelValueRight4.TabIndex = 46;
-            this.linkLabelValueRight4.Text = "";
-            this.linkLabelValueRight4.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpNotesLinkClicked);
+            this.linkLabelNotes.AutoSize = true;
+            this.linkLabelNotes.LinkArea = new LinkArea(0, 0);
+            this.linkLabelNotes.Location = new Point(244, 53);
+            this.linkLabelNotes.Name = "linkLabelNotes";
+            this.linkLabelNotes.Size = new Size(16, 13);
+            this.linkLabelNotes.TabIndex = 46;
+            this.linkLabelNotes.Text = "";
+            this.linkLabelNotes.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpNotesLinkClicked);
             // 
             // labelDeviceTitle
             // 
@@ -524,145 +524,145 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelDeviceTitle.TabIndex = 57;
             this.labelDeviceTitle.Text = "";
             // 
-            // labelDeviceValueRight1
+            // labelFirmware
             // 
-            this.labelDeviceValueRight1.AutoSize = true;
-            this.labelDeviceValueRight1.Location = new Point(243, 1);
-            this.labelDeviceValueRight1.Name = "labelDeviceValueRight1";
-            this.labelDeviceValueRight1.Size = new Size(16, 13);
-            this.labelDeviceValueRight1.TabIndex = 52;
-            this.labelDeviceValueRight1.Text = "";
+            this.labelFirmware.AutoSize = true;
+            this.labelFirmware.Location = new Point(243, 1);
+            this.labelFirmware.Name = "labelFirmware";
+            this.labelFirmware.Size = new Size(16, 13);
+            this.labelFirmware.TabIndex = 52;
+            this.labelFirmware.Text = "";
             // 
-            // labelDeviceValueLeft1
+            // labelDeviceType
             // 
-            this.labelDeviceValueLeft1.AutoSize = true;
-            this.labelDeviceValueLeft1.Location = new Point(79, 1);
-            this.labelDeviceValueLeft1.Name = "labelDeviceValueLeft1";
-            this.labelDeviceValueLeft1.Size = new Size(16, 13);
-            this.labelDeviceValueLeft1.TabIndex = 51;
-            this.labelDeviceValueLeft1.Text = "";
+            this.labelDeviceType.AutoSize = true;
+            this.labelDeviceType.Location = new Point(79, 1);
+            this.labelDeviceType.Name = "labelDeviceType";
+            this.labelDeviceType.Size = new Size(16, 13);
+            this.labelDeviceType.TabIndex = 51;
+            this.labelDeviceType.Text = "";
             // 
-            // labelDeviceCaptionRight1
+            // labelFirmwareCaption
             // 
-            this.labelDeviceCaptionRight1.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelDeviceCaptionRight1.Location = new Point(180, 0);
-            this.labelDeviceCaptionRight1.Name = "labelDeviceCaptionRight1";
-            this.labelDeviceCaptionRight1.Size = new Size(64, 15);
-            this.labelDeviceCaptionRight1.TabIndex = 50;
-            this.labelDeviceCaptionRight1.Text = "Firmware:";
-            this.labelDeviceCaptionRight1.TextAlign = ContentAlignment.MiddleRight;
+            this.labelFirmwareCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelFirmwareCaption.Location = new Point(180, 0);
+            this.labelFirmwareCaption.Name = "labelFirmwareCaption";
+            this.labelFirmwareCaption.Size = new Size(64, 15);
+            this.labelFirmwareCaption.TabIndex = 50;
+            this.labelFirmwareCaption.Text = "Firmware:";
+            this.labelFirmwareCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // labelDeviceCaptionLeft1
+            // labelDeviceTypeCaption
             // 
-            this.labelDeviceCaptionLeft1.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelDeviceCaptionLeft1.Location = new Point(3, 0);
-            this.labelDeviceCaptionLeft1.Name = "labelDeviceCaptionLeft1";
-            this.labelDeviceCaptionLeft1.Size = new Size(76, 15);
-            this.labelDeviceCaptionLeft1.TabIndex = 49;
-            this.labelDeviceCaptionLeft1.Text = "Device:";
-            this.labelDeviceCaptionLeft1.TextAlign = ContentAlignment.MiddleRight;
+            this.labelDeviceTypeCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelDeviceTypeCaption.Location = new Point(3, 0);
+            this.labelDeviceTypeCaption.Name = "labelDeviceTypeCaption";
+            this.labelDeviceTypeCaption.Size = new Size(76, 15);
+            this.labelDeviceTypeCaption.TabIndex = 49;
+            this.labelDeviceTypeCaption.Text = "Device:";
+            this.labelDeviceTypeCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // labelDeviceValueRight3
+            // labelStatus
             // 
-            this.labelDeviceValueRight3.AutoSize = true;
-            this.labelDeviceValueRight3.Location = new Point(243, 37);
-            this.labelDeviceValueRight3.Name = "labelDeviceValueRight3";
-            this.labelDeviceValueRight3.Size = new Size(16, 13);
-            this.labelDeviceValueRight3.TabIndex = 28;
-            this.labelDeviceValueRight3.Text = "";
+            this.labelStatus.AutoSize = true;
+            this.labelStatus.Location = new Point(243, 37);
+            this.labelStatus.Name = "labelStatus";
+            this.labelStatus.Size = new Size(16, 13);
+            this.labelStatus.TabIndex = 28;
+            this.labelStatus.Text = "";
             // 
-            // labelDeviceCaptionRight3
+            // labelStatusCaption
             // 
-            this.labelDeviceCaptionRight3.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelDeviceCaptionRight3.Location = new Point(173, 36);
-            this.labelDeviceCaptionRight3.Name = "labelDeviceCaptionRight3";
-            this.labelDeviceCaptionRight3.Size = new Size(71, 15);
-            this.labelDeviceCaptionRight3.TabIndex = 27;
-            this.labelDeviceCaptionRight3.Text = "Status:";
-            this.labelDeviceCaptionRight3.TextAlign = ContentAlignment.MiddleRight;
+            this.labelStatusCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelStatusCaption.Location = new Point(173, 36);
+            this.labelStatusCaption.Name = "labelStatusCaption";
+            this.labelStatusCaption.Size = new Size(71, 15);
+            this.labelStatusCaption.TabIndex = 27;
+            this.labelStatusCaption.Text = "Status:";
+            this.labelStatusCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // labelDeviceValueRight2
+            // labelImei
             // 
-            this.labelDeviceValueRight2.AutoSize = true;
-            this.labelDeviceValueRight2.Location = new Point(243, 19);
-            this.labelDeviceValueRight2.Name = "labelDeviceValueRight2";
-            this.labelDeviceValueRight2.Size = new Size(16, 13);
-            this.labelDeviceValueRight2.TabIndex = 23;
-            this.labelDeviceValueRight2.Text = "";
+            this.labelImei.AutoSize = true;
+            this.labelImei.Location = new Point(243, 19);
+            this.labelImei.Name = "labelImei";
+            this.labelImei.Size = new Size(16, 13);
+            this.labelImei.TabIndex = 23;
+            this.labelImei.Text = "";
             // 
-            // linkLabelDeviceValueLeft4
+            // linkLabelFolder
             // 
-            this.linkLabelDeviceValueLeft4.LinkArea = new LinkArea(0, 0);
-            this.linkLabelDeviceValueLeft4.Location = new Point(79, 55);
-            this.linkLabelDeviceValueLeft4.Name = "linkLabelDeviceValueLeft4";
-            this.linkLabelDeviceValueLeft4.Size = new Size(279, 18);
-            this.linkLabelDeviceValueLeft4.TabIndex = 22;
-            this.linkLabelDeviceValueLeft4.Text = "";
-            this.linkLabelDeviceValueLeft4.LinkClicked += new LinkLabelLinkClickedEventHandler(LinkClicked);
+            this.linkLabelFolder.LinkArea = new LinkArea(0, 0);
+            this.linkLabelFolder.Location = new Point(79, 55);
+            this.linkLabelFolder.Name = "linkLabelFolder";
+            this.linkLabelFolder.Size = new Size(279, 18);
+            this.linkLabelFolder.TabIndex = 22;
+            this.linkLabelFolder.Text = "";
+            this.linkLabelFolder.LinkClicked += new LinkLabelLinkClickedEventHandler(LinkClicked);
             // 
-            // labelDeviceValueLeft3
+            // labelSerial
             // 
-            this.labelDeviceValueLeft3.AutoSize = true;
-            this.labelDeviceValueLeft3.Location = new Point(79, 36);
-            this.labelDeviceValueLeft3.Name = "labelDeviceValueLeft3";
-            this.labelDeviceValueLeft3.Size = new Size(16, 13);
-            this.labelDeviceValueLeft3.TabIndex = 20;
-            this.labelDeviceValueLeft3.Text = "";
+            this.labelSerial.AutoSize = true;
+            this.labelSerial.Location = new Point(79, 36);
+            this.labelSerial.Name = "labelSerial";
+            this.labelSerial.Size = new Size(16, 13);
+            this.labelSerial.TabIndex = 20;
+            this.labelSerial.Text = "";
             // 
-            // labelDeviceValueLeft2
+            // labelLastBackup
             // 
-            this.labelDeviceValueLeft2.AutoSize = true;
-            this.labelDeviceValueLeft2.Location = new Point(79, 19);
-            this.labelDeviceValueLeft2.Name = "labelDeviceValueLeft2";
-            this.labelDeviceValueLeft2.Size = new Size(16, 13);
-            this.labelDeviceValueLeft2.TabIndex = 19;
-            this.labelDeviceValueLeft2.Text = "";
+            this.labelLastBackup.AutoSize = true;
+            this.labelLastBackup.Location = new Point(79, 19);
+            this.labelLastBackup.Name = "labelLastBackup";
+            this.labelLastBackup.Size = new Size(16, 13);
+            this.labelLastBackup.TabIndex = 19;
+            this.labelLastBackup.Text = "";
             // 
-            // labelDeviceCaptionRight2
+            // labelImeiCaption
             // 
-            this.labelDeviceCaptionRight2.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelDeviceCaptionRight2.Location = new Point(180, 18);
-            this.labelDeviceCaptionRight2.Name = "labelDeviceCaptionRight2";
-            this.labelDeviceCaptionRight2.Size = new Size(64, 15);
-            this.labelDeviceCaptionRight2.TabIndex = 18;
-            this.labelDeviceCaptionRight2.Text = "IMEI:";
-            this.labelDeviceCaptionRight2.TextAlign = ContentAlignment.MiddleRight;
+            this.labelImeiCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelImeiCaption.Location = new Point(180, 18);
+            this.labelImeiCaption.Name = "labelImeiCaption";
+            this.labelImeiCaption.Size = new Size(64, 15);
+            this.labelImeiCaption.TabIndex = 18;
+            this.labelImeiCaption.Text = "IMEI:";
+            this.labelImeiCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // labelDeviceCaptionLeft4
+            // labelFolderCaption
             // 
-            this.labelDeviceCaptionLeft4.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelDeviceCaptionLeft4.Location = new Point(3, 54);
-            this.labelDeviceCaptionLeft4.Name = "labelDeviceCaptionLeft4";
-            this.labelDeviceCaptionLeft4.Size = new Size(76, 15);
-            this.labelDeviceCaptionLeft4.TabIndex = 17;
-            this.labelDeviceCaptionLeft4.Text = "Folder:";
-            this.labelDeviceCaptionLeft4.TextAlign = ContentAlignment.MiddleRight;
+            this.labelFolderCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelFolderCaption.Location = new Point(3, 54);
+            this.labelFolderCaption.Name = "labelFolderCaption";
+            this.labelFolderCaption.Size = new Size(76, 15);
+            this.labelFolderCaption.TabIndex = 17;
+            this.labelFolderCaption.Text = "Folder:";
+            this.labelFolderCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // labelDeviceCaptionLeft3
+            // labelSerialCaption
             // 
-            this.labelDeviceCaptionLeft3.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelDeviceCaptionLeft3.Location = new Point(3, 35);
-            this.labelDeviceCaptionLeft3.Name = "labelDeviceCaptionLeft3";
-            this.labelDeviceCaptionLeft3.Size = new Size(76, 15);
-            this.labelDeviceCaptionLeft3.TabIndex = 15;
-            this.labelDeviceCaptionLeft3.Text = "Serial:";
-            this.labelDeviceCaptionLeft3.TextAlign = ContentAlignment.MiddleRight;
+            this.labelSerialCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelSerialCaption.Location = new Point(3, 35);
+            this.labelSerialCaption.Name = "labelSerialCaption";
+            this.labelSerialCaption.Size = new Size(76, 15);
+            this.labelSerialCaption.TabIndex = 15;
+            this.labelSerialCaption.Text = "Serial:";
+            this.labelSerialCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // labelDeviceCaptionLeft2
+            // labelLastBackupCaption
             // 
-            this.labelDeviceCaptionLeft2.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.labelDeviceCaptionLeft2.Location = new Point(3, 18);
-            this.labelDeviceCaptionLeft2.Name = "labelDeviceCaptionLeft2";
-            this.labelDeviceCaptionLeft2.Size = new Size(76, 15);
-            this.labelDeviceCaptionLeft2.TabIndex = 14;
-            this.labelDeviceCaptionLeft2.Text = "Last backup:";
-            this.labelDeviceCaptionLeft2.TextAlign = ContentAlignment.MiddleRight;
+            this.labelLastBackupCaption.Font = new Font("", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.labelLastBackupCaption.Location = new Point(3, 18);
+            this.labelLastBackupCaption.Name = "labelLastBackupCaption";
+            this.labelLastBackupCaption.Size = new Size(76, 15);
+            this.labelLastBackupCaption.TabIndex = 14;
+            this.labelLastBackupCaption.Text = "Last backup:";
+            this.labelLastBackupCaption.TextAlign = ContentAlignment.MiddleRight;
             // 
             // panelPassword
             // 
             this.panelPassword.Controls.Add(this.labelPasswordPrompt);
             this.panelPassword.Controls.Add(this.textBoxPassword);
-            this.panelPassword.Controls.Add(this.buttonPasswordOk);
+            this.panelPassword.Controls.Add(this.buttonVerify);
             this.panelPassword.Location = new Point(86, 267);
             this.panelPassword.Name = "panelPassword";
             this.panelPassword.Size = new Size(383, 117);
@@ -687,17 +687,17 @@ namespace Zallarex.iPhoneBE.Forms
             this.textBoxPassword.UseSystemPasswordChar = true;
             this.textBoxPassword.TextChanged += new EventHandler(this.textBoxPassword_TextChanged);
             // 
-            // buttonPasswordOk
+            // buttonVerify
             // 
-            this.buttonPasswordOk.BackColor = SystemColors.Control;
-            this.buttonPasswordOk.Enabled = false;
-            this.buttonPasswordOk.Location = new Point(264, 59);
-            this.buttonPasswordOk.Name = "buttonPasswordOk";
-            this.buttonPasswordOk.Size = new Size(75, 24);
-            this.buttonPasswordOk.TabIndex = 62;
-            this.buttonPasswordOk.Text = "Verify";
-            this.buttonPasswordOk.UseVisualStyleBackColor = false;
-            this.buttonPasswordOk.Click += new EventHandler(this.btnVerify_Click);
+            this.buttonVerify.BackColor = SystemColors.Control;
+            this.buttonVerify.Enabled = false;
+            this.buttonVerify.Location = new Point(264, 59);
+            this.buttonVerify.Name = "buttonVerify";
+            this.buttonVerify.Size = new Size(75, 24);
+            this.buttonVerify.TabIndex = 62;
+            this.buttonVerify.Text = "Verify";
+            this.buttonVerify.UseVisualStyleBackColor = false;
+            this.buttonVerify.Click += new EventHandler(this.btnVerify_Click);
             // 
             // backgroundWorker3
             // 
@@ -719,16 +719,16 @@ namespace Zallarex.iPhoneBE.Forms
             this.btnRegister.UseVisualStyleBackColor = false;
             this.btnRegister.Click += new EventHandler(Register_Click);
             // 
-            // buttonBottomRight
+            // buttonQuit
             // 
-            this.buttonBottomRight.BackColor = SystemColors.Control;
-            this.buttonBottomRight.Location = new Point(384, 395);
-            this.buttonBottomRight.Name = "buttonBottomRight";
-            this.buttonBottomRight.Size = new Size(75, 24);
-            this.buttonBottomRight.TabIndex = 31;
-            this.buttonBottomRight.Text = "Quit";
-            this.buttonBottomRight.UseVisualStyleBackColor = false;
-            this.buttonBottomRight.Click += new EventHandler(closeButton_Click);
+            this.buttonQuit.BackColor = SystemColors.Control;
+            this.buttonQuit.Location = new Point(384, 395);
+            this.buttonQuit.Name = "buttonQuit";
+            this.buttonQuit.Size = new Size(75, 24);
+            this.buttonQuit.TabIndex = 31;
+            this.buttonQuit.Text = "Quit";
+            this.buttonQuit.UseVisualStyleBackColor = false;
+            this.buttonQuit.Click += new EventHandler(closeButton_Click);
             // 
             // linkLabelFooter
             // 
@@ -742,8 +742,8 @@ namespace Zallarex.iPhoneBE.Forms
             // panelFiles
             // 
             this.panelFiles.Controls.Add(this.labelFilesStatus);
-            this.panelFiles.Controls.Add(this.buttonFilesLeft);
-            this.panelFiles.Controls.Add(this.buttonFilesRight);
+            this.panelFiles.Controls.Add(this.buttonExtractFiles);
+            this.panelFiles.Controls.Add(this.buttonCancelFiles);
             this.panelFiles.Controls.Add(this.treeViewFiles);
             this.panelFiles.Location = new Point(86, 159);
             this.panelFiles.Name = "panelFiles";
@@ -760,28 +760,28 @@ namespace Zallarex.iPhoneBE.Forms
             this.labelFilesStatus.TabIndex = 61;
             this.labelFilesStatus.Text = "";
             // 
-            // buttonFilesLeft
+            // buttonExtractFiles
             // 
-            this.buttonFilesLeft.BackColor = SystemColors.Control;
-            this.buttonFilesLeft.Enabled = false;
-            this.buttonFilesLeft.Location = new Point(178, 194);
-            this.buttonFilesLeft.Name = "buttonFilesLeft";
-            this.buttonFilesLeft.Size = new Size(94, 24);
-            this.buttonFilesLeft.TabIndex = 60;
-            this.buttonFilesLeft.Text = "Extract";
-            this.buttonFilesLeft.UseVisualStyleBackColor = false;
-            this.buttonFilesLeft.Click += new EventHandler(this.RestoreSelectedFilesClick);
+            this.buttonExtractFiles.BackColor = SystemColors.Control;
+            this.buttonExtractFiles.Enabled = false;
+            this.buttonExtractFiles.Location = new Point(178, 194);
+            this.buttonExtractFiles.Name = "buttonExtractFiles";
+            this.buttonExtractFiles.Size = new Size(94, 24);
+            this.buttonExtractFiles.TabIndex = 60;
+            this.buttonExtractFiles.Text = "Extract";
+            this.buttonExtractFiles.UseVisualStyleBackColor = false;
+            this.buttonExtractFiles.Click += new EventHandler(this.RestoreSelectedFilesClick);
             // 
-            // buttonFilesRight
+            // buttonCancelFiles
             // 
-            this.buttonFilesRight.BackColor = SystemColors.Control;
-            this.buttonFilesRight.Location = new Point(278, 194);
-            this.buttonFilesRight.Name = "buttonFilesRight";
-            this.buttonFilesRight.Size = new Size(94, 24);
-            this.buttonFilesRight.TabIndex = 59;
-            this.buttonFilesRight.Text = "Cancel";
-            this.buttonFilesRight.UseVisualStyleBackColor = false;
-            this.buttonFilesRight.Click += new EventHandler(this.CancelChooseFilesClick);
+            this.buttonCancelFiles.BackColor = SystemColors.Control;
+            this.buttonCancelFiles.Location = new Point(278, 194);
+            this.buttonCancelFiles.Name = "buttonCancelFiles";
+            this.buttonCancelFiles.Size = new Size(94, 24);
+            this.buttonCancelFiles.TabIndex = 59;
+            this.buttonCancelFiles.Text = "Cancel";
+            this.buttonCancelFiles.UseVisualStyleBackColor = false;
+            this.buttonCancelFiles.Click += new EventHandler(this.CancelChooseFilesClick);
             // 
             // treeViewFiles
             // 
@@ -796,20 +796,20 @@ namespace Zallarex.iPhoneBE.Forms
             // panelDeviceInfo
             // 
             this.panelDeviceInfo.Controls.Add(this.labelDeviceTitle);
-            this.panelDeviceInfo.Controls.Add(this.labelDeviceCaptionLeft1);
-            this.panelDeviceInfo.Controls.Add(this.labelDeviceCaptionLeft2);
-            this.panelDeviceInfo.Controls.Add(this.labelDeviceCaptionLeft3);
-            this.panelDeviceInfo.Controls.Add(this.labelDeviceCaptionLeft4);
-            this.panelDeviceInfo.Controls.Add(this.labelDeviceValueRight1);
-            this.panelDeviceInfo.Controls.Add(this.labelDeviceCaptionRight2);
-            this.panelDeviceInfo.Controls.Add(this.labelDeviceValueLeft1);
-            this.panelDeviceInfo.Controls.Add(this.labelDeviceValueLeft2);
-            this.panelDeviceInfo.Controls.Add(this.labelDeviceCaptionRight1);
-            this.panelDeviceInfo.Controls.Add(this.labelDeviceValueLeft3);
-            this.panelDeviceInfo.Controls.Add(this.labelDeviceValueRight3);
-            this.panelDeviceInfo.Controls.Add(this.labelDeviceValueRight2);
-            this.panelDeviceInfo.Controls.Add(this.labelDeviceCaptionRight3);
-            this.panelDeviceInfo.Controls.Add(this.linkLabelDeviceValueLeft4);
+            this.panelDeviceInfo.Controls.Add(this.labelDeviceTypeCaption);
+            this.panelDeviceInfo.Controls.Add(this.labelLastBackupCaption);
+            this.panelDeviceInfo.Controls.Add(this.labelSerialCaption);
+            this.panelDeviceInfo.Controls.Add(this.labelFolderCaption);
+            this.panelDeviceInfo.Controls.Add(this.labelFirmware);
+            this.panelDeviceInfo.Controls.Add(this.labelImeiCaption);
+            this.panelDeviceInfo.Controls.Add(this.labelDeviceType);
+            this.panelDeviceInfo.Controls.Add(this.labelLastBackup);
+            this.panelDeviceInfo.Controls.Add(this.labelFirmwareCaption);
+            this.panelDeviceInfo.Controls.Add(this.labelSerial);
+            this.panelDeviceInfo.Controls.Add(this.labelStatus);
+            this.panelDeviceInfo.Controls.Add(this.labelImei);
+            this.panelDeviceInfo.Controls.Add(this.labelStatusCaption);
+            this.panelDeviceInfo.Controls.Add(this.linkLabelFolder);
             this.panelDeviceInfo.Location = new Point(87, 159);
             this.panelDeviceInfo.Name = "panelDeviceInfo";
             this.panelDeviceInfo.Size = new Size(382, 103);
@@ -886,359 +886,359 @@ namespace Zallarex.iPhoneBE.Forms
             // menuStripMain
             // 
             this.menuStripMain.Items.AddRange(new ToolStripItem[] {
-            this.menuFirst,
-            this.menuSecond,
-            this.menuThird,
-            this.menuFourth});
+            this.menuFile,
+            this.menuView,
+            this.menuExport,
+            this.menuHelp});
             this.menuStripMain.Location = new Point(0, 0);
             this.menuStripMain.Name = "menuStripMain";
             this.menuStripMain.Size = new Size(471, 24);
             this.menuStripMain.TabIndex = 70;
             this.menuStripMain.Text = "";
             // 
-            // menuFirst
-            // 
-            this.menuFirst.DropDownItems.AddRange(new ToolStripItem[] {
-            this.menuFirstItem1,
-            this.menuFirstSeparator1,
-            this.menuFirstItem2,
-            this.menuFirstItem3,
-            this.menuFirstItem4,
-            this.menuFirstSeparator2,
-            this.menuFirstItem5,
-            this.menuFirstItem6,
-            this.menuFirstSeparator3,
-            this.menuFirstItem7,
-            this.menuFirstItem8,
-            this.menuFirstItem9,
-            this.menuFirstSeparator4,
-            this.menuFirstItem10,
-            this.menuFirstItem11,
-            this.menuFirstSeparator5,
-            this.menuFirstItem12});
-            this.menuFirst.Name = "menuFirst";
-            this.menuFirst.Size = new Size(37, 20);
-            this.menuFirst.Text = "File";
+            // menuFile
+            // 
+            this.menuFile.DropDownItems.AddRange(new ToolStripItem[] {
+            this.menuFileViewPlist,
+            this.menuFileSeparator1,
+            this.menuFileContactsCsv,
+            this.menuFileContactsVCard,
+            this.menuFileContactsVCards,
+            this.menuFileSeparator2,
+            this.menuFileCalendarCsv,
+            this.menuFileCalendarIcal,
+            this.menuFileSeparator3,
+            this.menuFileTextsCsv,
+            this.menuFileCallsCsv,
+            this.menuFileNotes,
+            this.menuFileSeparator4,
+            this.menuFileLocationsCsv,
+            this.menuFileLocationsKml,
+            this.menuFileSeparator5,
+            this.menuFileExit});
+            this.menuFile.Name = "menuFile";
+            this.menuFile.Size = new Size(37, 20);
+            this.menuFile.Text = "File";
             // 
-            // menuFirstItem1
+            // menuFileViewPlist
             // 
-            this.menuFirstItem1.Name = "menuFirstItem1";
-            this.menuFirstItem1.Size = new Size(236, 22);
-            this.menuFirstItem1.Text = "View plist file…";
-            this.menuFirstItem1.Click += new EventHandler(this.viewPlistFileToolStripMenuItem_Click);
+            this.menuFileViewPlist.Name = "menuFileViewPlist";
+            this.menuFileViewPlist.Size = new Size(236, 22);
+            this.menuFileViewPlist.Text = "View plist file…";
+            this.menuFileViewPlist.Click += new EventHandler(this.viewPlistFileToolStripMenuItem_Click);
             // 
-            // menuFirstSeparator1
+            // menuFileSeparator1
             // 
-            this.menuFirstSeparator1.Name = "menuFirstSeparator1";
-            this.menuFirstSeparator1.Size = new Size(233, 6);
+            this.menuFileSeparator1.Name = "menuFileSeparator1";
+            this.menuFileSeparator1.Size = new Size(233, 6);
             // 
-            // menuFirstItem2
+            // menuFileContactsCsv
             // 
-            this.menuFirstItem2.Name = "menuFirstItem2";
-            this.menuFirstItem2.Size = new Size(236, 22);
-            this.menuFirstItem2.Text = "Contacts to CSV…";
-            this.menuFirstItem2.Click += new EventHandler(this.DumpContactsLinkClicked);
+            this.menuFileContactsCsv.Name = "menuFileContactsCsv";
+            this.menuFileContactsCsv.Size = new Size(236, 22);
+            this.menuFileContactsCsv.Text = "Contacts to CSV…";
+            this.menuFileContactsCsv.Click += new EventHandler(this.DumpContactsLinkClicked);
             // 
-            // menuFirstItem3
+            // menuFileContactsVCard
             // 
-            this.menuFirstItem3.Name = "menuFirstItem3";
-            this.menuFirstItem3.Size = new Size(236, 22);
-            this.menuFirstItem3.Text = "Contacts to one vCard file…";
-            this.menuFirstItem3.Click += new EventHandler(this.ContactsToSingleVCardExtraction);
+            this.menuFileContactsVCard.Name = "menuFileContactsVCard";
+            this.menuFileContactsVCard.Size = new Size(236, 22);
+            this.menuFileContactsVCard.Text = "Contacts to one vCard file…";
+            this.menuFileContactsVCard.Click += new EventHandler(this.ContactsToSingleVCardExtraction);
             // 
-            // menuFirstItem4
+            // menuFileContactsVCards
             // 
-            this.menuFirstItem4.Name = "menuFirstItem4";
-            this.menuFirstItem4.Size = new Size(236, 22);
-            this.menuFirstItem4.Text = "Contacts to vCard folder…";
-            this.menuFirstItem4.Click += new EventHandler(this.convertContactsFileToolStripMenuItem_Click);
+            this.menuFileContactsVCards.Name = "menuFileContactsVCards";
+            this.menuFileContactsVCards.Size = new Size(236, 22);
+            this.menuFileContactsVCards.Text = "Contacts to vCard folder…";
+            this.menuFileContactsVCards.Click += new EventHandler(this.convertContactsFileToolStripMenuItem_Click);
             // 
-            // menuFirstSeparator2
-            // 
-            this.menuFirstSeparator2.Name = "menuFirstSeparator2";
-            this.menuFirstSeparator2.Size = new Size(233, 6);
-            // 
-            // menuFirstItem5
-            // 
-            this.menuFirstItem5.Name = "menuFirstItem5";
-            this.menuFirstItem5.Size = new Size(236, 22);
-            this.menuFirstItem5.Text = "Calendar to CSV…";
-            this.menuFirstItem5.Click += new EventHandler(this.DumpCalendarLinkClicked);
-            // 
-            // menuFirstItem6
-            // 
-            this.menuFirstItem6.Name = "menuFirstItem6";
-            this.menuFirstItem6.Size = new Size(236, 22);
-            this.menuFirstItem6.Text = "Calendar to iCal…";
-            this.menuFirstItem6.Click += new EventHandler(this.convertCalendarFileToolStripMenuItem_Click);
-            // 
-            // menuFirstSeparator3
-            // 
-            this.menuFirstSeparator3.Name = "menuFirstSeparator3";
-            this.menuFirstSeparator3.Size = new Size(233, 6);
-            // 
-            // menuFirstItem7
-            // 
-            this.menuFirstItem7.Name = "menuFirstItem7";
-            this.menuFirstItem7.Size = new Size(236, 22);
-            this.menuFirstItem7.Text = "Texts to CSV…";
-            this.menuFirstItem7.Click += new EventHandler(this.MessagesToCSVExtraction);
-            // 
-            // menuFirstItem8
-            // 
-            this.menuFirstItem8.Name = "menuFirstItem8";
-            this.menuFirstItem8.Size = new Size(236, 22);
-            this.menuFirstItem8.Text = "Call history to CSV…";
-            this.menuFirstItem8.Click += new EventHandler(this.CallHistoryToCSVExtraction);
-            // 
-            // menuFirstItem9
-            // 
-            this.menuFirstItem9.Name = "menuFirstItem9";
-            this.menuFirstItem9.Size = new Size(236, 22);
-            this.menuFirstItem9.Text = "Notes to files…";
-            this.menuFirstItem9.Click += new EventHandler(this.DumpNotesDatabaseClicked);
-            // 
-            // menuFirstSeparator4
-            // 
-            this.menuFirstSeparator4.Name = "menuFirstSeparator4";
-            this.menuFirstSeparator4.Size = new Size(233, 6);
-            // 
-            // menuFirstItem12
-            // 
-            this.menuFirstItem12.Name = "menuFirstItem12";
-            this.menuFirstItem12.Size = new Size(236, 22);
-            this.menuFirstItem12.Text = "Exit";
-            this.menuFirstItem12.Click += new EventHandler(closeButton_Click);
-            // 
-            // menuSecond
-            // 
-            this.menuSecond.DropDownItems.AddRange(new ToolStripItem[] {
-            this.menuSecondItem1,
-            this.menuSecondItem2,
-            this.menuSecondItem3});
-            this.menuSecond.Name = "menuSecond";
-            this.menuSecond.Size = new Size(44, 20);
-            this.menuSecond.Text = "View";
-            this.menuSecond.Visible = false;
-            // 
-            // menuSecondItem1
-            // 
-            this.menuSecondItem1.Enabled = false;
-            this.menuSecondItem1.Name = "menuSecondItem1";
-            this.menuSecondItem1.Size = new Size(199, 22);
-            this.menuSecondItem1.Text = "View contacts";
-            this.menuSecondItem1.Click += new EventHandler(this.viewContactsToolStripMenuItem_Click);
-            // 
-            // menuSecondItem2
-            // 
-            this.menuSecondItem2.Enabled = false;
-            this.menuSecondItem2.Name = "menuSecondItem2";
-            this.menuSecondItem2.Size = new Size(199, 22);
-            this.menuSecondItem2.Text = "View calendar";
-            this.menuSecondItem2.Click += new EventHandler(viewCalendarToolStripMenuItem_Click);
-            // 
-            // menuSecondItem3
-            // 
-            this.menuSecondItem3.Enabled = false;
-            this.menuSecondItem3.Name = "menuSecondItem3";
-            this.menuSecondItem3.Size = new Size(199, 22);
-            this.menuSecondItem3.Text = "View notes";
-            this.menuSecondItem3.Click += new EventHandler(viewNotesToolStripMenuItem_Click);
-            // 
-            // menuThird
-            // 
-            this.menuThird.DropDownItems.AddRange(new ToolStripItem[] {
-            this.menuThirdItem1,
-            this.menuThirdItem2,
-            this.menuThirdItem3,
-            this.menuThirdSeparator1,
-            this.menuThirdItem4,
-            this.menuThirdItem5,
-            this.menuThirdSeparator2,
-            this.menuThirdItem6,
-            this.menuThirdItem7,
-            this.menuThirdItem8,
-            this.menuThirdSeparator3,
-            this.menuThirdItem9,
-            this.menuThirdItem10,
-            this.menuThirdSeparator4,
-            this.menuThirdItem11,
-            this.menuThirdItem12,
-            this.menuThirdItem13,
-            this.menuThirdItem14});
-            this.menuThird.Name = "menuThird";
-            this.menuThird.Size = new Size(54, 20);
-            this.menuThird.Text = "Export";
-            // 
-            // menuThirdItem1
-            // 
-            this.menuThirdItem1.Enabled = false;
-            this.menuThirdItem1.Name = "menuThirdItem1";
-            this.menuThirdItem1.Size = new Size(188, 22);
-            this.menuThirdItem1.Text = "Export contacts to CSV";
-            this.menuThirdItem1.Click += new EventHandler(this.ContactsToCSVExtraction);
-            // 
-            // menuThirdItem2
-            // 
-            this.menuThirdItem2.Enabled = false;
-            this.menuThirdItem2.Name = "menuThirdItem2";
-            this.menuThirdItem2.Size = new Size(188, 22);
-            this.menuThirdItem2.Text = "Export contacts to vCard";
-            this.menuThirdItem2.Click += new EventHandler(this.ContactsToVCardExtraction);
-            // 
-            // menuThirdItem3
-            // 
-            this.menuThirdItem3.Enabled = false;
-            this.menuThirdItem3.Name = "menuThirdItem3";
-            this.menuThirdItem3.Size = new Size(188, 22);
-            this.menuThirdItem3.Text = "Export contacts to vCard files";
-            this.menuThirdItem3.Click += new EventHandler(this.exportContactsToolStripMenuItem_Click);
-            // 
-            // menuThirdSeparator1
-            // 
-            this.menuThirdSeparator1.Name = "menuThirdSeparator1";
-            this.menuThirdSeparator1.Size = new Size(185, 6);
-            // 
-            // menuThirdItem4
-            // 
-            this.menuThirdItem4.Enabled = false;
-            this.menuThirdItem4.Name = "menuThirdItem4";
-            this.menuThirdItem4.Size = new Size(188, 22);
-            this.menuThirdItem4.Text = "Export calendar to CSV";
-            this.menuThirdItem4.Click += new EventHandler(this.CalendarToCSVExtraction);
-            // 
-            // menuThirdItem5
-            // 
-            this.menuThirdItem5.Enabled = false;
-            this.menuThirdItem5.Name = "menuThirdItem5";
-            this.menuThirdItem5.Size = new Size(188, 22);
-            this.menuThirdItem5.Text = "Export calendar to iCal";
-            this.menuThirdItem5.Click += new EventHandler(this.toolStripButton_Click);
-            // 
-            // menuThirdSeparator2
-            // 
-            this.menuThirdSeparator2.Name = "menuThirdSeparator2";
-            this.menuThirdSeparator2.Size = new Size(185, 6);
-            // 
-            // menuThirdItem6
-            // 
-            this.menuThirdItem6.Enabled = false;
-            this.menuThirdItem6.Name = "menuThirdItem6";
-            this.menuThirdItem6.Size = new Size(188, 22);
-            this.menuThirdItem6.Text = "Export texts";
-            this.menuThirdItem6.Click += new EventHandler(this.ForwardEventHandler1);
-            // 
-            // menuThirdItem7
-            // 
-            this.menuThirdItem7.Enabled = false;
-            this.menuThirdItem7.Name = "menuThirdItem7";
-            this.menuThirdItem7.Size = new Size(188, 22);
-            this.menuThirdItem7.Text = "Export call history";
-            this.menuThirdItem7.Click += new EventHandler(this.ForwardEventHandler2);
+            // menuFileSeparator2
+            // 
+            this.menuFileSeparator2.Name = "menuFileSeparator2";
+            this.menuFileSeparator2.Size = new Size(233, 6);
+            // 
+            // menuFileCalendarCsv
+            // 
+            this.menuFileCalendarCsv.Name = "menuFileCalendarCsv";
+            this.menuFileCalendarCsv.Size = new Size(236, 22);
+            this.menuFileCalendarCsv.Text = "Calendar to CSV…";
+            this.menuFileCalendarCsv.Click += new EventHandler(this.DumpCalendarLinkClicked);
+            // 
+            // menuFileCalendarIcal
+            // 
+            this.menuFileCalendarIcal.Name = "menuFileCalendarIcal";
+            this.menuFileCalendarIcal.Size = new Size(236, 22);
+            this.menuFileCalendarIcal.Text = "Calendar to iCal…";
+            this.menuFileCalendarIcal.Click += new EventHandler(this.convertCalendarFileToolStripMenuItem_Click);
+            // 
+            // menuFileSeparator3
+            // 
+            this.menuFileSeparator3.Name = "menuFileSeparator3";
+            this.menuFileSeparator3.Size = new Size(233, 6);
+            // 
+            // menuFileTextsCsv
+            // 
+            this.menuFileTextsCsv.Name = "menuFileTextsCsv";
+            this.menuFileTextsCsv.Size = new Size(236, 22);
+            this.menuFileTextsCsv.Text = "Texts to CSV…";
+            this.menuFileTextsCsv.Click += new EventHandler(this.MessagesToCSVExtraction);
+            // 
+            // menuFileCallsCsv
+            // 
+            this.menuFileCallsCsv.Name = "menuFileCallsCsv";
+            this.menuFileCallsCsv.Size = new Size(236, 22);
+            this.menuFileCallsCsv.Text = "Call history to CSV…";
+            this.menuFileCallsCsv.Click += new EventHandler(this.CallHistoryToCSVExtraction);
+            // 
+            // menuFileNotes
+            // 
+            this.menuFileNotes.Name = "menuFileNotes";
+            this.menuFileNotes.Size = new Size(236, 22);
+            this.menuFileNotes.Text = "Notes to files…";
+            this.menuFileNotes.Click += new EventHandler(this.DumpNotesDatabaseClicked);
+            // 
+            // menuFileSeparator4
+            // 
+            this.menuFileSeparator4.Name = "menuFileSeparator4";
+            this.menuFileSeparator4.Size = new Size(233, 6);
+            // 
+            // menuFileExit
+            // 
+            this.menuFileExit.Name = "menuFileExit";
+            this.menuFileExit.Size = new Size(236, 22);
+            this.menuFileExit.Text = "Exit";
+            this.menuFileExit.Click += new EventHandler(closeButton_Click);
+            // 
+            // menuView
+            // 
+            this.menuView.DropDownItems.AddRange(new ToolStripItem[] {
+            this.menuViewContacts,
+            this.menuViewCalendar,
+            this.menuViewNotes});
+            this.menuView.Name = "menuView";
+            this.menuView.Size = new Size(44, 20);
+            this.menuView.Text = "View";
+            this.menuView.Visible = false;
+            // 
+            // menuViewContacts
+            // 
+            this.menuViewContacts.Enabled = false;
+            this.menuViewContacts.Name = "menuViewContacts";
+            this.menuViewContacts.Size = new Size(199, 22);
+            this.menuViewContacts.Text = "View contacts";
+            this.menuViewContacts.Click += new EventHandler(this.viewContactsToolStripMenuItem_Click);
+            // 
+            // menuViewCalendar
+            // 
+            this.menuViewCalendar.Enabled = false;
+            this.menuViewCalendar.Name = "menuViewCalendar";
+            this.menuViewCalendar.Size = new Size(199, 22);
+            this.menuViewCalendar.Text = "View calendar";
+            this.menuViewCalendar.Click += new EventHandler(viewCalendarToolStripMenuItem_Click);
+            // 
+            // menuViewNotes
+            // 
+            this.menuViewNotes.Enabled = false;
+            this.menuViewNotes.Name = "menuViewNotes";
+            this.menuViewNotes.Size = new Size(199, 22);
+            this.menuViewNotes.Text = "View notes";
+            this.menuViewNotes.Click += new EventHandler(viewNotesToolStripMenuItem_Click);
+            // 
+            // menuExport
+            // 
+            this.menuExport.DropDownItems.AddRange(new ToolStripItem[] {
+            this.menuExportContactsCsv,
+            this.menuExportContactsVCard,
+            this.menuExportContactsVCards,
+            this.menuExportSeparator1,
+            this.menuExportCalendarCsv,
+            this.menuExportCalendarIcal,
+            this.menuExportSeparator2,
+            this.menuExportTexts,
+            this.menuExportCalls,
+            this.menuExportNotes,
+            this.menuExportSeparator3,
+            this.menuExportLocationsCsv,
+            this.menuExportLocationsKml,
+            this.menuExportSeparator4,
+            this.menuExportPhotos,
+            this.menuExportVideos,
+            this.menuExportVoicemails,
+            this.menuExportVoiceMemos});
+            this.menuExport.Name = "menuExport";
+            this.menuExport.Size = new Size(54, 20);
+            this.menuExport.Text = "Export";
+            // 
+            // menuExportContactsCsv
+            // 
+            this.menuExportContactsCsv.Enabled = false;
+            this.menuExportContactsCsv.Name = "menuExportContactsCsv";
+            this.menuExportContactsCsv.Size = new Size(188, 22);
+            this.menuExportContactsCsv.Text = "Export contacts to CSV";
+            this.menuExportContactsCsv.Click += new EventHandler(this.ContactsToCSVExtraction);
+            // 
+            // menuExportContactsVCard
+            // 
+            this.menuExportContactsVCard.Enabled = false;
+            this.menuExportContactsVCard.Name = "menuExportContactsVCard";
+            this.menuExportContactsVCard.Size = new Size(188, 22);
+            this.menuExportContactsVCard.Text = "Export contacts to vCard";
+            this.menuExportContactsVCard.Click += new EventHandler(this.ContactsToVCardExtraction);
+            // 
+            // menuExportContactsVCards
+            // 
+            this.menuExportContactsVCards.Enabled = false;
+            this.menuExportContactsVCards.Name = "menuExportContactsVCards";
+            this.menuExportContactsVCards.Size = new Size(188, 22);
+            this.menuExportContactsVCards.Text = "Export contacts to vCard files";
+            this.menuExportContactsVCards.Click += new EventHandler(this.exportContactsToolStripMenuItem_Click);
+            // 
+            // menuExportSeparator1
+            // 
+            this.menuExportSeparator1.Name = "menuExportSeparator1";
+            this.menuExportSeparator1.Size = new Size(185, 6);
+            // 
+            // menuExportCalendarCsv
+            // 
+            this.menuExportCalendarCsv.Enabled = false;
+            this.menuExportCalendarCsv.Name = "menuExportCalendarCsv";
+            this.menuExportCalendarCsv.Size = new Size(188, 22);
+            this.menuExportCalendarCsv.Text = "Export calendar to CSV";
+            this.menuExportCalendarCsv.Click += new EventHandler(this.CalendarToCSVExtraction);
+            // 
+            // menuExportCalendarIcal
+            // 
+            this.menuExportCalendarIcal.Enabled = false;
+            this.menuExportCalendarIcal.Name = "menuExportCalendarIcal";
+            this.menuExportCalendarIcal.Size = new Size(188, 22);
+            this.menuExportCalendarIcal.Text = "Export calendar to iCal";
+            this.menuExportCalendarIcal.Click += new EventHandler(this.toolStripButton_Click);
+            // 
+            // menuExportSeparator2
+            // 
+            this.menuExportSeparator2.Name = "menuExportSeparator2";
+            this.menuExportSeparator2.Size = new Size(185, 6);
+            // 
+            // menuExportTexts
+            // 
+            this.menuExportTexts.Enabled = false;
+            this.menuExportTexts.Name = "menuExportTexts";
+            this.menuExportTexts.Size = new Size(188, 22);
+            this.menuExportTexts.Text = "Export texts";
+            this.menuExportTexts.Click += new EventHandler(this.ForwardEventHandler1);
+            // 
+            // menuExportCalls
+            // 
+            this.menuExportCalls.Enabled = false;
+            this.menuExportCalls.Name = "menuExportCalls";
+            this.menuExportCalls.Size = new Size(188, 22);
+            this.menuExportCalls.Text = "Export call history";
+            this.menuExportCalls.Click += new EventHandler(this.ForwardEventHandler2);
             // 
-            // menuThirdItem8
-            // 
-            this.menuThirdItem8.Enabled = false;
-            this.menuThirdItem8.Name = "menuThirdItem8";
-            this.menuThirdItem8.Size = new Size(188, 22);
-            this.menuThirdItem8.Text = "Export notes";
-            this.menuThirdItem8.Click += new EventHandler(this.ForwardEventHandler3);
-            // 
-            // menuThirdSeparator3
-            // 
-            this.menuThirdSeparator3.Name = "menuThirdSeparator3";
-            this.menuThirdSeparator3.Size = new Size(185, 6);
-            // 
-            // menuThirdItem9
-            // 
-            this.menuThirdItem9.Enabled = false;
-            this.menuThirdItem9.Name = "menuThirdItem9";
-            this.menuThirdItem9.Size = new Size(188, 22);
-            this.menuThirdItem9.Text = "Export locations to CSV";
-            this.menuThirdItem9.Click += new EventHandler(this.exportLocationDataToolStripMenuItem_Click);
-            // 
-            // menuThirdItem10
-            // 
-            this.menuThirdItem10.Enabled = false;
-            this.menuThirdItem10.Name = "menuThirdItem10";
-            this.menuThirdItem10.Size = new Size(188, 22);
-            this.menuThirdItem10.Text = "Export locations to KML";
-            this.menuThirdItem10.Click += new EventHandler(this.mapTween_Click);
-            // 
-            // menuThirdSeparator4
-            // 
-            this.menuThirdSeparator4.Name = "menuThirdSeparator4";
-            this.menuThirdSeparator4.Size = new Size(185, 6);
-            // 
-            // menuThirdItem11
-            // 
-            this.menuThirdItem11.Enabled = false;
-            this.menuThirdItem11.Name = "menuThirdItem11";
-            this.menuThirdItem11.Size = new Size(188, 22);
-            this.menuThirdItem11.Text = "Export photos";
-            this.menuThirdItem11.Click += new EventHandler(this.ForwardEventHandler4);
-            // 
-            // menuThirdItem12
-            // 
-            this.menuThirdItem12.Enabled = false;
-            this.menuThirdItem12.Name = "menuThirdItem12";
-            this.menuThirdItem12.Size = new Size(188, 22);
-            this.menuThirdItem12.Text = "Export videos";
-            this.menuThirdItem12.Click += new EventHandler(this.ForwardEventHandler5);
-            // 
-            // menuThirdItem13
-            // 
-            this.menuThirdItem13.Enabled = false;
-            this.menuThirdItem13.Name = "menuThirdItem13";
-            this.menuThirdItem13.Size = new Size(188, 22);
-            this.menuThirdItem13.Text = "Export voicemails";
-            this.menuThirdItem13.Click += new EventHandler(this.PushPinEventHandler);
-            // 
-            // menuThirdItem14
-            // 
-            this.menuThirdItem14.Enabled = false;
-            this.menuThirdItem14.Name = "menuThirdItem14";
-            this.menuThirdItem14.Size = new Size(188, 22);
-            this.menuThirdItem14.Text = "Export voice memos";
-            this.menuThirdItem14.Click += new EventHandler(this.PushPin2EventHandler);
-            // 
-            // menuFourth
-            // 
-            this.menuFourth.DropDownItems.AddRange(new ToolStripItem[] {
-            this.menuFourthItem1,
-            this.menuFourthItem2,
-            this.menuFourthSeparator1,
-            this.menuFourthItem3});
-            this.menuFourth.Name = "menuFourth";
-            this.menuFourth.Size = new Size(44, 20);
-            this.menuFourth.Text = "Help";
-            // 
-            // menuFourthItem1
-            // 
-            this.menuFourthItem1.Name = "menuFourthItem1";
-            this.menuFourthItem1.Size = new Size(147, 22);
-            this.menuFourthItem1.Text = "Visit website";
-            this.menuFourthItem1.Click += new EventHandler(VisitWebsite_Click);
-            // 
-            // menuFourthItem2
-            // 
-            this.menuFourthItem2.Name = "menuFourthItem2";
-            this.menuFourthItem2.Size = new Size(147, 22);
-            this.menuFourthItem2.Text = "Register…";
-            this.menuFourthItem2.Visible = false;
-            this.menuFourthItem2.Click += new EventHandler(StaticForwardHandler);
-            // 
-            // menuFourthSeparator1
-            // 
-            this.menuFourthSeparator1.Name = "menuFourthSeparator1";
-            this.menuFourthSeparator1.Size = new Size(144, 6);
-            // 
-            // menuFourthItem3
-            // 
-            this.menuFourthItem3.Name = "menuFourthItem3";
-            this.menuFourthItem3.Size = new Size(147, 22);
-            this.menuFourthItem3.Text = "Show backup folder";
-            this.menuFourthItem3.Click += new EventHandler(PushPin2);
+            // menuExportNotes
+            // 
+            this.menuExportNotes.Enabled = false;
+            this.menuExportNotes.Name = "menuExportNotes";
+            this.menuExportNotes.Size = new Size(188, 22);
+            this.menuExportNotes.Text = "Export notes";
+            this.menuExportNotes.Click += new EventHandler(this.ForwardEventHandler3);
+            // 
+            // menuExportSeparator3
+            // 
+            this.menuExportSeparator3.Name = "menuExportSeparator3";
+            this.menuExportSeparator3.Size = new Size(185, 6);
+            // 
+            // menuExportLocationsCsv
+            // 
+            this.menuExportLocationsCsv.Enabled = false;
+            this.menuExportLocationsCsv.Name = "menuExportLocationsCsv";
+            this.menuExportLocationsCsv.Size = new Size(188, 22);
+            this.menuExportLocationsCsv.Text = "Export locations to CSV";
+            this.menuExportLocationsCsv.Click += new EventHandler(this.exportLocationDataToolStripMenuItem_Click);
+            // 
+            // menuExportLocationsKml
+            // 
+            this.menuExportLocationsKml.Enabled = false;
+            this.menuExportLocationsKml.Name = "menuExportLocationsKml";
+            this.menuExportLocationsKml.Size = new Size(188, 22);
+            this.menuExportLocationsKml.Text = "Export locations to KML";
+            this.menuExportLocationsKml.Click += new EventHandler(this.mapTween_Click);
+            // 
+            // menuExportSeparator4
+            // 
+            this.menuExportSeparator4.Name = "menuExportSeparator4";
+            this.menuExportSeparator4.Size = new Size(185, 6);
+            // 
+            // menuExportPhotos
+            // 
+            this.menuExportPhotos.Enabled = false;
+            this.menuExportPhotos.Name = "menuExportPhotos";
+            this.menuExportPhotos.Size = new Size(188, 22);
+            this.menuExportPhotos.Text = "Export photos";
+            this.menuExportPhotos.Click += new EventHandler(this.ForwardEventHandler4);
+            // 
+            // menuExportVideos
+            // 
+            this.menuExportVideos.Enabled = false;
+            this.menuExportVideos.Name = "menuExportVideos";
+            this.menuExportVideos.Size = new Size(188, 22);
+            this.menuExportVideos.Text = "Export videos";
+            this.menuExportVideos.Click += new EventHandler(this.ForwardEventHandler5);
+            // 
+            // menuExportVoicemails
+            // 
+            this.menuExportVoicemails.Enabled = false;
+            this.menuExportVoicemails.Name = "menuExportVoicemails";
+            this.menuExportVoicemails.Size = new Size(188, 22);
+            this.menuExportVoicemails.Text = "Export voicemails";
+            this.menuExportVoicemails.Click += new EventHandler(this.PushPinEventHandler);
+            // 
+            // menuExportVoiceMemos
+            // 
+            this.menuExportVoiceMemos.Enabled = false;
+            this.menuExportVoiceMemos.Name = "menuExportVoiceMemos";
+            this.menuExportVoiceMemos.Size = new Size(188, 22);
+            this.menuExportVoiceMemos.Text = "Export voice memos";
+            this.menuExportVoiceMemos.Click += new EventHandler(this.PushPin2EventHandler);
+            // 
+            // menuHelp
+            // 
+            this.menuHelp.DropDownItems.AddRange(new ToolStripItem[] {
+            this.menuHelpWebsite,
+            this.menuHelpRegister,
+            this.menuHelpSeparator1,
+            this.menuHelpBackupFolder});
+            this.menuHelp.Name = "menuHelp";
+            this.menuHelp.Size = new Size(44, 20);
+            this.menuHelp.Text = "Help";
+            // 
+            // menuHelpWebsite
+            // 
+            this.menuHelpWebsite.Name = "menuHelpWebsite";
+            this.menuHelpWebsite.Size = new Size(147, 22);
+            this.menuHelpWebsite.Text = "Visit website";
+            this.menuHelpWebsite.Click += new EventHandler(VisitWebsite_Click);
+            // 
+            // menuHelpRegister
+            // 
+            this.menuHelpRegister.Name = "menuHelpRegister";
+            this.menuHelpRegister.Size = new Size(147, 22);
+            this.menuHelpRegister.Text = "Register…";
+            this.menuHelpRegister.Visible = false;
+            this.menuHelpRegister.Click += new EventHandler(StaticForwardHandler);
+            // 
+            // menuHelpSeparator1
+            // 
+            this.menuHelpSeparator1.Name = "menuHelpSeparator1";
+            this.menuHelpSeparator1.Size = new Size(144, 6);
+            // 
+            // menuHelpBackupFolder
+            // 
+            this.menuHelpBackupFolder.Name = "menuHelpBackupFolder";
+            this.menuHelpBackupFolder.Size = new Size(147, 22);
+            this.menuHelpBackupFolder.Text = "Show backup folder";
+            this.menuHelpBackupFolder.Click += new EventHandler(PushPin2);
             // 
             // openFileDialog
             // 
@@ -1250,24 +1250,24 @@ namespace Zallarex.iPhoneBE.Forms
             this.imageList.TransparentColor = Color.Transparent;
             this.imageList.Images.SetKeyName(0, "");
             // 
-            // menuFirstItem10
+            // menuFileLocationsCsv
             // 
-            this.menuFirstItem10.Name = "menuFirstItem10";
-            this.menuFirstItem10.Size = new Size(236, 22);
-            this.menuFirstItem10.Text = "Locations to CSV…";
-            this.menuFirstItem10.Click += new EventHandler(this.mapCsv_Click);
+            this.menuFileLocationsCsv.Name = "menuFileLocationsCsv";
+            this.menuFileLocationsCsv.Size = new Size(236, 22);
+            this.menuFileLocationsCsv.Text = "Locations to CSV…";
+            this.menuFileLocationsCsv.Click += new EventHandler(this.mapCsv_Click);
             // 
-            // menuFirstItem11
+            // menuFileLocationsKml
             // 
-            this.menuFirstItem11.Name = "menuFirstItem11";
-            this.menuFirstItem11.Size = new Size(236, 22);
-            this.menuFirstItem11.Text = "Locations to KML…";
-            this.menuFirstItem11.Click += new EventHandler(this.mapKml_Click);
+            this.menuFileLocationsKml.Name = "menuFileLocationsKml";
+            this.menuFileLocationsKml.Size = new Size(236, 22);
+            this.menuFileLocationsKml.Text = "Locations to KML…";
+            this.menuFileLocationsKml.Click += new EventHandler(this.mapKml_Click);
             // 
-            // menuFirstSeparator5
+            // menuFileSeparator5
             // 
-            this.menuFirstSeparator5.Name = "menuFirstSeparator5";
-            this.menuFirstSeparator5.Size = new Size(233, 6);
+            this.menuFileSeparator5.Name = "menuFileSeparator5";
+            this.menuFileSeparator5.Size = new Size(233, 6);
             // 
             // FormMain
             // 
@@ -1278,7 +1278,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.Controls.Add(this.pictureBoxIpsw);
             this.Controls.Add(this.pictureBoxDevice);
             this.Controls.Add(this.linkLabelFooter);
-            this.Controls.Add(this.buttonBottomRight);
+            this.Controls.Add(this.buttonQuit);
             this.Controls.Add(this.btnRegister);
             this.Controls.Add(this.pictureBoxInfo);
             this.Controls.Add(this.panelSelectBackup);

@@ -271,7 +271,7 @@ namespace Zallarex.iPhoneBE.Forms
 			this.labelFilesStatus.Text = StringHelper.NicelyFormatNumber(pathList.Count) + " selected of " + StringHelper.NicelyFormatNumber(this.currentCatalogue.GetFileCount()) + " found in backup";
 
 			// Enable the restore button if we have some files in our list
-			this.buttonFilesLeft.Enabled = this.pathList.Count > 0;
+			this.buttonExtractFiles.Enabled = this.pathList.Count > 0;
 		}
 
 		private static void Register_Click(object sender, object e)
@@ -304,13 +304,13 @@ namespace Zallarex.iPhoneBE.Forms
 		{
 			// The button text shows the outcome of the password check against the currently shown
 			// catalogue.
-			buttonPasswordOk.Text = VerifyiPhoneBackupPassword.Verify(currentCatalogue, textBoxPassword.Text) ? "Verified" : "Verify";
+			buttonVerify.Text = VerifyiPhoneBackupPassword.Verify(currentCatalogue, textBoxPassword.Text) ? "Verified" : "Verify";
 		}
 
 		private void textBoxPassword_TextChanged(object sender, EventArgs e)
 		{
 			// A password can only be checked once one has been typed.
-			buttonPasswordOk.Enabled = textBoxPassword.Text.Length > 0;
+			buttonVerify.Enabled = textBoxPassword.Text.Length > 0;
 		}
 
 		private void RestorePhotos_Click(object sender, LinkLabelLinkClickedEventArgs e)

@@ -15,76 +15,76 @@ namespace Zallarex.iPhoneBE.Forms {
 		/// </summary>
 		private void UpdateBackupInformationView(BackupCatalogue bc) {
 			this.pictureBoxInfo.Visible = false;
-			this.labelDeviceValueLeft1.Text = bc.DeviceType;
-			this.labelDeviceValueLeft2.Text = bc.LastBackup.ToString();
-			this.labelDeviceValueLeft3.Text = bc.DeviceSerial;
-			this.labelDeviceValueRight1.Text = bc.DeviceFirmware;
-			this.labelDeviceValueRight2.Text = bc.DeviceIMEI;
-			this.labelDeviceValueRight3.Text = (bc.Successful ? LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulYes : LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulNo) + LanguageSettingsHelper.LanguageBundle.Main.Extraction + (bc.Encrypted ? LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulYesEncrypted : LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulYesEncryptedNot);
+			this.labelDeviceType.Text = bc.DeviceType;
+			this.labelLastBackup.Text = bc.LastBackup.ToString();
+			this.labelSerial.Text = bc.DeviceSerial;
+			this.labelFirmware.Text = bc.DeviceFirmware;
+			this.labelImei.Text = bc.DeviceIMEI;
+			this.labelStatus.Text = (bc.Successful ? LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulYes : LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulNo) + LanguageSettingsHelper.LanguageBundle.Main.Extraction + (bc.Encrypted ? LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulYesEncrypted : LanguageSettingsHelper.LanguageBundle.Main.SummaryLastSuccessfulYesEncryptedNot);
 			// The label shows only the last folder name, while the link data carries the full
 			// directory path.
-			this.linkLabelDeviceValueLeft4.Text = new DirectoryInfo(bc.Directory).Name;
-			this.linkLabelDeviceValueLeft4.Links.Clear();
-			this.linkLabelDeviceValueLeft4.Links.Add(0, this.linkLabelDeviceValueLeft4.Text.Length, bc.Directory);
+			this.linkLabelFolder.Text = new DirectoryInfo(bc.Directory).Name;
+			this.linkLabelFolder.Links.Clear();
+			this.linkLabelFolder.Links.Add(0, this.linkLabelFolder.Text.Length, bc.Directory);
 			// An encrypted backup gets no count queries, and every export button is turned off.
 			if(bc.Encrypted) {
-				this.menuThirdItem8.Enabled = false;
-				this.menuThirdItem1.Enabled = false;
-				this.menuThirdItem2.Enabled = false;
-				this.menuThirdItem3.Enabled = false;
-				this.menuThirdItem7.Enabled = false;
-				this.menuThirdItem13.Enabled = false;
-				this.menuThirdItem12.Enabled = false;
-				this.menuThirdItem14.Enabled = false;
-				this.menuThirdItem6.Enabled = false;
-				this.menuThirdItem4.Enabled = false;
-				this.menuThirdItem5.Enabled = false;
-				this.menuThirdItem11.Enabled = false;
-				this.menuThirdItem9.Enabled = false;
-				this.menuThirdItem10.Enabled = false;
-				this.menuSecondItem3.Enabled = false;
-				this.menuSecondItem1.Enabled = false;
-				this.menuSecondItem2.Enabled = false;
+				this.menuExportNotes.Enabled = false;
+				this.menuExportContactsCsv.Enabled = false;
+				this.menuExportContactsVCard.Enabled = false;
+				this.menuExportContactsVCards.Enabled = false;
+				this.menuExportCalls.Enabled = false;
+				this.menuExportVoicemails.Enabled = false;
+				this.menuExportVideos.Enabled = false;
+				this.menuExportVoiceMemos.Enabled = false;
+				this.menuExportTexts.Enabled = false;
+				this.menuExportCalendarCsv.Enabled = false;
+				this.menuExportCalendarIcal.Enabled = false;
+				this.menuExportPhotos.Enabled = false;
+				this.menuExportLocationsCsv.Enabled = false;
+				this.menuExportLocationsKml.Enabled = false;
+				this.menuViewNotes.Enabled = false;
+				this.menuViewContacts.Enabled = false;
+				this.menuViewCalendar.Enabled = false;
 			} else {
 				if(bc.GetVoicemailCount() > 0) {
-					this.linkLabelValueLeft1.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoicemails, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetVoicemailCount()));
+					this.linkLabelVoicemails.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoicemails, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetVoicemailCount()));
 					// The link starts at character 8 and stops 3 characters before the end, so
 					// every count format string must keep that shape. For a 30-character text the
 					// link covers characters 8 to 26, which is 19 characters. The same rule
 					// applies to every count label below.
-					this.linkLabelValueLeft1.LinkArea = new LinkArea(8, linkLabelValueLeft1.Text.Length - 11);
-					this.menuThirdItem13.Enabled = true;
+					this.linkLabelVoicemails.LinkArea = new LinkArea(8, linkLabelVoicemails.Text.Length - 11);
+					this.menuExportVoicemails.Enabled = true;
 				} else {
-					this.linkLabelValueLeft1.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoicemailsNone;
-					this.linkLabelValueLeft1.Links.Clear();
-					this.menuThirdItem13.Enabled = false;
+					this.linkLabelVoicemails.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoicemailsNone;
+					this.linkLabelVoicemails.Links.Clear();
+					this.menuExportVoicemails.Enabled = false;
 				}
 				if(bc.GetRecordingsCount() > 0) {
-					this.linkLabelValueLeft2.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoiceMemos, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetRecordingsCount()));
-					this.linkLabelValueLeft2.LinkArea = new LinkArea(8, linkLabelValueLeft2.Text.Length - 11);
-					this.menuThirdItem14.Enabled = true;
+					this.linkLabelRecordings.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoiceMemos, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetRecordingsCount()));
+					this.linkLabelRecordings.LinkArea = new LinkArea(8, linkLabelRecordings.Text.Length - 11);
+					this.menuExportVoiceMemos.Enabled = true;
 				} else {
-					this.linkLabelValueLeft2.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoiceMemosNone;
-					this.linkLabelValueLeft2.Links.Clear();
-					this.menuThirdItem14.Enabled = false;
+					this.linkLabelRecordings.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVoiceMemosNone;
+					this.linkLabelRecordings.Links.Clear();
+					this.menuExportVoiceMemos.Enabled = false;
 				}
 				if(bc.GetPhotosCount() > 0) {
-					this.linkLabelValueLeft3.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentPhotos, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetPhotosCount()));
-					this.linkLabelValueLeft3.LinkArea = new LinkArea(8, linkLabelValueLeft3.Text.Length - 11);
-					this.menuThirdItem11.Enabled = true;
+					this.linkLabelPhotos.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentPhotos, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetPhotosCount()));
+					this.linkLabelPhotos.LinkArea = new LinkArea(8, linkLabelPhotos.Text.Length - 11);
+					this.menuExportPhotos.Enabled = true;
 				} else {
-					this.linkLabelValueLeft3.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentPhotosNone;
-					this.linkLabelValueLeft3.Links.Clear();
-					this.menuThirdItem11.Enabled = false;
+					this.linkLabelPhotos.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentPhotosNone;
+					this.linkLabelPhotos.Links.Clear();
+					this.menuExportPhotos.Enabled = false;
 				}
 				if(bc.GetVideoCount() > 0) {
-					this.linkLabelValueLeft4.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVideos, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetVideoCount()));
-					this.linkLabelValueLeft4.LinkArea = new LinkArea(8, linkLabelValueLeft4.Text.Length - 11);
-					this.menuThirdItem12.Enabled = true;
+					this.linkLabelVideos.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVideos, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetVideoCount()));
+					this.linkLabelVideos.LinkArea = new LinkArea(8, linkLabelVideos.Text.Length - 11);
+					this.menuExportVideos.Enabled = true;
 				} else {
-					this.linkLabelValueLeft4.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVideosNone;
-					this.linkLabelValueLeft4.Links.Clear();
-					this.menuThirdItem12.Enabled = false;
+					this.linkLabelVideos.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentVideosNone;
+					this.linkLabelVideos.Links.Clear();
+					this.menuExportVideos.Enabled = false;
 				}
 				// These counts are read through the SQLite layer. A missing or wrong-architecture
 				// native library surfaces as FileNotFoundException or BadImageFormatException, and
@@ -92,73 +92,73 @@ namespace Zallarex.iPhoneBE.Forms {
 				// failure keep their new values.
 				try {
 					if(bc.GetSmsCount() > 0) {
-						this.linkLabelValueLeft5.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentSMS, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetSmsCount()));
-						this.linkLabelValueLeft5.LinkArea = new LinkArea(8, linkLabelValueLeft5.Text.Length - 11);
-						this.menuThirdItem6.Enabled = true;
+						this.linkLabelMessages.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentSMS, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetSmsCount()));
+						this.linkLabelMessages.LinkArea = new LinkArea(8, linkLabelMessages.Text.Length - 11);
+						this.menuExportTexts.Enabled = true;
 					} else {
-						this.linkLabelValueLeft5.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentSMSNone;
-						this.linkLabelValueLeft5.Links.Clear();
-						this.menuThirdItem6.Enabled = false;
+						this.linkLabelMessages.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentSMSNone;
+						this.linkLabelMessages.Links.Clear();
+						this.menuExportTexts.Enabled = false;
 					}
 					if(bc.GetContactsCount() > 0) {
-						this.linkLabelValueRight1.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentContacts, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetContactsCount()));
-						this.linkLabelValueRight1.LinkArea = new LinkArea(8, linkLabelValueRight1.Text.Length - 11);
-						this.menuThirdItem1.Enabled = true;
-						this.menuThirdItem2.Enabled = true;
-						this.menuThirdItem3.Enabled = true;
+						this.linkLabelContacts.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentContacts, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetContactsCount()));
+						this.linkLabelContacts.LinkArea = new LinkArea(8, linkLabelContacts.Text.Length - 11);
+						this.menuExportContactsCsv.Enabled = true;
+						this.menuExportContactsVCard.Enabled = true;
+						this.menuExportContactsVCards.Enabled = true;
 					} else {
-						this.linkLabelValueRight1.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentContactsNone;
-						this.linkLabelValueRight1.Links.Clear();
-						this.menuThirdItem1.Enabled = false;
-						this.menuThirdItem2.Enabled = false;
-						this.menuThirdItem3.Enabled = false;
+						this.linkLabelContacts.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentContactsNone;
+						this.linkLabelContacts.Links.Clear();
+						this.menuExportContactsCsv.Enabled = false;
+						this.menuExportContactsVCard.Enabled = false;
+						this.menuExportContactsVCards.Enabled = false;
 					}
 					if(bc.GetHistoryCount() > 0) {
-						this.linkLabelValueRight2.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCallHistory, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetHistoryCount()));
-						this.linkLabelValueRight2.LinkArea = new LinkArea(8, linkLabelValueRight2.Text.Length - 11);
-						this.menuThirdItem7.Enabled = true;
+						this.linkLabelCalls.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCallHistory, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetHistoryCount()));
+						this.linkLabelCalls.LinkArea = new LinkArea(8, linkLabelCalls.Text.Length - 11);
+						this.menuExportCalls.Enabled = true;
 					} else {
-						this.linkLabelValueRight2.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCallHistoryNone;
-						this.linkLabelValueRight2.Links.Clear();
-						this.menuThirdItem7.Enabled = false;
+						this.linkLabelCalls.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCallHistoryNone;
+						this.linkLabelCalls.Links.Clear();
+						this.menuExportCalls.Enabled = false;
 					}
 					// Messages export needs at least one of SMS, contacts or call history, so it
 					// is enabled if any of those three counts is above zero.
-					menuSecondItem1.Enabled = ((bc.GetSmsCount() > 0) || (bc.GetContactsCount() > 0) || (bc.GetHistoryCount() > 0));
+					menuViewContacts.Enabled = ((bc.GetSmsCount() > 0) || (bc.GetContactsCount() > 0) || (bc.GetHistoryCount() > 0));
 					if(bc.GetCalendarCount() > 0) {
-						this.linkLabelValueRight3.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCalendar, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetCalendarCount()));
-						this.linkLabelValueRight3.LinkArea = new LinkArea(8, linkLabelValueRight3.Text.Length - 11);
-						this.menuThirdItem4.Enabled = true;
-						this.menuThirdItem5.Enabled = true;
-						this.menuSecondItem2.Enabled = true;
+						this.linkLabelCalendar.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCalendar, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetCalendarCount()));
+						this.linkLabelCalendar.LinkArea = new LinkArea(8, linkLabelCalendar.Text.Length - 11);
+						this.menuExportCalendarCsv.Enabled = true;
+						this.menuExportCalendarIcal.Enabled = true;
+						this.menuViewCalendar.Enabled = true;
 					} else {
-						this.linkLabelValueRight3.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCalendarNone;
-						this.linkLabelValueRight3.Links.Clear();
-						this.menuThirdItem4.Enabled = false;
-						this.menuThirdItem5.Enabled = false;
-						this.menuSecondItem2.Enabled = false;
+						this.linkLabelCalendar.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentCalendarNone;
+						this.linkLabelCalendar.Links.Clear();
+						this.menuExportCalendarCsv.Enabled = false;
+						this.menuExportCalendarIcal.Enabled = false;
+						this.menuViewCalendar.Enabled = false;
 					}
 					if(bc.GetNotesCount() > 0) {
-						this.linkLabelValueRight4.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentNotes, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetNotesCount()));
-						this.linkLabelValueRight4.LinkArea = new LinkArea(8, linkLabelValueRight4.Text.Length - 11);
-						this.menuThirdItem8.Enabled = true;
-						this.menuSecondItem3.Enabled = true;
+						this.linkLabelNotes.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentNotes, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetNotesCount()));
+						this.linkLabelNotes.LinkArea = new LinkArea(8, linkLabelNotes.Text.Length - 11);
+						this.menuExportNotes.Enabled = true;
+						this.menuViewNotes.Enabled = true;
 					} else {
-						this.linkLabelValueRight4.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentNotesNone;
-						this.linkLabelValueRight4.Links.Clear();
-						this.menuThirdItem8.Enabled = false;
-						this.menuSecondItem3.Enabled = false;
+						this.linkLabelNotes.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentNotesNone;
+						this.linkLabelNotes.Links.Clear();
+						this.menuExportNotes.Enabled = false;
+						this.menuViewNotes.Enabled = false;
 					}
 					if(bc.GetLocationsCount() > 0) {
-						this.linkLabelValueRight5.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentLocations, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetLocationsCount()));
-						this.linkLabelValueRight5.LinkArea = new LinkArea(8, linkLabelValueRight5.Text.Length - 11);
-						this.menuThirdItem9.Enabled = true;
-						this.menuThirdItem10.Enabled = true;
+						this.linkLabelLocations.Text = string.Format(LanguageSettingsHelper.LanguageBundle.Main.SummaryContentLocations, PelroBex.Util.StringHelper.NicelyFormatNumber(bc.GetLocationsCount()));
+						this.linkLabelLocations.LinkArea = new LinkArea(8, linkLabelLocations.Text.Length - 11);
+						this.menuExportLocationsCsv.Enabled = true;
+						this.menuExportLocationsKml.Enabled = true;
 					} else {
-						this.linkLabelValueRight5.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentLocationsNone;
-						this.linkLabelValueRight5.Links.Clear();
-						this.menuThirdItem9.Enabled = false;
-						this.menuThirdItem10.Enabled = false;
+						this.linkLabelLocations.Text = LanguageSettingsHelper.LanguageBundle.Main.SummaryContentLocationsNone;
+						this.linkLabelLocations.Links.Clear();
+						this.menuExportLocationsCsv.Enabled = false;
+						this.menuExportLocationsKml.Enabled = false;
 					}
 				} catch(FileNotFoundException e) {
 					MessageBox.Show(LanguageSettingsHelper.LanguageBundle.Main.SummaryInformationFileNotFoundException + AppleSqliteHelper.GetPertinentDll() + LanguageSettingsHelper.LanguageBundle.Main.SummaryInformationFileNotFoundException2);
@@ -169,16 +169,16 @@ namespace Zallarex.iPhoneBE.Forms {
 			// Only one of the two open-folder labels is visible, chosen by whether the backup is
 			// encrypted.
 			this.labelPasswordPrompt.Visible = bc.Encrypted;
-			this.labelCaptionLeft6.Visible = !bc.Encrypted;
+			this.labelOtherFilesCaption.Visible = !bc.Encrypted;
 			this.panelDeviceInfo.Visible = true;
 			if(!iPhoneBackupExtractor.Program.IsRegistered) {
 				iPhoneBackupExtractor.Program.IsRegistered = false;
 			}
-			this.buttonInfoAction.Enabled = true;
+			this.buttonChooseFiles.Enabled = true;
 			this.btnRegister.Enabled = !iPhoneBackupExtractor.Program.IsRegistered;
-			this.menuFourthItem2.Enabled = !iPhoneBackupExtractor.Program.IsRegistered;
-			this.buttonBottomRight.Enabled = true;
-			this.buttonBottomRight.Focus();
+			this.menuHelpRegister.Enabled = !iPhoneBackupExtractor.Program.IsRegistered;
+			this.buttonQuit.Enabled = true;
+			this.buttonQuit.Focus();
 		}
 
 		/// <summary>
