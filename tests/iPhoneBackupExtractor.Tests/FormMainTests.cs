@@ -144,12 +144,12 @@ namespace iPhoneBackupExtractor.Tests
 			using (FormMain form = Start())
 			{
 				// Texts, calls, calendar and notes links, the vCards menu item, the location link.
-				foreach (string handler in new[] { "RestoreText_Click", "CallHistory_Click", "EventslinkLabel_LinkClicked", "DumpNotesLinkClicked", "ContactsToVCardExtraction", "mapTween_LinkClicked" })
+				foreach (string handler in new[] { "RestoreText_Click", "CallHistory_Click", "EventslinkLabel_LinkClicked", "DumpNotesLinkClicked", "ContactsToVCardExtraction", "DumpLocationsLinkClicked" })
 				{
 					int shown = Messages.Count;
 					Answers.Enqueue(target);
 					Call(form, handler, null, null);
-					Assert.Equal(handler == "mapTween_LinkClicked" ? 1 : 2, Messages.Count - shown);
+					Assert.Equal(handler == "DumpLocationsLinkClicked" ? 1 : 2, Messages.Count - shown);
 				}
 				Assert.Empty(Directory.GetFileSystemEntries(target));
 			}

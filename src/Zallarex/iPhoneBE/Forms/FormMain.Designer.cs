@@ -240,7 +240,7 @@ namespace Zallarex.iPhoneBE.Forms
 				panelBackupInfo.Visible = false;
 				panelFiles.Visible = false;
 				panelPassword.Visible = false;
-				setBackupFlipState(0);
+				UpdateProgress(0);
 				labelWaitStatus.Text = "Loading backup...";
 				panelWait.Visible = true;
 				try

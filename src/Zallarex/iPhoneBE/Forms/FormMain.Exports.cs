@@ -134,7 +134,7 @@ namespace Zallarex.iPhoneBE.Forms
         void UpdateProgressBalTimer(object sender, EventArgs e)
         {
             progressValue++;
-            setBackupFlipState(progressValue);
+            UpdateProgress(progressValue);
 
             // ">=" instead of "==" makes sure the timer still stops if the counter is already past
             // 100.
@@ -160,7 +160,7 @@ namespace Zallarex.iPhoneBE.Forms
         /// Forwarding handlers pass null as the event args. The targets must not read their second
         /// parameter.
         /// </summary>
-        void ForwardEventHandler1(object sender, EventArgs e)
+        void menuExportTexts_Click(object sender, EventArgs e)
         {
             RestoreText_Click(sender, null);
         }
@@ -264,32 +264,32 @@ namespace Zallarex.iPhoneBE.Forms
             }
         }
 
-        void ForwardEventHandler2(object sender, EventArgs e)
+        void menuExportCalls_Click(object sender, EventArgs e)
         {
             CallHistory_Click(sender, null);
         }
 
-        void ForwardEventHandler3(object sender, EventArgs e)
+        void menuExportNotes_Click(object sender, EventArgs e)
         {
             DumpNotesLinkClicked(sender, null);
         }
 
-        void ForwardEventHandler4(object sender, EventArgs e)
+        void menuExportPhotos_Click(object sender, EventArgs e)
         {
             RestorePhotos_Click(sender, null);
         }
 
-        void PushPinEventHandler(object sender, EventArgs e)
+        void menuExportVoicemails_Click(object sender, EventArgs e)
         {
             DumpVoicemailLinkClicked(sender, null);
         }
 
-        void PushPin2EventHandler(object sender, EventArgs e)
+        void menuExportVoiceMemos_Click(object sender, EventArgs e)
         {
             DumpRecordingsLinkClicked(sender, null);
         }
 
-        private static void StaticForwardHandler(object sender, object e)
+        private static void menuHelpRegister_Click(object sender, object e)
         {
             Register_Click(sender, null);
         }
@@ -297,12 +297,12 @@ namespace Zallarex.iPhoneBE.Forms
         /// <summary>
         /// Opens the URL with the shell's default handler, which is usually the browser.
         /// </summary>
-        private static void PushPin1(object sender, object e)
+        private static void linkLabelBackupHelp_LinkClicked(object sender, object e)
         {
             Process.Start("http://" + iPhoneBackupExtractor.Program.WebsiteHost);
         }
 
-        private static void PushPin2(object sender, object e)
+        private static void menuHelpBackupFolder_Click(object sender, object e)
         {
             ShowBackupFolder_Click(sender, null);
         }
@@ -353,9 +353,9 @@ namespace Zallarex.iPhoneBE.Forms
             }
         }
 
-        void ForwardEventHandler5(object sender, EventArgs e)
+        void menuExportVideos_Click(object sender, EventArgs e)
         {
-            DumpLinkClicked(sender, null);
+            DumpVideosLinkClicked(sender, null);
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ using Zallarex.iPhoneBE.SQL;
 
 namespace Zallarex.iPhoneBE.Forms {
     public partial class FormMain : Form {
-		private void DumpNotesLinkClicked(object e, LinkLabelLinkClickedEventArgs i) {
+		private void DumpNotesLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
 			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
@@ -54,7 +54,7 @@ namespace Zallarex.iPhoneBE.Forms {
 			}
 		}
 
-		private void DumpVoicemailLinkClicked(object e, LinkLabelLinkClickedEventArgs i) {
+		private void DumpVoicemailLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
 			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
@@ -62,7 +62,7 @@ namespace Zallarex.iPhoneBE.Forms {
 			this.RestoreClick(this.currentCatalogue.GetVoicemail(), this.folderBrowserDialog.SelectedPath);
 		}
 
-		private void DumpLinkClicked(object e, LinkLabelLinkClickedEventArgs i) {
+		private void DumpVideosLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
 			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
@@ -70,7 +70,7 @@ namespace Zallarex.iPhoneBE.Forms {
 			this.RestoreClick(this.currentCatalogue.GetVideo(), this.folderBrowserDialog.SelectedPath);
 		}
 
-		private void ChooseFilesClick(object e, EventArgs i) {
+		private void ChooseFilesClick(object sender, EventArgs e) {
 			// While files are being chosen, the other controls are hidden or disabled.
 			// CancelChooseFilesClick restores them in the reverse order.
 			this.comboBoxBackups.Enabled = false;
@@ -91,14 +91,14 @@ namespace Zallarex.iPhoneBE.Forms {
 			this.panelFiles.Visible = true;
 		}
 
-		private void CancelChooseFilesClick(object e, EventArgs i) {
+		private void CancelChooseFilesClick(object sender, EventArgs e) {
 			this.panelFiles.Visible = false;
 			this.panelBackupInfo.Visible = true;
 			this.panelDeviceInfo.Visible = true;
 			this.comboBoxBackups.Enabled = true;
 		}
 
-		private void RestoreSelectedFilesClick(object e, EventArgs i) {
+		private void RestoreSelectedFilesClick(object sender, EventArgs e) {
 			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
@@ -113,7 +113,7 @@ namespace Zallarex.iPhoneBE.Forms {
 			this.RestoreClick(files, this.folderBrowserDialog.SelectedPath);
 		}
 
-		private void DumpRecordingsLinkClicked(object e, LinkLabelLinkClickedEventArgs i) {
+		private void DumpRecordingsLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
 			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK) {
 				return;
 			}
@@ -121,7 +121,7 @@ namespace Zallarex.iPhoneBE.Forms {
 			this.RestoreClick(this.currentCatalogue.GetRecordings(), this.folderBrowserDialog.SelectedPath);
 		}
 
-		private void FilesLoadingBackgroundWorkerDoWork(object e, DoWorkEventArgs i) {
+		private void FilesLoadingBackgroundWorkerDoWork(object sender, DoWorkEventArgs e) {
 			try {
 				BackupCatalogue catalogue = this.currentCatalogue;
 				int num = 0;
@@ -154,15 +154,15 @@ namespace Zallarex.iPhoneBE.Forms {
 			}
 		}
 
-		private void FilesLoadingBackgroundWorkerProgressChanged(object e, ProgressChangedEventArgs i) {
-			this.setBackupFlipState(i.ProgressPercentage);
+		private void FilesLoadingBackgroundWorkerProgressChanged(object sender, ProgressChangedEventArgs e) {
+			this.UpdateProgress(e.ProgressPercentage);
 		}
 
-		private void FilesLoadingBackgroundWorkerRunWorkerCompleted(object e, RunWorkerCompletedEventArgs i) {
+		private void FilesLoadingBackgroundWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
 			this.ShowCatalogue(this.currentCatalogue);
 		}
 
-		private void setBackupFlipState(int newState) {
+		private void UpdateProgress(int newState) {
 			// A fresh copy of the base image is taken only when 0 is reported. Other values draw
 			// onto the bitmap already held, so cells accumulate.
 			if (newState == 0) {
@@ -198,16 +198,15 @@ namespace Zallarex.iPhoneBE.Forms {
 			this.pictureBoxWait.Image = this.backdropBitmap;
 		}
 
-		private static void LinkClicked(object e, object a) {
-			Process.Start(((LinkLabelLinkClickedEventArgs)a).Link.LinkData.ToString());
+		private static void linkLabelFolder_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
+			Process.Start(e.Link.LinkData.ToString());
 		}
 
-		private static void NodeMouseClick(object e, object a) {
-			TreeNodeMouseClickEventArgs args = (TreeNodeMouseClickEventArgs)a;
-			Console.WriteLine(string.Concat(args.Node.Text, StringTable.Get(9668), args.Node.Name, StringTable.Get(9696)));
+		private static void treeViewFiles_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e) {
+			Console.WriteLine(string.Concat(e.Node.Text, StringTable.Get(9668), e.Node.Name, StringTable.Get(9696)));
 		}
 
-		private void DumpNotesDatabaseClicked(object e, EventArgs i) {
+		private void DumpNotesDatabaseClicked(object sender, EventArgs e) {
 			// The file filter is set again on each use because the same open dialog is shared by
 			// the notes, contacts and calendar exports.
 			this.openFileDialog.Filter = NotesFileFilter;
@@ -255,7 +254,7 @@ namespace Zallarex.iPhoneBE.Forms {
 			}
 		}
 
-		private void DumpContactsLinkClicked(object e, EventArgs i) {
+		private void DumpContactsDatabaseClicked(object sender, EventArgs e) {
 			this.openFileDialog.Filter = ContactsFileFilter;
 			if (this.openFileDialog.ShowDialog() != DialogResult.OK) {
 				return;
@@ -297,7 +296,7 @@ namespace Zallarex.iPhoneBE.Forms {
 			}
 		}
 
-		private void DumpCalendarLinkClicked(object e, EventArgs i) {
+		private void DumpCalendarDatabaseClicked(object sender, EventArgs e) {
 			this.openFileDialog.Filter = CalendarFileFilter;
 			if (this.openFileDialog.ShowDialog() != DialogResult.OK) {
 				return;

@@ -206,7 +206,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelBackupHelp.Size = new Size(274, 50);
             this.linkLabelBackupHelp.TabIndex = 53;
             this.linkLabelBackupHelp.Text = " Backup missing? Read help here.";
-            this.linkLabelBackupHelp.LinkClicked += new LinkLabelLinkClickedEventHandler(PushPin1);
+            this.linkLabelBackupHelp.LinkClicked += new LinkLabelLinkClickedEventHandler(linkLabelBackupHelp_LinkClicked);
             // 
             // linkLabelBackupHeading
             // 
@@ -260,7 +260,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelLocations.Size = new Size(16, 13);
             this.linkLabelLocations.TabIndex = 64;
             this.linkLabelLocations.Text = "";
-            this.linkLabelLocations.LinkClicked += new LinkLabelLinkClickedEventHandler(this.mapTween_LinkClicked);
+            this.linkLabelLocations.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpLocationsLinkClicked);
             // 
             // labelLocationsCaption
             // 
@@ -459,7 +459,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelVideos.Size = new Size(16, 13);
             this.linkLabelVideos.TabIndex = 42;
             this.linkLabelVideos.Text = "";
-            this.linkLabelVideos.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpLinkClicked);
+            this.linkLabelVideos.LinkClicked += new LinkLabelLinkClickedEventHandler(this.DumpVideosLinkClicked);
             // 
             // linkLabelCalendar
             // 
@@ -470,7 +470,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelCalendar.Size = new Size(16, 13);
             this.linkLabelCalendar.TabIndex = 44;
             this.linkLabelCalendar.Text = "";
-            this.linkLabelCalendar.LinkClicked += new LinkLabelLinkClickedEventHandler(this.CallHistoryMenuItem_Click);
+            this.linkLabelCalendar.LinkClicked += new LinkLabelLinkClickedEventHandler(this.CalendarLinkClicked);
             // 
             // labelFiles
             // 
@@ -598,7 +598,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelFolder.Size = new Size(279, 18);
             this.linkLabelFolder.TabIndex = 22;
             this.linkLabelFolder.Text = "";
-            this.linkLabelFolder.LinkClicked += new LinkLabelLinkClickedEventHandler(LinkClicked);
+            this.linkLabelFolder.LinkClicked += new LinkLabelLinkClickedEventHandler(linkLabelFolder_LinkClicked);
             // 
             // labelSerial
             // 
@@ -790,8 +790,8 @@ namespace Zallarex.iPhoneBE.Forms
             this.treeViewFiles.Name = "treeViewFiles";
             this.treeViewFiles.Size = new Size(357, 188);
             this.treeViewFiles.TabIndex = 34;
-            this.treeViewFiles.AfterCheck += new TreeViewEventHandler(this.SafariBookmarks_LinkChanged);
-            this.treeViewFiles.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(NodeMouseClick);
+            this.treeViewFiles.AfterCheck += new TreeViewEventHandler(this.treeViewFiles_AfterCheck);
+            this.treeViewFiles.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(treeViewFiles_NodeMouseDoubleClick);
             // 
             // panelDeviceInfo
             // 
@@ -937,7 +937,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuFileContactsCsv.Name = "menuFileContactsCsv";
             this.menuFileContactsCsv.Size = new Size(236, 22);
             this.menuFileContactsCsv.Text = "Contacts to CSV…";
-            this.menuFileContactsCsv.Click += new EventHandler(this.DumpContactsLinkClicked);
+            this.menuFileContactsCsv.Click += new EventHandler(this.DumpContactsDatabaseClicked);
             // 
             // menuFileContactsVCard
             // 
@@ -963,7 +963,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuFileCalendarCsv.Name = "menuFileCalendarCsv";
             this.menuFileCalendarCsv.Size = new Size(236, 22);
             this.menuFileCalendarCsv.Text = "Calendar to CSV…";
-            this.menuFileCalendarCsv.Click += new EventHandler(this.DumpCalendarLinkClicked);
+            this.menuFileCalendarCsv.Click += new EventHandler(this.DumpCalendarDatabaseClicked);
             // 
             // menuFileCalendarIcal
             // 
@@ -1113,7 +1113,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuExportCalendarIcal.Name = "menuExportCalendarIcal";
             this.menuExportCalendarIcal.Size = new Size(188, 22);
             this.menuExportCalendarIcal.Text = "Export calendar to iCal";
-            this.menuExportCalendarIcal.Click += new EventHandler(this.toolStripButton_Click);
+            this.menuExportCalendarIcal.Click += new EventHandler(this.menuExportCalendarIcal_Click);
             // 
             // menuExportSeparator2
             // 
@@ -1126,7 +1126,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuExportTexts.Name = "menuExportTexts";
             this.menuExportTexts.Size = new Size(188, 22);
             this.menuExportTexts.Text = "Export texts";
-            this.menuExportTexts.Click += new EventHandler(this.ForwardEventHandler1);
+            this.menuExportTexts.Click += new EventHandler(this.menuExportTexts_Click);
             // 
             // menuExportCalls
             // 
@@ -1134,7 +1134,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuExportCalls.Name = "menuExportCalls";
             this.menuExportCalls.Size = new Size(188, 22);
             this.menuExportCalls.Text = "Export call history";
-            this.menuExportCalls.Click += new EventHandler(this.ForwardEventHandler2);
+            this.menuExportCalls.Click += new EventHandler(this.menuExportCalls_Click);
             // 
             // menuExportNotes
             // 
@@ -1142,7 +1142,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuExportNotes.Name = "menuExportNotes";
             this.menuExportNotes.Size = new Size(188, 22);
             this.menuExportNotes.Text = "Export notes";
-            this.menuExportNotes.Click += new EventHandler(this.ForwardEventHandler3);
+            this.menuExportNotes.Click += new EventHandler(this.menuExportNotes_Click);
             // 
             // menuExportSeparator3
             // 
@@ -1163,7 +1163,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuExportLocationsKml.Name = "menuExportLocationsKml";
             this.menuExportLocationsKml.Size = new Size(188, 22);
             this.menuExportLocationsKml.Text = "Export locations to KML";
-            this.menuExportLocationsKml.Click += new EventHandler(this.mapTween_Click);
+            this.menuExportLocationsKml.Click += new EventHandler(this.menuExportLocationsKml_Click);
             // 
             // menuExportSeparator4
             // 
@@ -1176,7 +1176,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuExportPhotos.Name = "menuExportPhotos";
             this.menuExportPhotos.Size = new Size(188, 22);
             this.menuExportPhotos.Text = "Export photos";
-            this.menuExportPhotos.Click += new EventHandler(this.ForwardEventHandler4);
+            this.menuExportPhotos.Click += new EventHandler(this.menuExportPhotos_Click);
             // 
             // menuExportVideos
             // 
@@ -1184,7 +1184,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuExportVideos.Name = "menuExportVideos";
             this.menuExportVideos.Size = new Size(188, 22);
             this.menuExportVideos.Text = "Export videos";
-            this.menuExportVideos.Click += new EventHandler(this.ForwardEventHandler5);
+            this.menuExportVideos.Click += new EventHandler(this.menuExportVideos_Click);
             // 
             // menuExportVoicemails
             // 
@@ -1192,7 +1192,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuExportVoicemails.Name = "menuExportVoicemails";
             this.menuExportVoicemails.Size = new Size(188, 22);
             this.menuExportVoicemails.Text = "Export voicemails";
-            this.menuExportVoicemails.Click += new EventHandler(this.PushPinEventHandler);
+            this.menuExportVoicemails.Click += new EventHandler(this.menuExportVoicemails_Click);
             // 
             // menuExportVoiceMemos
             // 
@@ -1200,7 +1200,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuExportVoiceMemos.Name = "menuExportVoiceMemos";
             this.menuExportVoiceMemos.Size = new Size(188, 22);
             this.menuExportVoiceMemos.Text = "Export voice memos";
-            this.menuExportVoiceMemos.Click += new EventHandler(this.PushPin2EventHandler);
+            this.menuExportVoiceMemos.Click += new EventHandler(this.menuExportVoiceMemos_Click);
             // 
             // menuHelp
             // 
@@ -1226,7 +1226,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuHelpRegister.Size = new Size(147, 22);
             this.menuHelpRegister.Text = "Register…";
             this.menuHelpRegister.Visible = false;
-            this.menuHelpRegister.Click += new EventHandler(StaticForwardHandler);
+            this.menuHelpRegister.Click += new EventHandler(menuHelpRegister_Click);
             // 
             // menuHelpSeparator1
             // 
@@ -1238,7 +1238,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.menuHelpBackupFolder.Name = "menuHelpBackupFolder";
             this.menuHelpBackupFolder.Size = new Size(147, 22);
             this.menuHelpBackupFolder.Text = "Show backup folder";
-            this.menuHelpBackupFolder.Click += new EventHandler(PushPin2);
+            this.menuHelpBackupFolder.Click += new EventHandler(menuHelpBackupFolder_Click);
             // 
             // openFileDialog
             // 

@@ -8,7 +8,7 @@ namespace Zallarex.iPhoneBE.Forms
 {
 	public partial class FormMain : Form
 	{
-		private void mapTween_Click(object sender, EventArgs e)
+		private void menuExportLocationsKml_Click(object sender, EventArgs e)
 		{
 			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK)
 			{
@@ -49,7 +49,7 @@ namespace Zallarex.iPhoneBE.Forms
 			}
 		}
 
-		private void mapTween_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+		private void DumpLocationsLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			if (this.folderBrowserDialog.ShowDialog() != DialogResult.OK)
 			{

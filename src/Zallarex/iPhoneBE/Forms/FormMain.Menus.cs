@@ -37,26 +37,26 @@ namespace Zallarex.iPhoneBE.Forms
 				// unregistered message is shown first, but the export still runs.
 				SqliteSerialisationHelper.DumpCalendarToIcal(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(20564), openFileDialog.FileName, iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
-			catch (UnderlyingSqliteException m)
+			catch (UnderlyingSqliteException ex)
 			{
-				iPhoneBackupExtractor.Program.ReportError(m);
+				iPhoneBackupExtractor.Program.ReportError(ex);
 				MessageBox.Show(StringTable.Get(20592));
 			}
-			catch (MissingPListBackupContentsException n)
+			catch (MissingPListBackupContentsException ex)
 			{
-				MessageBox.Show(string.Format(StringTable.Get(20776), n.Message));
+				MessageBox.Show(string.Format(StringTable.Get(20776), ex.Message));
 			}
 			catch (FileNotFoundException)
 			{
 				MessageBox.Show(StringTable.Get(20898) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(20930));
 			}
-			catch (IOException o)
+			catch (IOException ex)
 			{
-				MessageBox.Show(string.Format(StringTable.Get(21114), o.Message));
+				MessageBox.Show(string.Format(StringTable.Get(21114), ex.Message));
 			}
-			catch (UnauthorizedAccessException s)
+			catch (UnauthorizedAccessException ex)
 			{
-				MessageBox.Show(string.Format(StringTable.Get(21204), s.Message));
+				MessageBox.Show(string.Format(StringTable.Get(21204), ex.Message));
 			}
 			catch (BadImageFormatException)
 			{
@@ -64,7 +64,7 @@ namespace Zallarex.iPhoneBE.Forms
 			}
 		}
 
-		private void toolStripButton_Click(
+		private void menuExportCalendarIcal_Click(
 			object sender
 			,EventArgs e
 		)
@@ -270,26 +270,26 @@ namespace Zallarex.iPhoneBE.Forms
 			{
 				SqliteSerialisationHelper.DumpContactsToVCards(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(22942), openFileDialog.FileName, iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
-			catch (UnderlyingSqliteException m)
+			catch (UnderlyingSqliteException ex)
 			{
-				iPhoneBackupExtractor.Program.ReportError(m);
+				iPhoneBackupExtractor.Program.ReportError(ex);
 				MessageBox.Show(StringTable.Get(22962));
 			}
-			catch (MissingPListBackupContentsException n)
+			catch (MissingPListBackupContentsException ex)
 			{
-				MessageBox.Show(string.Format(StringTable.Get(23146), n.Message));
+				MessageBox.Show(string.Format(StringTable.Get(23146), ex.Message));
 			}
 			catch (FileNotFoundException)
 			{
 				MessageBox.Show(StringTable.Get(23270) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(23302));
 			}
-			catch (IOException o)
+			catch (IOException ex)
 			{
-				MessageBox.Show(string.Format(StringTable.Get(23486), o.Message));
+				MessageBox.Show(string.Format(StringTable.Get(23486), ex.Message));
 			}
-			catch (UnauthorizedAccessException s)
+			catch (UnauthorizedAccessException ex)
 			{
-				MessageBox.Show(string.Format(StringTable.Get(23576), s.Message));
+				MessageBox.Show(string.Format(StringTable.Get(23576), ex.Message));
 			}
 			catch (BadImageFormatException)
 			{
@@ -316,26 +316,26 @@ namespace Zallarex.iPhoneBE.Forms
 			{
 				currentCatalogue.DumpContactsToVCards(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(23882), iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.PreviewCount);
 			}
-			catch (UnderlyingSqliteException m)
+			catch (UnderlyingSqliteException ex)
 			{
-				iPhoneBackupExtractor.Program.ReportError(m);
+				iPhoneBackupExtractor.Program.ReportError(ex);
 				MessageBox.Show(StringTable.Get(23902));
 			}
-			catch (MissingPListBackupContentsException n)
+			catch (MissingPListBackupContentsException ex)
 			{
-				MessageBox.Show(string.Format(StringTable.Get(24086), n.Message));
+				MessageBox.Show(string.Format(StringTable.Get(24086), ex.Message));
 			}
 			catch (FileNotFoundException)
 			{
 				MessageBox.Show(StringTable.Get(24206) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(24238));
 			}
-			catch (IOException o)
+			catch (IOException ex)
 			{
-				MessageBox.Show(string.Format(StringTable.Get(24422), o.Message));
+				MessageBox.Show(string.Format(StringTable.Get(24422), ex.Message));
 			}
-			catch (UnauthorizedAccessException s)
+			catch (UnauthorizedAccessException ex)
 			{
-				MessageBox.Show(string.Format(StringTable.Get(24512), s.Message));
+				MessageBox.Show(string.Format(StringTable.Get(24512), ex.Message));
 			}
 			catch (BadImageFormatException)
 			{
@@ -358,26 +358,26 @@ namespace Zallarex.iPhoneBE.Forms
 				// unregistered notice before running.
 				currentCatalogue.DumpLocationDataToCsv(folderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar + StringTable.Get(24818), iPhoneBackupExtractor.Program.IsRegistered ? 0 : iPhoneBackupExtractor.Program.MinimumCount);
 			}
-			catch (UnderlyingSqliteException m)
+			catch (UnderlyingSqliteException ex)
 			{
-				iPhoneBackupExtractor.Program.ReportError(m);
+				iPhoneBackupExtractor.Program.ReportError(ex);
 				MessageBox.Show(StringTable.Get(24848));
 			}
-			catch (MissingPListBackupContentsException n)
+			catch (MissingPListBackupContentsException ex)
 			{
-				MessageBox.Show(string.Format(StringTable.Get(25032), n.Message));
+				MessageBox.Show(string.Format(StringTable.Get(25032), ex.Message));
 			}
 			catch (FileNotFoundException)
 			{
 				MessageBox.Show(StringTable.Get(25162) + AppleSqliteHelper.GetPertinentDll() + StringTable.Get(25194));
 			}
-			catch (IOException o)
+			catch (IOException ex)
 			{
-				MessageBox.Show(string.Format(StringTable.Get(25378), o.Message));
+				MessageBox.Show(string.Format(StringTable.Get(25378), ex.Message));
 			}
-			catch (UnauthorizedAccessException s)
+			catch (UnauthorizedAccessException ex)
 			{
-				MessageBox.Show(string.Format(StringTable.Get(25468), s.Message));
+				MessageBox.Show(string.Format(StringTable.Get(25468), ex.Message));
 			}
 			catch (BadImageFormatException)
 			{

@@ -93,7 +93,7 @@ namespace Zallarex.iPhoneBE.Forms
 			backupFiles = files;
 			currentPath = restoreFolder;
 
-			this.setBackupFlipState(0);
+			this.UpdateProgress(0);
 
 			// Now show the progress bar
 			panelWait.Visible = true;
@@ -128,7 +128,7 @@ namespace Zallarex.iPhoneBE.Forms
 			// The status text is set before the worker starts, so it is shown while files are
 			// being restored.
 			this.labelWaitStatus.Text = "Status: Restoring " + StringHelper.NicelyFormatNumber(this.backupFiles.Count) + " items";
-			this.setBackupFlipState(0);
+			this.UpdateProgress(0);
 
 			// Restore in the background
 			this.backgroundWorker1.RunWorkerAsync();
@@ -206,7 +206,7 @@ namespace Zallarex.iPhoneBE.Forms
 		{
 			// ProgressChanged is raised on the UI thread, so controls can be updated here
 			// directly.
-			this.setBackupFlipState(e.ProgressPercentage);
+			this.UpdateProgress(e.ProgressPercentage);
 		}
 
 		private void BackgroundWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -247,7 +247,7 @@ namespace Zallarex.iPhoneBE.Forms
 			new FormRegister().ShowDialog();
 		}
 
-		private void SafariBookmarks_LinkChanged(object sender, System.Windows.Forms.TreeViewEventArgs e)
+		private void treeViewFiles_AfterCheck(object sender, System.Windows.Forms.TreeViewEventArgs e)
 		{
 			// Add to file list if ticked
 			if (e.Node.Checked && e.Node.Nodes.Count == 0 && !pathList.Contains(e.Node.Name))
@@ -423,7 +423,7 @@ namespace Zallarex.iPhoneBE.Forms
 			}
 		}
 
-		private void CallHistoryMenuItem_Click(object sender, LinkLabelLinkClickedEventArgs e)
+		private void CalendarLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			// This forwards to EventslinkLabel_LinkClicked with null event args, so that handler must not
 			// depend on e.
