@@ -138,20 +138,20 @@ namespace Zallarex.iPhoneBE.Forms
 			contactComboBox.DropDownStyle     = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			contactComboBox.FormattingEnabled = true;
 			contactComboBox.Location          = new System.Drawing.Point(12, 49);
-			contactComboBox.Name              = "contacts";
+			contactComboBox.Name              = "contactComboBox";
 			contactComboBox.Size              = new System.Drawing.Size(339, 21);
 			contactComboBox.TabIndex          = 0;
 			contactComboBox.SelectedIndexChanged += new System.EventHandler (contactComboBox_SelectedIndexChanged);
 			 
 			infoTextBox.Location   = new System.Drawing.Point(12, 76);
 			infoTextBox.Multiline  = true;
-			infoTextBox.Name       = "a_telephone";
+			infoTextBox.Name       = "infoTextBox";
 			infoTextBox.Size       = new System.Drawing.Size(237, 334);
 			infoTextBox.TabIndex   = 1;
 			 
 			historyTextBox.Location    = new System.Drawing.Point(255, 76);
 			historyTextBox.Multiline   = true;
-			historyTextBox.Name        = "b_telephone";
+			historyTextBox.Name        = "historyTextBox";
 			historyTextBox.ScrollBars  = System.Windows.Forms.ScrollBars.Vertical;
 			historyTextBox.Size        = new System.Drawing.Size(324, 334);
 			historyTextBox.TabIndex    = 2;
@@ -162,7 +162,7 @@ namespace Zallarex.iPhoneBE.Forms
 			this.Controls.Add(this.historyTextBox);
 			this.Controls.Add(this.infoTextBox);
 			this.Controls.Add(this.contactComboBox);
-			Name                = "Form2";
+			Name                = "ContactForm";
 			Text                = @"Formix: Resultat iPhoneBackupExtractor";
 			this.ResumeLayout(false);
 			this.PerformLayout();

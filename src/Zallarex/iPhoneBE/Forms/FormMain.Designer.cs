@@ -165,33 +165,33 @@ namespace Zallarex.iPhoneBE.Forms
 		{
 			if (comboBoxBackups.Items.Count == 0)
 			{
-				System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(Zallarex.iPhoneBE.Data.BackupCatalogue.GetBackupCataloguesPath());
+				System.IO.DirectoryInfo backupsFolder = new System.IO.DirectoryInfo(Zallarex.iPhoneBE.Data.BackupCatalogue.GetBackupCataloguesPath());
 				System.Console.WriteLine("No backup directory found in " + Zallarex.iPhoneBE.Data.BackupCatalogue.GetBackupCataloguesPath() + ".");
-				System.Collections.Generic.List<DateTime> list = new System.Collections.Generic.List<DateTime>();
-				System.Collections.Generic.List<Zallarex.iPhoneBE.Data.BackupCatalogue> list2 = new System.Collections.Generic.List<Zallarex.iPhoneBE.Data.BackupCatalogue>();
-				if (directoryInfo.Exists && directoryInfo.Name != StringStore.Get(2922))
+				System.Collections.Generic.List<DateTime> backupDates = new System.Collections.Generic.List<DateTime>();
+				System.Collections.Generic.List<Zallarex.iPhoneBE.Data.BackupCatalogue> catalogues = new System.Collections.Generic.List<Zallarex.iPhoneBE.Data.BackupCatalogue>();
+				if (backupsFolder.Exists && backupsFolder.Name != StringStore.Get(2922))
 				{
-					DirectoryInfo[] directories = directoryInfo.GetDirectories();
+					DirectoryInfo[] directories = backupsFolder.GetDirectories();
 					for (int i = 0; i < directories.Length; i++)
 					{
-						DirectoryInfo directoryInfo2 = directories[i];
+						DirectoryInfo folder = directories[i];
 						try
 						{
-							Zallarex.iPhoneBE.Data.BackupCatalogue backupCatalogue = new Zallarex.iPhoneBE.Data.BackupCatalogue(directoryInfo2.FullName);
-							list.Add(backupCatalogue.LastBackup);
-							list2.Add(backupCatalogue);
+							Zallarex.iPhoneBE.Data.BackupCatalogue backupCatalogue = new Zallarex.iPhoneBE.Data.BackupCatalogue(folder.FullName);
+							backupDates.Add(backupCatalogue.LastBackup);
+							catalogues.Add(backupCatalogue);
 						}
 						catch (Zallarex.iPhoneBE.Data.InvalidMbdbException ex)
 						{
-							System.Windows.Forms.MessageBox.Show("Ignoring one of your backups (" + directoryInfo2.FullName + ") as " + ex.Message);
+							System.Windows.Forms.MessageBox.Show("Ignoring one of your backups (" + folder.FullName + ") as " + ex.Message);
 						}
 					}
 				}
-				Zallarex.iPhoneBE.Data.BackupCatalogue[] array = list2.ToArray();
-				System.Array.Sort(list.ToArray(), array);
-				for (int j = array.Length - 1; j >= 0; j--)
+				Zallarex.iPhoneBE.Data.BackupCatalogue[] sortedCatalogues = catalogues.ToArray();
+				System.Array.Sort(backupDates.ToArray(), sortedCatalogues);
+				for (int j = sortedCatalogues.Length - 1; j >= 0; j--)
 				{
-					comboBoxBackups.Items.Add(array[j]);
+					comboBoxBackups.Items.Add(sortedCatalogues[j]);
 				}
 				comboBoxBackups.Items.Add(StringStore.Get(3214));
 				linkLabelBackupHelp.Text = PelroBex.Util.StringHelper.NicelyFormatNumber(comboBoxBackups.Items.Count - 1) + StringStore.Get(3280) + linkLabelBackupHelp.Text;
@@ -211,18 +211,18 @@ namespace Zallarex.iPhoneBE.Forms
 				comboBoxBackups.Enabled = true;
 				return;
 			}
-			Zallarex.iPhoneBE.Data.BackupCatalogue backupCatalogue2 = (Zallarex.iPhoneBE.Data.BackupCatalogue)comboBoxBackups.SelectedItem;
-			if (!System.IO.Directory.Exists(backupCatalogue2.Directory))
+			Zallarex.iPhoneBE.Data.BackupCatalogue selectedCatalogue = (Zallarex.iPhoneBE.Data.BackupCatalogue)comboBoxBackups.SelectedItem;
+			if (!System.IO.Directory.Exists(selectedCatalogue.Directory))
 			{
 				return;
 			}
 			panelPassword.Visible = false;
 			textBoxPassword.Text = "";
 			buttonExtractFiles.Enabled = false;
-			currentCatalogue = backupCatalogue2;
-			if (backupCatalogue2.Encrypted || catalogueNodes.ContainsKey(currentCatalogue))
+			currentCatalogue = selectedCatalogue;
+			if (selectedCatalogue.Encrypted || catalogueNodes.ContainsKey(currentCatalogue))
 			{
-				ShowCatalogue(backupCatalogue2);
+				ShowCatalogue(selectedCatalogue);
 				PelroBex.Util.RegistryHelper registryHelper = new PelroBex.Util.RegistryHelper(System.Windows.Forms.Application.ProductName);
 				string text = PelroBex.Util.StringHelper.NoNull(registryHelper.Read(StringStore.Get(3474)));
 				string text2 = PelroBex.Util.StringHelper.NoNull(registryHelper.Read(StringStore.Get(3486)));
