@@ -21,10 +21,7 @@ namespace PelroBex.Util
 		/// </summary>
 		public static DateTime NowNoTimeComponent()
 		{
-			DateTime now = default(DateTime);
-			
-			
-			now = DateTime.Now;
+			DateTime now = DateTime.Now;
 			// Subtracting each component keeps the date and Kind of DateTime.Now; only the time of
 			// day is taken off, so the result is midnight local time.
 			now = now.AddHours (0 - now.Hour);
@@ -102,21 +99,14 @@ namespace PelroBex.Util
 		
 		public static DateTime UtcToDateTime(long utc)
 		{
-			DateTime origin = default(DateTime);
-			int seconds = default(int);
-			DateTime serverStartsAt = default(DateTime);
-			
-			
 			// Convert.ToInt32 throws OverflowException when the value is outside the Int32 range,
 			// so only dates between about 1901 and 2038 can be produced.
-			seconds = Convert.ToInt32 (utc);
+			int seconds = Convert.ToInt32 (utc);
 			
-			origin = new DateTime (1970, 1, 1);
-			// A TimeSpan tick is 100 ns, so seconds times 10,000,000 gives ticks. Example: 86400
-			// gives 2 January 1970. The result has Kind Unspecified.
-			serverStartsAt = origin.Add (new TimeSpan (Convert.ToInt64 (seconds) * 10000000L));
-			
-			return serverStartsAt;
+			DateTime origin = new DateTime (1970, 1, 1);
+			// Seconds times TicksPerSecond gives ticks. Example: 86400 gives 2 January 1970. The
+			// result has Kind Unspecified.
+			return origin.Add (new TimeSpan (Convert.ToInt64 (seconds) * TimeSpan.TicksPerSecond));
 		}
 	}
 }

@@ -86,10 +86,10 @@ namespace PelroBex.Util
 
         public static string MakeSafeFilename(string filename)
 		{
-			char[] array = Path.GetInvalidFileNameChars();
-			for (int i = 0; i < array.Length; i++)
+			char[] invalidChars = Path.GetInvalidFileNameChars();
+			for (int i = 0; i < invalidChars.Length; i++)
 			{
-				char c = array[i];
+				char c = invalidChars[i];
 				filename = filename.Replace(c, '_');
 			}
 			return filename;
@@ -254,16 +254,16 @@ namespace PelroBex.Util
 				{
 					return -1;
 				}
-				bool flag = true;
+				bool match = true;
 				for (int i = 1; i < toFind.Length; i = checked(i + 1))
 				{
 					if (toSearch[checked(startPos + i)] != toFind[i])
 					{
-						flag = false;
+						match = false;
 						break;
 					}
 				}
-				if (flag)
+				if (match)
 				{
 					return startPos;
 				}

@@ -121,7 +121,7 @@ namespace Zallarex.iPhoneBE.Data
             // Read from the top until we have mapped out every structure.
             int mlen = 0, ilen = 0, slen = 0; // estimate of memory usage
             distinctStrings = new Dictionary<string, int>();
-			return ReadBObjectAt(((topObject)), offsets, objRefIntSize, data,
+			return ReadBObjectAt(topObject, offsets, objRefIntSize, data,
 			    ref mlen, ref ilen, ref slen);
         }
 
@@ -218,7 +218,7 @@ namespace Zallarex.iPhoneBE.Data
                     }
 				    else if (size == 15)
 				    {
-						return new BType("fillbyte", (int)15);
+						return new BType("fillbyte", 15);
 					}
                     else
                     {
@@ -350,9 +350,9 @@ namespace Zallarex.iPhoneBE.Data
                         if ((long)startAt + size * 2 > data.Length)
                         {
 							System.Console.WriteLine(string.Format(
-							    "Misshap Read: {0} vs {1}", size, ((int)
-							    data.Length - (int) startAt)/2));
-							size = ((int)data.Length - (int) startAt) / 2;
+							    "Misshap Read: {0} vs {1}", size, (data.Length -
+							    (int) startAt)/2));
+							size = (data.Length - (int) startAt) / 2;
                         }
                         byte[] bts = StringHelper.GetBytes(data, startAt, 2 * size);
                         startAt += (uint) bts.Length;
@@ -379,7 +379,7 @@ namespace Zallarex.iPhoneBE.Data
                         startAt += (uint) buffer.Length;
                         uint[] ar = UnpackBuffers(objRefSize, buffer);
 						
-						BType[] tm = new BType[(int)size];
+						BType[] tm = new BType[size];
 						for (int e = 0; e < size; e++)
 						{
 							tm[e] = ReadBObjectAt(ar[e], offsets,

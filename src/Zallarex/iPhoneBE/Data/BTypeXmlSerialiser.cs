@@ -30,10 +30,8 @@ namespace Zallarex.iPhoneBE.Data
             return output.ToString();
         }
 
-        private static void WriteNode(object _writer, object _type)
+        private static void WriteNode(XmlWriter writer, BType type)
         {
-            XmlWriter writer = (XmlWriter) _writer;
-            BType type = (BType) _type;
             // Element names come from the node's Type, but for the plist's own names: integer,
             // string, key and the empty true and false elements.
             if (type.Type != BType.BTYPE_DATA)
@@ -57,9 +55,9 @@ namespace Zallarex.iPhoneBE.Data
                     // element.
                     BType[] typeArray = (BType[]) type.Value;
                     writer.WriteStartElement(type.Type);
-                    foreach (BType type4 in typeArray)
+                    foreach (BType item in typeArray)
                     {
-                        WriteNode(writer, type4);
+                        WriteNode(writer, item);
                     }
                     writer.WriteEndElement();
                 }

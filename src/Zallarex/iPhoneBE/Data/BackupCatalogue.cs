@@ -645,8 +645,8 @@ namespace Zallarex.iPhoneBE.Data
         {
             // The total is the sum of two table counts. A table that cannot be read adds 0, so the
             // total is partial rather than a failure.
-            int count3 = 0;
-            int count4 = 0;
+            int cellLocationCount = 0;
+            int cdmaLocationCount = 0;
 
             if (mLocationsCount > -1)
                 return mLocationsCount;
@@ -655,31 +655,31 @@ namespace Zallarex.iPhoneBE.Data
             {
                 try {
 					// This counts the table name used by one schema. On a backup with the other
-					// schema it fails and leaves count3 at 0.
-					count3 = int.Parse(AppleSqliteHelper.QuickQuery(GetLocationData(), "SELECT count(ROWID) as count FROM CellLocationCDMA")[0][0]);
+					// schema it fails and leaves cellLocationCount at 0.
+					cellLocationCount = int.Parse(AppleSqliteHelper.QuickQuery(GetLocationData(), "SELECT count(ROWID) as count FROM CellLocationCDMA")[0][0]);
 			}
 			catch(Zallarex.iPhoneBE.SQL.UnderlyingSqliteException e) {}
 			catch(MissingPListBackupContentsException e) {}	
 			catch(System.IO.IOException e) {}
 			catch(SqliteException e) {
-				count3 = 0;
+				cellLocationCount = 0;
 			}
 
                 try {
-					count4 = int.Parse(AppleSqliteHelper.QuickQuery(GetLocationData(), "SELECT count(ROWID) as count FROM CDMALocation")[0][0]);
+					cdmaLocationCount = int.Parse(AppleSqliteHelper.QuickQuery(GetLocationData(), "SELECT count(ROWID) as count FROM CDMALocation")[0][0]);
 			}
 			catch(Zallarex.iPhoneBE.SQL.UnderlyingSqliteException e) {}
 			catch(MissingPListBackupContentsException e) {}	
 			catch(System.IO.IOException e) {}
 			catch(SqliteException e) {
-				count4 = 0;
+				cdmaLocationCount = 0;
 			}
             }
 
             // Unlike the other counts, this result is cached even when it is 0 after failures. The
             // checked addition throws OverflowException instead of wrapping if the sum passes
             // int.MaxValue.
-            mLocationsCount = checked(count3 + count4);
+            mLocationsCount = checked(cellLocationCount + cdmaLocationCount);
 
             return mLocationsCount;
         }

@@ -20,7 +20,7 @@ namespace Zallarex.iPhoneBE.Data
         /// Keeps the file name exactly as passed in, before the constructor rewrites it by domain.
         /// GetHash must hash this value, because the stored name would give a different hash.
         /// </summary>
-        private string predecessor;
+        private string originalFilename;
 
         public string Filename;
 
@@ -190,7 +190,7 @@ namespace Zallarex.iPhoneBE.Data
         private BackupFile(string filename, byte[] contents, bool greylist, string version, string domain, string storageVersion, string source)
         {
             // Store the name before the domain rewrite changes filename below.
-            this.predecessor = filename;
+            this.originalFilename = filename;
 
             if (domain == fXd5Kh80G2MWN7xp2C.eHyvMNvdMsUZA7pnfS.FXeYcXjvGd(45288))
             {
@@ -250,7 +250,7 @@ namespace Zallarex.iPhoneBE.Data
 
             // Hashes the name before the rewrite, with the same domain rule used when the entry
             // was located.
-            hash = Hash(this.Domain, this.predecessor);
+            hash = Hash(this.Domain, this.originalFilename);
 
             // A mismatch means the entry does not belong to this backup file name, so it is
             // rejected rather than returned.

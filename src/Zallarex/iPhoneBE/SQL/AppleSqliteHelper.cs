@@ -88,7 +88,7 @@ namespace Zallarex.iPhoneBE.SQL
 		public static Dictionary<int, string[]> QuickQuery(string db, string query)
 		{
 			Dictionary<int, string[]> rows = new Dictionary<int, string[]>();
-			int rowGoer = 0;
+			int rowIndex = 0;
 
 			Type theType = GetSqliteConnectionType();
 
@@ -156,7 +156,7 @@ namespace Zallarex.iPhoneBE.SQL
 							}
 
 							// Keys are row indices starting at 0 in reader order.
-							rows.Add(rowGoer++, row.ToArray());
+							rows.Add(rowIndex++, row.ToArray());
 						}
 					}
 				} catch (Exception ex)

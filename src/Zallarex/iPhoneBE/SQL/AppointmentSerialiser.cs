@@ -35,7 +35,7 @@ namespace Zallarex.iPhoneBE.SQL
 		/// </summary>
 		/// <param name="s">The string to add to the ics.</param>
 		/// <returns>The string in an iCal formatted text.</returns>
-		private static string IcsHelper(object s)
+		private static string IcsHelper(string s)
 		{
 			StringBuilder b = new StringBuilder();
 			{
@@ -44,21 +44,21 @@ namespace Zallarex.iPhoneBE.SQL
 
 				// Carriage returns become line breaks, and every break is followed by a space, so
 				// each later line is a folded continuation line as iCalendar requires.
-				s = String.Join("\n ", ((string) s).Replace('\r', '\n').Split('\n'));
+				s = String.Join("\n ", s.Replace('\r', '\n').Split('\n'));
 
-				for (i = 0; i < ((string) s).Length; i += l)
+				for (i = 0; i < s.Length; i += l)
 				{
 					// The first chunk is at most 70 characters and later chunks at most 59; a
 					// 130-character value gives chunks of 70 and 59, then 1.
 					if (i == 0)
-						l = Math.Min(((string) s).Length - i, 70);
+						l = Math.Min(s.Length - i, 70);
 					else
-						l = Math.Min(((string) s).Length - i, 59);
+						l = Math.Min(s.Length - i, 59);
 
 					// Each later chunk starts a folded continuation line.
 					if (i != 0)
 						b.Append("\n ");
-					b.Append(((string) s).Substring(i, l));
+					b.Append(s.Substring(i, l));
 				}
 				return b.ToString();
 			}

@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 using PelroBex.Util;
 using Zallarex.iPhoneBE.SQL.Contacts;
-using Util = PelroBex.Util;
 
 namespace Zallarex.iPhoneBE.SQL
 {
@@ -52,9 +51,7 @@ namespace Zallarex.iPhoneBE.SQL
                     // turns a label like "<Mobile>" into "mobile" for the TYPE parameters and
                     // lookups below.
                     label = row1[1].Replace("<", "").Replace(">", "").ToLower();
-                    string property;
-
-                    switch ((property = row1[2]))
+                    switch (row1[2])
                     {
                         case "3":
                             contact.Telephones.Add(new Telephone(label, row1[0]));
@@ -70,7 +67,7 @@ namespace Zallarex.iPhoneBE.SQL
                                 // The address parts are looked up by this row's record_id, used as
                                 // parent_id in the entry table.
                                 int k = int.Parse(row1[3]);
-                                contact.Addresses.Add(Process(label, k, db));
+                                contact.Addresses.Add(GetAddress(label, k, db));
                             }
                             break;
                         case "46":
@@ -93,19 +90,17 @@ namespace Zallarex.iPhoneBE.SQL
             return contacts.ToArray();
         }
 
-        private static Address Process(object x, int ID, object a)
+        private static Address GetAddress(string label, int parentId, string db)
         {
             Address address = new Address();
-            address.Name = (string)x;
-            Dictionary<int, string[]> results = AppleSqliteHelper.QuickQuery((string)a, "SELECT ab.value, abk.value FROM ABMultiValueEntry ab JOIN ABMultiValueEntryKey abk ON ab.key = abk.rowid WHERE parent_id = " + ID + " AND ab.value != '(null)'");
+            address.Name = label;
+            Dictionary<int, string[]> results = AppleSqliteHelper.QuickQuery(db, "SELECT ab.value, abk.value FROM ABMultiValueEntry ab JOIN ABMultiValueEntryKey abk ON ab.key = abk.rowid WHERE parent_id = " + parentId + " AND ab.value != '(null)'");
 
             foreach (string[] row in results.Values)
             {
-                string key;
-
                 // Keys are compared lower-cased, so "Street" and "street" fill the same field. A
                 // key repeated for the same parent overwrites the earlier value.
-                switch ((key = row[1].ToLower()))
+                switch (row[1].ToLower())
                 {
                     case "street":
                         address.Street = row[0];
@@ -209,11 +204,11 @@ namespace Zallarex.iPhoneBE.SQL
             foreach (Contact contact in contacts)
             {
                 sb.Append("BEGIN:VCARD\r\nVERSION:3.0");
-                sb.AppendFormat("\r\nNICKNAME;CHARSET=UTF-8:{0}", Util.StringHelper.Escape(contact.Nickname));
+                sb.AppendFormat("\r\nNICKNAME;CHARSET=UTF-8:{0}", StringHelper.Escape(contact.Nickname));
                 // The five name parts are formatted with ';' first and escaped as one string;
                 // Escape leaves ';' alone, so the separators stay as they are.
-                sb.AppendFormat("\r\nN;CHARSET=UTF-8:{0}", Util.StringHelper.Escape(string.Format("{0};{1};{2};{3};{4}", contact.Surname, contact.Forename, contact.Middlename, contact.Title, contact.Suffix)));
-                sb.AppendFormat("\r\nTITLE;CHARSET=UTF-8:{0}", Util.StringHelper.Escape(contact.JobTitle));
+                sb.AppendFormat("\r\nN;CHARSET=UTF-8:{0}", StringHelper.Escape(string.Format("{0};{1};{2};{3};{4}", contact.Surname, contact.Forename, contact.Middlename, contact.Title, contact.Suffix)));
+                sb.AppendFormat("\r\nTITLE;CHARSET=UTF-8:{0}", StringHelper.Escape(contact.JobTitle));
                 if (StringHelper.NoNull(contact.Birthday).Length > 0)
                 {
                     // The stored birthday is the date text GetContacts made; BDAY takes it as an
@@ -226,15 +221,15 @@ namespace Zallarex.iPhoneBE.SQL
                     // The two leading empty fields are the PO box and extended address slots.
                     // Street, city, state and zip are escaped as one string, like N above.
                     sb.AppendFormat("\r\nADR;TYPE={0};CHARSET=UTF-8:;;{1};;",
-                        Util.StringHelper.NoNull(address.Name).ToUpper(),
-                        Util.StringHelper.Escape(string.Format("{0};{1};{2};{3}", address.Street, address.City, address.State, address.Zip)));
+                        StringHelper.NoNull(address.Name).ToUpper(),
+                        StringHelper.Escape(string.Format("{0};{1};{2};{3}", address.Street, address.City, address.State, address.Zip)));
                 }
 
                 foreach (Email email in contact.Emails)
                 {
                     if (StringHelper.NoNull(email.Name).Length != 0)
                     {
-                        sb.AppendFormat("\r\nEMAIL;TYPE=INTERNET;TYPE={0}:{1}", Util.StringHelper.NoNull(email.Name).ToUpper(), email.Address);
+                        sb.AppendFormat("\r\nEMAIL;TYPE=INTERNET;TYPE={0}:{1}", StringHelper.NoNull(email.Name).ToUpper(), email.Address);
                     }
                     else
                     {
@@ -246,7 +241,7 @@ namespace Zallarex.iPhoneBE.SQL
 
                 foreach (Telephone phone in contact.Telephones)
                 {
-                    string param = Util.StringHelper.NoNull(phone.Name).ToUpper();
+                    string param = StringHelper.NoNull(phone.Name).ToUpper();
                     // Any label containing MOBILE, such as WORKMOBILE, is folded into CELL before
                     // the single-CELL check below.
                     if (param.IndexOf("MOBILE") >= 0)
@@ -269,11 +264,11 @@ namespace Zallarex.iPhoneBE.SQL
 
                 foreach (Url url in contact.Urls)
                 {
-                    sb.AppendFormat("\r\nURL:{0}", (object)url.Uri);
+                    sb.AppendFormat("\r\nURL:{0}", url.Uri);
                 }
 
-                sb.AppendFormat("\r\nORG;CHARSET=UTF-8:{0}", Util.StringHelper.Escape(contact.Company));
-                sb.AppendFormat("\r\nNOTE;CHARSET=UTF-8:{0}", Util.StringHelper.Escape(contact.Note));
+                sb.AppendFormat("\r\nORG;CHARSET=UTF-8:{0}", StringHelper.Escape(contact.Company));
+                sb.AppendFormat("\r\nNOTE;CHARSET=UTF-8:{0}", StringHelper.Escape(contact.Note));
                 sb.Append("\r\nEND:VCARD\r\n");
             }
 

@@ -21,7 +21,7 @@ namespace Zallarex.iPhoneBE.SQL {
     /// </summary>
     public static class LocationSerialiser {
         public static Location[] GetLocationsUS(string db) {
-            List<Location> Locations = new List<Location>();
+            List<Location> locations = new List<Location>();
 
             try {
                 Dictionary<int, string[]> queryResults = AppleSqliteHelper.QuickQuery(db, StringEncryption.StringDecoder.Decode(54236));
@@ -36,7 +36,7 @@ namespace Zallarex.iPhoneBE.SQL {
                     decimal longitude;
                     decimal.TryParse(sLong, out longitude); // Ignore any parse errors.
 
-                    Locations.Add(new Location {
+                    locations.Add(new Location {
                         Timestamp = AppleSqliteHelper.ParseDate(row[0], true),
                         Latitude = latitude,
                         Longitude = longitude
@@ -59,11 +59,11 @@ namespace Zallarex.iPhoneBE.SQL {
                     throw e;
                 }
             }
-            return Locations.ToArray();
+            return locations.ToArray();
         }
 
         public static Location[] GetLocationsIntl(string db) {
-            List<Location> Locations = new List<Location>();
+            List<Location> locations = new List<Location>();
 
             try {
                 Dictionary<int, string[]> queryResults = AppleSqliteHelper.QuickQuery(db, StringEncryption.StringDecoder.Decode(54418));
@@ -77,7 +77,7 @@ namespace Zallarex.iPhoneBE.SQL {
                     decimal longitude;
                     decimal.TryParse(sLong, out longitude); // Ignore any parse errors.
 
-                    Locations.Add(new Location {
+                    locations.Add(new Location {
                         Timestamp = AppleSqliteHelper.ParseDate(row[0], true),
                         Latitude = latitude,
                         Longitude = longitude
@@ -100,11 +100,11 @@ namespace Zallarex.iPhoneBE.SQL {
                     throw e;
                 }
             }
-            return Locations.ToArray();
+            return locations.ToArray();
         }
 
         public static Location[] GetLocationsWiFi(string db) {
-            List<Location> Locations = new List<Location>();
+            List<Location> locations = new List<Location>();
 
             try {
                 Dictionary<int, string[]> queryResults = AppleSqliteHelper.QuickQuery(db, StringEncryption.StringDecoder.Decode(54592));
@@ -118,7 +118,7 @@ namespace Zallarex.iPhoneBE.SQL {
                     decimal longitude;
                     decimal.TryParse(sLong, out longitude); // Ignore any parse errors.
 
-                    Locations.Add(new Location {
+                    locations.Add(new Location {
                         Timestamp = AppleSqliteHelper.ParseDate(row[0], true),
                         Latitude = latitude,
                         Longitude = longitude
@@ -141,18 +141,15 @@ namespace Zallarex.iPhoneBE.SQL {
                     throw e;
                 }
             }
-            return Locations.ToArray();
+            return locations.ToArray();
         }
 
         public static Location[] GetLocations(string db) {
-            List<Location> Locations = new List<Location>();
-            Locations.AddRange(GetLocationsIntl(db));
-            Locations.AddRange(GetLocationsUS(db));
+            List<Location> locations = new List<Location>();
+            locations.AddRange(GetLocationsIntl(db));
+            locations.AddRange(GetLocationsUS(db));
 
-            Location[] LocationsArray = new Location[Locations.Count];
-            Locations.CopyTo(LocationsArray, 0);
-
-            return LocationsArray;
+            return locations.ToArray();
         }
 
         public static string ToCsv(Location[] locations) {
@@ -174,11 +171,8 @@ namespace Zallarex.iPhoneBE.SQL {
         }
 
         public static string ToKml(Location[] locations) {
-            MemoryStream stream = null;
-            XmlTextWriter xmlTextWriter = null;
-
-            stream = new MemoryStream();
-            xmlTextWriter = new XmlTextWriter(stream, Encoding.UTF8);
+            MemoryStream stream = new MemoryStream();
+            XmlTextWriter xmlTextWriter = new XmlTextWriter(stream, Encoding.UTF8);
             xmlTextWriter.Formatting = Formatting.Indented;
             xmlTextWriter.WriteStartDocument();
             // This root element takes a namespace, so the elements nested inside it inherit that

@@ -28,10 +28,10 @@ namespace Zallarex.iPhoneBE.SQL {
 			List<Note> notes = new List<Note>();
 
 
-			// Only the first character of the firmware string is compared, so "4.x" and later take
-			// the first query and "10.x" also does because '1' is below '4' only when it stands
-			// alone; an empty string throws here.
-			Dictionary<int, string[]> rows = AppleSqliteHelper.QuickQuery(db, deviceFirmware[0] >= (char)'4' ? "SELECT Z.ZMODIFICATIONDATE1, Z.ZTITLE1, Z.ZSNIPPET, ZNOTEBODY.ZCONTENT FROM ZNOTE Z LEFT JOIN ZNOTEBODY ON Z.Z_PK = ZNOTEBODY.ZOWNER" : "SELECT ZNOTE.ZMODIFICATIONDATE, ZNOTE.ZTITLE, ZNOTE.ZSNIPPET, ZNOTEBODY.ZCONTENT FROM ZNOTE LEFT JOIN ZNOTEBODY ON ZNOTE.Z_PK = ZNOTEBODY.ZOWNER");
+			// Only the first character of the firmware string is compared, so "4.x" to "9.x" take
+			// the first query, while "10.x" and later take the second because '1' is below '4'; an
+			// empty string throws here.
+			Dictionary<int, string[]> rows = AppleSqliteHelper.QuickQuery(db, deviceFirmware[0] >= '4' ? "SELECT Z.ZMODIFICATIONDATE1, Z.ZTITLE1, Z.ZSNIPPET, ZNOTEBODY.ZCONTENT FROM ZNOTE Z LEFT JOIN ZNOTEBODY ON Z.Z_PK = ZNOTEBODY.ZOWNER" : "SELECT ZNOTE.ZMODIFICATIONDATE, ZNOTE.ZTITLE, ZNOTE.ZSNIPPET, ZNOTEBODY.ZCONTENT FROM ZNOTE LEFT JOIN ZNOTEBODY ON ZNOTE.Z_PK = ZNOTEBODY.ZOWNER");
 			foreach (var row in rows.Values) {
 				// The left join leaves Body null for notes without a ZNOTEBODY row.
 				notes.Add(new Note { Title = row[1], Modified = AppleSqliteHelper.ParseDate(row[0], true), Summary = row[2], Body = row[3] });
