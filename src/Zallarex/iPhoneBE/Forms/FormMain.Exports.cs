@@ -131,7 +131,7 @@ namespace Zallarex.iPhoneBE.Forms
         /// Called on each timer tick. The counter advances by one per tick, so completion fires on
         /// the 100th tick after a reset.
         /// </summary>
-        void UpdateProgressBalTimer(object sender, EventArgs e)
+        void timer_Tick(object sender, EventArgs e)
         {
             progressValue++;
             UpdateProgress(progressValue);
@@ -364,8 +364,7 @@ namespace Zallarex.iPhoneBE.Forms
         /// </summary>
         void ContactsToSingleVCardExtraction(object sender, EventArgs e)
         {
-            // Same filter as the call history export. It is set again because another handler may
-            // have changed it since.
+            // The filter is set again because another handler may have changed it since.
             openFileDialog.Filter = "Address Book (AddressBook.sqlitedb)|*.sqlitedb";
             if (openFileDialog.ShowDialog() != DialogResult.OK)
             {

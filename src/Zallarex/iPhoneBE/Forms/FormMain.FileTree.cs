@@ -59,7 +59,7 @@ namespace Zallarex.iPhoneBE.Forms {
 				return;
 			}
 
-			this.RestoreClick(this.currentCatalogue.GetVoicemail(), this.folderBrowserDialog.SelectedPath);
+			this.RestoreFilesToFolder(this.currentCatalogue.GetVoicemail(), this.folderBrowserDialog.SelectedPath);
 		}
 
 		private void DumpVideosLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
@@ -67,7 +67,7 @@ namespace Zallarex.iPhoneBE.Forms {
 				return;
 			}
 
-			this.RestoreClick(this.currentCatalogue.GetVideo(), this.folderBrowserDialog.SelectedPath);
+			this.RestoreFilesToFolder(this.currentCatalogue.GetVideo(), this.folderBrowserDialog.SelectedPath);
 		}
 
 		private void ChooseFilesClick(object sender, EventArgs e) {
@@ -110,7 +110,7 @@ namespace Zallarex.iPhoneBE.Forms {
 				files.Add(this.currentCatalogue.GetFileByHash(current));
 			}
 
-			this.RestoreClick(files, this.folderBrowserDialog.SelectedPath);
+			this.RestoreFilesToFolder(files, this.folderBrowserDialog.SelectedPath);
 		}
 
 		private void DumpRecordingsLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
@@ -118,7 +118,7 @@ namespace Zallarex.iPhoneBE.Forms {
 				return;
 			}
 
-			this.RestoreClick(this.currentCatalogue.GetRecordings(), this.folderBrowserDialog.SelectedPath);
+			this.RestoreFilesToFolder(this.currentCatalogue.GetRecordings(), this.folderBrowserDialog.SelectedPath);
 		}
 
 		private void FilesLoadingBackgroundWorkerDoWork(object sender, DoWorkEventArgs e) {

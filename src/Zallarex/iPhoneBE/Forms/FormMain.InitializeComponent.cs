@@ -697,7 +697,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.buttonVerify.TabIndex = 62;
             this.buttonVerify.Text = "Verify";
             this.buttonVerify.UseVisualStyleBackColor = false;
-            this.buttonVerify.Click += new EventHandler(this.btnVerify_Click);
+            this.buttonVerify.Click += new EventHandler(this.buttonVerify_Click);
             // 
             // backgroundWorker3
             // 
@@ -706,7 +706,7 @@ namespace Zallarex.iPhoneBE.Forms
             // timer
             // 
             this.timer.Interval = 50;
-            this.timer.Tick += new EventHandler(this.UpdateProgressBalTimer);
+            this.timer.Tick += new EventHandler(this.timer_Tick);
             // 
             // btnRegister
             // 
@@ -1294,7 +1294,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.Name = "FormMain";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "";
-            this.Shown += new EventHandler(this.FormMain_Load);
+            this.Shown += new EventHandler(this.FormMain_Shown);
             this.panelSelectBackup.ResumeLayout(false);
             this.panelSelectBackup.PerformLayout();
             this.panelBackupInfo.ResumeLayout(false);

@@ -218,7 +218,7 @@ namespace Zallarex.iPhoneBE.Forms
 		}
 		#endregion Menu
 
-		private void FormMain_Load(
+		private void FormMain_Shown(
 			object sender
 			,EventArgs e
 		)

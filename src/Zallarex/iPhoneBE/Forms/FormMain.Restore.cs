@@ -77,7 +77,7 @@ namespace Zallarex.iPhoneBE.Forms
 			LoadBackupCatalogues();
 		}
 
-		private void RestoreClick(List<BackupFile> files, string restoreFolder)
+		private void RestoreFilesToFolder(List<BackupFile> files, string restoreFolder)
 		{
 			// Disable catalogue until we exit out
 			comboBoxBackups.Enabled = false;
@@ -300,7 +300,7 @@ namespace Zallarex.iPhoneBE.Forms
 			Process.Start(BackupCatalogue.GetBackupCataloguesPath());
 		}
 
-		private void btnVerify_Click(object sender, EventArgs e)
+		private void buttonVerify_Click(object sender, EventArgs e)
 		{
 			// The button text shows the outcome of the password check against the currently shown
 			// catalogue.
@@ -322,7 +322,7 @@ namespace Zallarex.iPhoneBE.Forms
 			}
 
 			// Perform restoration
-			this.RestoreClick(currentCatalogue.GetPhotos(), folderBrowserDialog.SelectedPath);
+			this.RestoreFilesToFolder(currentCatalogue.GetPhotos(), folderBrowserDialog.SelectedPath);
 		}
 
 		private void RestoreText_Click(object sender, LinkLabelLinkClickedEventArgs e)
