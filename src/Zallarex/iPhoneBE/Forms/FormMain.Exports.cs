@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 
@@ -292,14 +291,6 @@ namespace Zallarex.iPhoneBE.Forms
         private static void menuHelpRegister_Click(object sender, object e)
         {
             Register_Click(sender, null);
-        }
-
-        /// <summary>
-        /// Opens the URL with the shell's default handler, which is usually the browser.
-        /// </summary>
-        private static void linkLabelBackupHelp_LinkClicked(object sender, object e)
-        {
-            Process.Start("http://" + iPhoneBackupExtractor.Program.WebsiteHost);
         }
 
         private static void menuHelpBackupFolder_Click(object sender, object e)

@@ -206,7 +206,7 @@ namespace Zallarex.iPhoneBE.Forms
             this.linkLabelBackupHelp.Size = new Size(274, 50);
             this.linkLabelBackupHelp.TabIndex = 53;
             this.linkLabelBackupHelp.Text = " Backup missing? Read help here.";
-            this.linkLabelBackupHelp.LinkClicked += new LinkLabelLinkClickedEventHandler(linkLabelBackupHelp_LinkClicked);
+            this.linkLabelBackupHelp.LinkClicked += new LinkLabelLinkClickedEventHandler(VisitWebsite_Click);
             // 
             // linkLabelBackupHeading
             // 
